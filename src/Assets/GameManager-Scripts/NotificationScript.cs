@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class NotificationScript : MonoBehaviour {
+
+    public int id;
+    public bool isShowed;
+}

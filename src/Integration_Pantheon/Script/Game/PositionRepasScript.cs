@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PositionRepasScript : MonoBehaviour {
+
+	public int position;
+
+	public CardClass cardLinked;
+}
