@@ -4,25 +4,14 @@ using UnityEngine.UI;
 using SmartLocalization;
 using UnityEngine.SceneManagement;
 
-public class UIManager : MonoBehaviour {
+public partial class UIManager : MonoBehaviour {
 
     // Menu Panel dans la scene GameScene
-    public GameObject menu_Panel;
 
-    public GameObject guideSpriteZenEmon;
-    public GameObject guideSpriteSasayakko;
-    public GameObject guideTravelersChoice_Panel;
-    public GameObject guideTravelerZenEmonChoice_Panel;
-    public GameObject guideTravelerSasayakkoChoice_Panel;
-    public GameObject askName_Panel;
 
     // Scenes utilisé pour l'affichage de certaines UI
-    public GameObject sceneChoixPersonnage;
-    public GameObject sceneRelais;
 
-    public GameObject portraitJoueur_Panel;
 
-    public CardClass saveRepasToggle;
 
     public void QuitRelais(GameObject bouton)
     {

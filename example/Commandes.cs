@@ -1,0 +1,241 @@
+// The player's input, one command a line, passed on to the game as Unity and EasyTouch would:
+// touches, swipes, pinches, UI buttons, sliders and fields; plus waiting and looking at the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using HedgehogTeam.EasyTouch;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Commandes
+{
+    // Runs one command and answers what it shows (empty when it shows nothing).
+    public static string Execute(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return "";
+        }
+        string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
+        switch (words[0])
+        {
+            case "tap": return Tap(rest);
+            case "drag": return Drag(Number(words[1]), Number(words[2]));
+            case "pinch": return Pinch(Number(words[1]));
+            case "click": return Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+            case "set": return Set(words[1], string.Join(" ", words.Skip(2)));
+            case "wait": Engine.Run(Number(words[1])); return "";
+            case "pref": return Pref(words[1], string.Join(" ", words.Skip(2)));
+            case "show": return Show(rest);
+            case "screen": return Screen();
+            default: return "unknown command: " + words[0];
+        }
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    static GameObject Find(string path)
+    {
+        return GameObject.Find(path);
+    }
+
+    #region Touches
+    static string Tap(string path)
+    {
+        GameObject picked = Find(path);
+        if (!picked.activeInHierarchy)
+        {
+            return path + " is not on the screen";
+        }
+        EasyTouch.RaiseSimpleTap(new Gesture { pickedObject = picked, touchCount = 1, position = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f) });
+        Engine.Step();
+        return "";
+    }
+
+    // A swipe across the screen, over a few frames
+    static string Drag(float dx, float dy)
+    {
+        Vector2 start = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+        const int frames = 10;
+        Gesture gesture = new Gesture { touchCount = 1, startPosition = start, position = start, swipe = Direction(dx, dy) };
+        EasyTouch.touchCount = 1;
+        EasyTouch.RaiseDragStart(gesture);
+        for (int i = 1; i <= frames; i++)
+        {
+            gesture.deltaPosition = new Vector2(dx / frames, dy / frames);
+            gesture.position = start + new Vector2(dx * i / frames, dy * i / frames);
+            gesture.deltaTime = Engine.deltaTime;
+            EasyTouch.RaiseDrag(gesture);
+            Engine.Step();
+        }
+        EasyTouch.RaiseDragEnd(gesture);
+        EasyTouch.touchCount = 0;
+        Engine.Step();
+        return "";
+    }
+
+    static EasyTouch.SwipeDirection Direction(float dx, float dy)
+    {
+        if (Math.Abs(dx) > 2 * Math.Abs(dy)) return dx > 0 ? EasyTouch.SwipeDirection.Right : EasyTouch.SwipeDirection.Left;
+        if (Math.Abs(dy) > 2 * Math.Abs(dx)) return dy > 0 ? EasyTouch.SwipeDirection.Up : EasyTouch.SwipeDirection.Down;
+        if (dx > 0) return dy > 0 ? EasyTouch.SwipeDirection.UpRight : EasyTouch.SwipeDirection.DownRight;
+        return dy > 0 ? EasyTouch.SwipeDirection.UpLeft : EasyTouch.SwipeDirection.DownLeft;
+    }
+
+    static string Pinch(float delta)
+    {
+        Gesture gesture = new Gesture { touchCount = 2, deltaPinch = delta };
+        EasyTouch.touchCount = 2;
+        EasyTouch.RaisePinch(gesture);
+        Engine.Step();
+        EasyTouch.RaisePinchEnd(gesture);
+        EasyTouch.touchCount = 0;
+        Engine.Step();
+        return "";
+    }
+    #endregion
+
+    #region UI
+    // A button wired to Component.Method, as the scene's button would be
+    static string Click(string path, string target, string arg)
+    {
+        GameObject button = Find(path);
+        if (!button.activeInHierarchy)
+        {
+            return path + " is not on the screen";
+        }
+        string[] parts = target.Split('.');
+        Type type = FindType(parts[0]);
+        // the script on the button itself, else the scene's one
+        Component component = button.GetComponents<Component>().FirstOrDefault(c => type.IsInstanceOfType(c))
+            ?? UnityEngine.Object.FindObjectsOfType<Component>().First(c => type.IsInstanceOfType(c));
+        MethodInfo method = type.GetMethods().First(m => m.Name == parts[1] && m.GetParameters().Length == (arg == null ? 0 : 1));
+        object[] args = arg == null ? new object[0] : new[] { Argument(method.GetParameters()[0].ParameterType, arg) };
+        object result = method.Invoke(component, args);
+        if (result is System.Collections.IEnumerator routine)
+        {
+            ((MonoBehaviour)component).StartCoroutine(routine);
+        }
+        Engine.Step();
+        return "";
+    }
+
+    static Type FindType(string name)
+    {
+        foreach (Assembly assembly in new[] { typeof(UIManager).Assembly, typeof(Component).Assembly })
+        {
+            Type type = assembly.GetTypes().FirstOrDefault(t => t.Name == name);
+            if (type != null)
+            {
+                return type;
+            }
+        }
+        throw new ArgumentException("no component " + name);
+    }
+
+    static object Argument(Type type, string arg)
+    {
+        if (type == typeof(int)) return int.Parse(arg);
+        if (type == typeof(float)) return Number(arg);
+        if (type == typeof(bool)) return arg == "true" || arg == "1";
+        if (type == typeof(string)) return arg;
+        if (type == typeof(GameObject)) return Find(arg);
+        if (type == typeof(Transform)) return Find(arg).transform;
+        return Find(arg).GetComponent(type);
+    }
+
+    // A slider, toggle, dropdown or input field changed by the player
+    static string Set(string path, string value)
+    {
+        GameObject go = Find(path);
+        if (go.GetComponent<Slider>() is Slider slider && slider)
+        {
+            slider.value = Number(value);
+            slider.onValueChanged.Invoke(slider.value);
+        }
+        else if (go.GetComponent<Toggle>() is Toggle toggle && toggle)
+        {
+            toggle.isOn = value == "true" || value == "1" || value == "on";
+            toggle.onValueChanged.Invoke(toggle.isOn);
+        }
+        else if (go.GetComponent<Dropdown>() is Dropdown dropdown && dropdown)
+        {
+            dropdown.value = int.Parse(value);
+            dropdown.onValueChanged.Invoke(dropdown.value);
+        }
+        else
+        {
+            go.GetComponent<InputField>().text = value;
+            go.transform.FindChild("Text").GetComponent<Text>().text = value;
+        }
+        Engine.Step();
+        return "";
+    }
+
+    static string Pref(string key, string value)
+    {
+        if (int.TryParse(value, out int number))
+        {
+            PlayerPrefs.SetInt(key, number);
+        }
+        else
+        {
+            PlayerPrefs.SetString(key, value);
+        }
+        return "";
+    }
+    #endregion
+
+    #region Looking
+    // One object's state
+    static string Show(string path)
+    {
+        GameObject go = Find(path);
+        StringBuilder sb = new StringBuilder();
+        sb.Append(PathOf(go.transform)).Append(go.activeInHierarchy ? " (active)" : " (inactive)");
+        if (go.GetComponent<Text>() is Text text && text) sb.Append(" text: \"" + text.text + "\"");
+        if (go.GetComponent<Image>() is Image image && image) sb.Append(" image: " + (image.sprite ? image.sprite.name : "none"));
+        if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr) sb.Append(" sprite: " + (sr.sprite ? sr.sprite.name : "none"));
+        if (go.GetComponent<Animator>() is Animator anim && anim) sb.Append(" animator: " + anim.Describe());
+        if (go.GetComponent<PlayerClass>() is PlayerClass pc && pc)
+        {
+            sb.Append(" traveller: " + (pc.personnage ? "" + pc.personnage.nom : "none") + ", coins " + pc.piece + ", points " + pc.pointDeVictoire
+                + ", place " + pc.idStationOccupied + ", cards " + pc.collection.Count + (pc.isIA ? ", AI" : "") + (pc.isNeutre ? ", neutral" : ""));
+        }
+        if (go.GetComponent<StationClass>() is StationClass sc && sc)
+        {
+            sb.Append(" place " + sc.id + ": " + sc.nom + ", " + sc.occupants.Count + "/" + sc.emplacements + " travellers" + (sc.isSelected ? ", selected" : ""));
+        }
+        return sb.ToString();
+    }
+
+    // Every text on the screen
+    static string Screen()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject root in Engine.Roots)
+        {
+            foreach (Text text in root.GetComponentsInChildren<Text>())
+            {
+                if (text.enabled && text.gameObject.activeInHierarchy && text.text.Length > 0)
+                {
+                    sb.AppendLine(PathOf(text.transform) + ": " + text.text);
+                }
+            }
+        }
+        return sb.ToString().TrimEnd();
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+    #endregion
+}

@@ -1,0 +1,356 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class PlayerManager : Photon.MonoBehaviour {
+
+    public static PlayerManager pmscript;
+
+    public List<GameObject> players;
+    public int howManyPlayers;              // Joueurs humains et IA (sans le voyageur neutre)
+    public int howManyIAPlayers;
+    public int idJourney = 1;
+    public bool isNewTurn;
+    public GameObject endRelais;            // Dernier relais de la route
+    public string[] pseudosplayers = new string[6];
+    public List<GameObject> resultats;      // Classement final
+
+    void Awake() {
+        pmscript = this;
+    }
+
+    #region Création des joueurs
+    // Crée les joueurs de la partie au relais de départ (un voyageur neutre s'ajoute à 2 joueurs)
+    public void CreerLesJoueurs(int howManyHumans, int howManyIA) {
+        howManyPlayers = howManyHumans + howManyIA;
+        howManyIAPlayers = howManyIA;
+        int howManyTravellers = howManyPlayers == 2 ? 3 : howManyPlayers;
+
+        GameObject startRelais = GameManager.gm.isAidoToTokyo ? PlateauManager.pm.startRelais_AidoTokyo : PlateauManager.pm.startRelais;
+        endRelais = GameManager.gm.isAidoToTokyo ? PlateauManager.pm.endRelais_AidoTokyo : PlateauManager.pm.endRelais;
+
+        players.Clear();
+        for (int i = 0; i < 5; i++) {
+            GameObject player = GameObject.Find("Player" + (i + 1));
+            if (i >= howManyTravellers) {
+                player.SetActive(false);
+                continue;
+            }
+            player.SetActive(true);
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            pc.id = i + 1;
+            pc.isIA = i >= howManyHumans && i < howManyPlayers;
+            pc.isNeutre = i >= howManyPlayers;
+            pc.stationActuelle = startRelais;
+            pc.idStationOccupied = startRelais.GetComponent<StationClass>().id;
+            players.Add(player);
+        }
+
+        // La file d'attente au relais de départ est tirée au hasard
+        List<GameObject> file = new List<GameObject>(players);
+        file.Shuffle();
+        StationClass depart = startRelais.GetComponent<StationClass>();
+        depart.occupants.Clear();
+        foreach (GameObject player in file) {
+            depart.occupants.Add(player);
+            player.GetComponent<PlayerClass>().ordre = depart.occupants.Count;
+            player.transform.position = PositionSurStation(startRelais, depart.occupants.Count);
+        }
+
+        foreach (GameObject player in players) {
+            if (player.GetComponent<PlayerClass>().isNeutre) {
+                ChoseCharacterPlayer(player.GetComponent<PlayerClass>(), "" + CharacterClass.CharacterName.Neutre);
+            }
+        }
+    }
+    #endregion
+
+    #region Choix des voyageurs
+    public CharacterClass RandomCharacter() {
+        return GameManager.gm.voyageurs[Random.Range(0, GameManager.gm.voyageurs.Count)];
+    }
+
+    public CharacterClass FindCharacter(CharacterClass.CharacterName name) {
+        foreach (CharacterClass character in GameManager.gm.allvoyageurs) {
+            if (character.nom == name) {
+                return character;
+            }
+        }
+        return null;
+    }
+
+    // Le joueur prend le voyageur et ses pièces de départ
+    public void ChoseCharacterPlayer(PlayerClass player, string characterName) {
+        foreach (CharacterClass character in GameManager.gm.allvoyageurs) {
+            if (character.nom.ToString() == characterName) {
+                player.personnage = character;
+                player.piece = character.pieces;
+            }
+        }
+    }
+
+    public bool AllPlayersHaveCharacter() {
+        foreach (GameObject player in players) {
+            if (player.GetComponent<PlayerClass>().personnage == null) {
+                return false;
+            }
+        }
+        return true;
+    }
+    #endregion
+
+    #region Ordre du tour
+    // Le voyageur le plus en arrière joue ; sur une même station, le dernier arrivé
+    public GameObject WhoIsFirst() {
+        return LePlusEnArriere(true);
+    }
+
+    // Le premier des deux joueurs (sans le voyageur neutre) : c'est lui qui déplace le neutre
+    public GameObject WhoIsFirstTwoPlayers() {
+        return LePlusEnArriere(false);
+    }
+
+    private GameObject LePlusEnArriere(bool avecNeutre) {
+        GameObject premier = null;
+        foreach (GameObject player in players) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.isNeutre && !avecNeutre) {
+                continue;
+            }
+            if (!premier) {
+                premier = player;
+                continue;
+            }
+            PlayerClass pcPremier = premier.GetComponent<PlayerClass>();
+            if (pc.idStationOccupied < pcPremier.idStationOccupied
+                || (pc.idStationOccupied == pcPremier.idStationOccupied && pc.ordre > pcPremier.ordre)) {
+                premier = player;
+            }
+        }
+        return premier;
+    }
+
+    // Donne la main au joueur
+    public void IndicateWhoIsFirst(GameObject player, bool silencieux) {
+        UIManager.uim.currentPlayer = player;
+        PlayerClass pc = player.GetComponent<PlayerClass>();
+
+        if (!silencieux) {
+            UIManager.uim.yourTurn_feedback.SetActive(!pc.isIA);
+            UIManager.uim.yourTurn_feedback.transform.FindChild("Image/Text").GetComponent<UnityEngine.UI.Text>().text = "" + pc.personnage.nom;
+        }
+
+        CameraNewControlsScript.ccs.CenterCameraOnPlayer(player);
+        UIManager.uim.RefreshPlayersInfos();
+    }
+    #endregion
+
+    #region Déplacement
+    // Déplace le joueur courant sur la station si les règles le permettent
+    public bool DeplacerJoueurSurStation(GameObject station) {
+        GameObject player = UIManager.uim.currentPlayer;
+        PlayerClass pc = player.GetComponent<PlayerClass>();
+        StationClass cible = station.GetComponent<StationClass>();
+        StationClass depart = pc.stationActuelle.GetComponent<StationClass>();
+
+        if (!StationAccessible(pc, depart, cible)) {
+            return false;
+        }
+
+        UIManager.uim.LeaveMedaillonOnMap(depart, idJourney, player);
+        depart.occupants.Remove(player);
+
+        cible.occupants.Add(player);
+        pc.ordre = cible.occupants.Count;
+        pc.stationActuelle = station;
+        pc.idStationOccupied = cible.id;
+        pc.isLastArrived = cible.type == StationClass.Stations.Relais && cible.occupants.Count == cible.emplacements;
+        UIManager.uim.MoveMedaillonOnMap(cible, idJourney, player);
+
+        // Tous les voyageurs sont au relais : fin de la partie ou nouvelle journée
+        if (pc.isLastArrived) {
+            if (station == endRelais) {
+                GameManager.gm.isGameOver = true;
+            } else {
+                idJourney++;
+                CameraNewControlsScript.ccs.isOnCinematic = true;
+                CameraNewControlsScript.ccs.isBetweenJourney = true;
+            }
+        }
+
+        pc.isMoving = true;
+        StartCoroutine(MarcherVersStation(player, PositionSurStation(station, pc.ordre)));
+
+        if (!pc.isIA && !pc.isNeutre) {
+            cible.ExecuterActionStation(player);
+        }
+        return true;
+    }
+
+    private bool StationAccessible(PlayerClass pc, StationClass depart, StationClass cible) {
+        if (cible.id <= depart.id || cible.occupants.Count >= cible.emplacements || cible.id > ProchainRelais(depart.id)) {
+            return false;
+        }
+        if (pc.isNeutre) {
+            return true;
+        }
+        if ((cible.type == StationClass.Stations.Echoppe || cible.type == StationClass.Stations.Temple) && pc.piece == 0) {
+            return false;
+        }
+        if (cible.type == StationClass.Stations.Panorama
+            && ((cible.nom == "Panorama Riziere" && pc.niveauPanoramaRiziere == 3)
+                || (cible.nom == "Panorama Montagne" && pc.niveauPanoramaMontagne == 4)
+                || (cible.nom == "Panorama Mer" && pc.niveauPanoramaMer == 5))) {
+            return false;
+        }
+        return true;
+    }
+
+    // Id du prochain relais après la station
+    private int ProchainRelais(int id) {
+        int prochain = int.MaxValue;
+        foreach (GameObject station in PlateauManager.pm.stations) {
+            StationClass sc = station.GetComponent<StationClass>();
+            if (sc.type == StationClass.Stations.Relais && sc.id > id && sc.id < prochain) {
+                prochain = sc.id;
+            }
+        }
+        return prochain;
+    }
+
+    // Place du voyageur sur la station selon son ordre d'arrivée
+    private Vector3 PositionSurStation(GameObject station, int ordre) {
+        return station.transform.position + new Vector3(0f, 0f, -0.5f * (ordre - 1));
+    }
+
+    // Le voyageur marche jusqu'à la station, puis l'IA joue l'effet et passe la main
+    private IEnumerator MarcherVersStation(GameObject player, Vector3 destination) {
+        PlayerClass pc = player.GetComponent<PlayerClass>();
+        NavMeshAgent agent = player.GetComponent<NavMeshAgent>();
+        if (agent && agent.enabled) {
+            agent.SetDestination(destination);
+            while (Vector3.Distance(player.transform.position, destination) > 0.1f) {
+                yield return null;
+            }
+        }
+        player.transform.position = destination;
+        pc.isMoving = false;
+
+        if (pc.isIA) {
+            IAScript ia = player.GetComponent<IAScript>();
+            ia.LancerEffetStationUneFoisArriver();
+            if (GameManager.gm.isGameOver || !CameraNewControlsScript.ccs.isOnCinematic) {
+                ia.FinDuTourIA();
+            }
+        } else if (pc.isNeutre) {
+            UIManager.uim.CloseActionPanel();
+        }
+    }
+    #endregion
+
+    #region Pièces, temple et souvenirs
+    public void AddCoins(PlayerClass player, int howmany) {
+        throw new System.NotImplementedException("issue 7");
+    }
+
+    public void AddCoinsToTemple(PlayerClass player, int howmany) {
+        throw new System.NotImplementedException("issue 5");
+    }
+
+    // Le n-ième ensemble de souvenirs de familles différentes du joueur
+    public List<CardClass> FindASouvenirSet(PlayerClass player, int index) {
+        throw new System.NotImplementedException("issue 5");
+    }
+    #endregion
+
+    #region Fin de partie et classements
+    public void ResultatTemple() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public void DistributionDesAccomplissements() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public void ClassementFinal() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public void RefreshHowManyCardTypeForPlayers() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementPointsDeVictoire() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementTemple() {
+        throw new System.NotImplementedException("issue 5");
+    }
+
+    public List<GameObject> ClassementRiziere() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementMontagne() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementMer() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementRencontre() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementShop() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementSourceChaude() {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    public List<GameObject> ClassementRelais() {
+        throw new System.NotImplementedException("issue 9");
+    }
+    #endregion
+
+    #region Réseau
+    [PunRPC]
+    public void DeplacerJoueurSurStation_Online(int stationId) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void PopFeedbackPoint(int playerId) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void PopFeedbackCoin(int playerId) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void EffetRencontre_Online(int playerId, int cardId, string rencontreNom) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void ForcedSetPlayerCoins(int playerId, int coins) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void ChangePlayerWithIA(int playerId) {
+        throw new System.NotImplementedException("issue 11");
+    }
+
+    [PunRPC]
+    public void ShowTurnToFirstPlayer(int playerId) {
+        throw new System.NotImplementedException("issue 11");
+    }
+    #endregion
+}

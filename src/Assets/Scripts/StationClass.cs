@@ -1,0 +1,118 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class StationClass : MonoBehaviour {
+
+    public enum Stations {
+        Echoppe,
+        Ferme,
+        Panorama,
+        SourceChaude,
+        Temple,
+        Rencontre,
+        Relais
+    };
+
+    #region Données de la station
+    public int id;
+    public string nom;                      // "Echoppe", "Panorama Mer", "Source Chaude", ...
+    public Stations type;
+    public int emplacements = 1;
+    public bool doubleemplacement;
+    public List<GameObject> occupants = new List<GameObject>();
+    public bool isSelected;
+    public GameObject helpbox;
+    public Sprite iconMap;
+    public GameObject touchParticlesEffect;
+    #endregion
+
+    #region Couleurs du bâtiment
+    public bool needToPaint;                // Le bâtiment prend ses couleurs (journée en cours)
+    public bool needToSetColor;             // Le bâtiment redevient blanc (journée passée)
+    public bool isPopped;                   // Le bâtiment peut rebondir quand un voyageur s'arrête
+    public float fadeColorSpeed = 2f;
+    public float fadeWhiteSpeed = 2f;
+    #endregion
+
+    #region Effets
+    // Lance l'effet de la station pour le joueur qui vient de s'y arrêter
+    public List<CardClass> ExecuterActionStation(GameObject player) {
+        throw new System.NotImplementedException("issues 5, 6, 7, 8");
+    }
+
+    // Offrande de l'IA au temple
+    public void EffetTemple(GameObject player) {
+        throw new System.NotImplementedException("issue 5");
+    }
+    #endregion
+
+    #region Sons
+    // Ambiance sonore de la station
+    public void LaunchStartAudio() {
+        AudioSource source = GetComponent<AudioSource>();
+        if (source) {
+            source.Play();
+        }
+    }
+
+    public void StopAudioStation() {
+        AudioSource source = GetComponent<AudioSource>();
+        if (source) {
+            source.Stop();
+        }
+    }
+    #endregion
+
+    #region Couleurs
+    void Update() {
+        if (needToPaint && !needToSetColor) {
+            if (FadeBatiment(0, fadeColorSpeed)) {
+                needToPaint = false;
+                isPopped = true;
+            }
+        } else if (needToSetColor) {
+            FadeBatiment(1, fadeWhiteSpeed);
+        }
+    }
+
+    // Fait tendre l'alpha des vertices du bâtiment vers la valeur, renvoie vrai quand elle est atteinte
+    private bool FadeBatiment(float alpha, float speed) {
+        bool done = true;
+        foreach (MeshFilter meshFilter in transform.FindChild("Batiment").GetComponentsInChildren<MeshFilter>()) {
+            if (meshFilter.CompareTag("IgnoreAlphaModification") || !meshFilter.mesh) {
+                continue;
+            }
+            Color[] colors = meshFilter.mesh.colors;
+            for (int i = 0; i < colors.Length; i++) {
+                colors[i] = Color.Lerp(colors[i], new Color(colors[i].r, colors[i].g, colors[i].b, alpha), speed * Time.deltaTime);
+                if (Mathf.Abs(colors[i].a - alpha) > 0.01f) {
+                    done = false;
+                } else {
+                    colors[i] = new Color(colors[i].r, colors[i].g, colors[i].b, alpha);
+                }
+            }
+            meshFilter.mesh.colors = colors;
+        }
+        return done;
+    }
+
+    // Le bâtiment d'une journée passée redevient blanc
+    public void UnColorStation() {
+        needToPaint = false;
+        isPopped = false;
+        needToSetColor = true;
+    }
+
+    public IEnumerator ToSetColor(float time) {
+        yield return new WaitForSeconds(time);
+        needToSetColor = false;
+        needToPaint = false;
+    }
+
+    // Rebond du bâtiment quand un voyageur s'y arrête
+    public void LaunchAnimPopStation() {
+        transform.FindChild("Batiment").GetComponent<Animator>().SetTrigger("Pop");
+    }
+    #endregion
+}
