@@ -109,7 +109,19 @@ public static partial class Scenes
         Root("DatabaseServer", typeof(DatabaseServerAPI));
 
         BuildPlayers();
+        BuildShopAndTemple(uim);
+        BuildInnAndEncounter(uim);
+        BuildPanoramas(ccs);
+        BuildNotifications(uim);
+        BuildVisuals();
     }
+
+    // The places' own scenes and the board's visuals, each in its file
+    static partial void BuildShopAndTemple(UIManager uim);
+    static partial void BuildInnAndEncounter(UIManager uim);
+    static partial void BuildPanoramas(CameraNewControlsScript ccs);
+    static partial void BuildNotifications(UIManager uim);
+    static partial void BuildVisuals();
 
     #region Board
     static readonly List<GameObject> stations = new List<GameObject>();

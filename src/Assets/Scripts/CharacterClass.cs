@@ -26,6 +26,63 @@ public class CharacterClass : MonoBehaviour {
 
     // Lance le pouvoir du voyageur pour ce joueur
     public void PouvoirCallMethod(PlayerClass player) {
-        throw new System.NotImplementedException("issues 5, 6, 8, 9");
+        switch (nom) {
+            case CharacterName.Hiroshige:
+                PouvoirHiroshige(player);
+                break;
+            case CharacterName.Chuubei:
+                PouvoirChuubei(player);
+                break;
+            case CharacterName.Yoshiyasu:
+                PouvoirYoshiyasu(player);
+                break;
+            case CharacterName.Satsuki:
+                PouvoirSatsuki(player);
+                break;
+            case CharacterName.Mitsukuni:
+                PouvoirMitsukuni(player);
+                break;
+            case CharacterName.Hirotada:
+                PouvoirHirotada(player);
+                break;
+            case CharacterName.Umegae:
+                PouvoirUmegae(player);
+                break;
+        }
+    }
+
+    // Une partie de panorama à chacun des 3 relais du milieu
+    private void PouvoirHiroshige(PlayerClass player) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    // Une rencontre à chacun des 3 relais du milieu
+    private void PouvoirChuubei(PlayerClass player) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    // Pioche 2 rencontres, en garde 1
+    private void PouvoirYoshiyasu(PlayerClass player) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    // Un repas offert à chaque relais
+    private void PouvoirSatsuki(PlayerClass player) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    // 1 point de plus par carte accomplissement
+    private void PouvoirMitsukuni(PlayerClass player) {
+        throw new System.NotImplementedException("issue 9");
+    }
+
+    // 1 pièce de la réserve offerte au temple
+    private void PouvoirHirotada(PlayerClass player) {
+        throw new System.NotImplementedException("issue 5");
+    }
+
+    // 1 point et 1 pièce avant chaque rencontre
+    private void PouvoirUmegae(PlayerClass player) {
+        throw new System.NotImplementedException("issue 6");
     }
 }

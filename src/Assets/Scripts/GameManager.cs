@@ -96,12 +96,18 @@ public class GameManager : Photon.MonoBehaviour {
     #endregion
 
     #region Cartes
+    // Prend la carte du dessus de la pioche (null si elle est vide)
     public CardClass PiocherUneCarteAuDessus(List<CardClass> deck) {
-        throw new System.NotImplementedException("issue 5");
+        if (deck.Count == 0) {
+            return null;
+        }
+        CardClass card = deck[0];
+        deck.RemoveAt(0);
+        return card;
     }
 
     public void RemettreCarteEnDessousDeLaPioche(CardClass card, List<CardClass> deck) {
-        throw new System.NotImplementedException("issue 5");
+        deck.Add(card);
     }
 
     public CardClass PiocherUnRepas(List<CardClass> deck) {

@@ -250,7 +250,15 @@ public class PlayerManager : Photon.MonoBehaviour {
 
     #region Pièces, temple et souvenirs
     public void AddCoins(PlayerClass player, int howmany) {
-        throw new System.NotImplementedException("issue 7");
+        player.piece += howmany;
+        UIManager.uim.RefreshPlayersInfos();
+        UIManager.uim.StartCoroutine(UIManager.uim.ShowNotificationCoinPoint(howmany));
+    }
+
+    public void AddVictoryPoints(PlayerClass player, int howmany) {
+        player.pointDeVictoire += howmany;
+        UIManager.uim.RefreshPlayersInfos();
+        UIManager.uim.StartCoroutine(UIManager.uim.ShowNotificationVictoryPoint(howmany));
     }
 
     public void AddCoinsToTemple(PlayerClass player, int howmany) {
@@ -260,6 +268,13 @@ public class PlayerManager : Photon.MonoBehaviour {
     // Le n-ième ensemble de souvenirs de familles différentes du joueur
     public List<CardClass> FindASouvenirSet(PlayerClass player, int index) {
         throw new System.NotImplementedException("issue 5");
+    }
+    #endregion
+
+    #region Panoramas
+    // Le joueur prend la partie suivante du panorama : k points pour la partie k, et l'accomplissement s'il le finit le premier
+    public void PrendrePartiePanorama(PlayerClass player, CardClass.Panoramas panorama) {
+        throw new System.NotImplementedException("issue 7");
     }
     #endregion
 

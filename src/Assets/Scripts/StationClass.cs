@@ -38,7 +38,59 @@ public class StationClass : MonoBehaviour {
     #region Effets
     // Lance l'effet de la station pour le joueur qui vient de s'y arrêter
     public List<CardClass> ExecuterActionStation(GameObject player) {
-        throw new System.NotImplementedException("issues 5, 6, 7, 8");
+        PlayerClass pc = player.GetComponent<PlayerClass>();
+        switch (type) {
+            case Stations.Echoppe:
+                return ActionEchoppe(pc);
+            case Stations.Temple:
+                ActionTemple(pc);
+                break;
+            case Stations.Relais:
+                ActionRelais(pc);
+                break;
+            case Stations.Rencontre:
+                ActionRencontre(pc);
+                break;
+            case Stations.Panorama:
+                ActionPanorama(pc);
+                break;
+            case Stations.Ferme:
+                ActionFerme(pc);
+                break;
+            case Stations.SourceChaude:
+                ActionSourceChaude(pc);
+                break;
+        }
+        return null;
+    }
+
+    // Humain : les 3 souvenirs de l'échoppe ; IA : les souvenirs qu'elle achète
+    private List<CardClass> ActionEchoppe(PlayerClass pc) {
+        throw new System.NotImplementedException("issues 5, 8");
+    }
+
+    private void ActionTemple(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 5");
+    }
+
+    private void ActionRelais(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    private void ActionRencontre(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 6");
+    }
+
+    private void ActionPanorama(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 7");
+    }
+
+    private void ActionFerme(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 7");
+    }
+
+    private void ActionSourceChaude(PlayerClass pc) {
+        throw new System.NotImplementedException("issue 7");
     }
 
     // Offrande de l'IA au temple
