@@ -274,7 +274,46 @@ public class PlayerManager : Photon.MonoBehaviour {
     #region Panoramas
     // Le joueur prend la partie suivante du panorama : k points pour la partie k, et l'accomplissement s'il le finit le premier
     public void PrendrePartiePanorama(PlayerClass player, CardClass.Panoramas panorama) {
-        throw new System.NotImplementedException("issue 7");
+        int partie = 0;
+        int parties = 0;
+        CardClass.Accomplissements accomplissement = CardClass.Accomplissements.Aucun;
+        switch (panorama) {
+            case CardClass.Panoramas.Riziere:
+                partie = ++player.niveauPanoramaRiziere;
+                parties = 3;
+                accomplissement = CardClass.Accomplissements.PanoramaRiziere;
+                break;
+            case CardClass.Panoramas.Montagne:
+                partie = ++player.niveauPanoramaMontagne;
+                parties = 4;
+                accomplissement = CardClass.Accomplissements.PanoramaMontagne;
+                break;
+            case CardClass.Panoramas.Mer:
+                partie = ++player.niveauPanoramaMer;
+                parties = 5;
+                accomplissement = CardClass.Accomplissements.PanoramaMer;
+                break;
+        }
+
+        foreach (CardClass card in GameManager.gm.panoramas) {
+            if (card.panorama == panorama && card.pointDeVictoire == partie) {
+                player.collection.Add(card);
+                UIManager.uim.CreateCardNotification(player, card);
+            }
+        }
+        AddVictoryPoints(player, partie);
+
+        // Le premier à finir ce panorama prend sa carte accomplissement
+        if (partie == parties) {
+            foreach (CardClass card in GameManager.gm.accomplissements) {
+                if (card.accomplissement == accomplissement) {
+                    GameManager.gm.accomplissements.Remove(card);
+                    player.collection.Add(card);
+                    AddVictoryPoints(player, card.pointDeVictoire);
+                    break;
+                }
+            }
+        }
     }
     #endregion
 
