@@ -194,24 +194,31 @@ public static class Commandes
     #endregion
 
     #region Looking
-    // One object's state
+    // One object's state (looking adds nothing to it)
     static string Show(string path)
     {
         GameObject go = Find(path);
         StringBuilder sb = new StringBuilder();
-        sb.Append(PathOf(go.transform)).Append(go.activeInHierarchy ? " (active)" : " (inactive)");
-        if (go.GetComponent<Text>() is Text text && text) sb.Append(" text: \"" + text.text + "\"");
-        if (go.GetComponent<Image>() is Image image && image) sb.Append(" image: " + (image.sprite ? image.sprite.name : "none"));
-        if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr) sb.Append(" sprite: " + (sr.sprite ? sr.sprite.name : "none"));
-        if (go.GetComponent<Animator>() is Animator anim && anim) sb.Append(" animator: " + anim.Describe());
-        if (go.GetComponent<PlayerClass>() is PlayerClass pc && pc)
+        Vector3 p = go.transform.position;
+        sb.Append(PathOf(go.transform)).Append(go.activeInHierarchy ? " (active)" : " (inactive)")
+            .Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+        foreach (Component c in go.GetComponents<Component>())
         {
-            sb.Append(" traveller: " + (pc.personnage ? "" + pc.personnage.nom : "none") + ", coins " + pc.piece + ", points " + pc.pointDeVictoire
-                + ", place " + pc.idStationOccupied + ", cards " + pc.collection.Count + (pc.isIA ? ", AI" : "") + (pc.isNeutre ? ", neutral" : ""));
-        }
-        if (go.GetComponent<StationClass>() is StationClass sc && sc)
-        {
-            sb.Append(" place " + sc.id + ": " + sc.nom + ", " + sc.occupants.Count + "/" + sc.emplacements + " travellers" + (sc.isSelected ? ", selected" : ""));
+            switch (c)
+            {
+                case Text text: sb.Append(" text: \"" + text.text + "\""); break;
+                case Image image: sb.Append(" image: " + (image.sprite ? image.sprite.name : "none")); break;
+                case SpriteRenderer sr: sb.Append(" sprite: " + (sr.sprite ? sr.sprite.name : "none")); break;
+                case Animator anim: sb.Append(" animator: " + anim.Describe()); break;
+                case Camera cam: sb.Append(cam.enabled ? " camera on" : " camera off"); break;
+                case PlayerClass pc:
+                    sb.Append(" traveller: " + (pc.personnage ? "" + pc.personnage.nom : "none") + ", coins " + pc.piece + ", points " + pc.pointDeVictoire
+                        + ", place " + pc.idStationOccupied + ", cards " + pc.collection.Count + (pc.isIA ? ", AI" : "") + (pc.isNeutre ? ", neutral" : ""));
+                    break;
+                case StationClass sc:
+                    sb.Append(" place " + sc.id + ": " + sc.nom + ", " + sc.occupants.Count + "/" + sc.emplacements + " travellers" + (sc.isSelected ? ", selected" : ""));
+                    break;
+            }
         }
         return sb.ToString();
     }

@@ -62,7 +62,6 @@ public class GameManager : Photon.MonoBehaviour {
 
         MelangerLesPioches();
         PlayerManager.pmscript.CreerLesJoueurs(howManyHumans, howManyIA);
-        PlateauManager.pm.SetPlateau();
         UIManager.uim.SetMedaillonMap();
         UIManager.uim.SetOrderMedaillon();
 

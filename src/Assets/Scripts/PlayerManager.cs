@@ -26,6 +26,9 @@ public class PlayerManager : Photon.MonoBehaviour {
         howManyIAPlayers = howManyIA;
         int howManyTravellers = howManyPlayers == 2 ? 3 : howManyPlayers;
 
+        // Le plateau dépend du nombre de joueurs et du sens de la route
+        PlateauManager.pm.SetPlateau();
+
         GameObject startRelais = GameManager.gm.isAidoToTokyo ? PlateauManager.pm.startRelais_AidoTokyo : PlateauManager.pm.startRelais;
         endRelais = GameManager.gm.isAidoToTokyo ? PlateauManager.pm.endRelais_AidoTokyo : PlateauManager.pm.endRelais;
 
@@ -237,6 +240,12 @@ public class PlayerManager : Photon.MonoBehaviour {
         pc.isMoving = false;
 
         if (pc.isIA) {
+            // Aux relais du milieu, Hiroshige et Chuubei reçoivent leur carte
+            StationClass station = pc.stationActuelle.GetComponent<StationClass>();
+            if (station.type == StationClass.Stations.Relais && pc.stationActuelle != endRelais
+                && (pc.personnage.nom == CharacterClass.CharacterName.Hiroshige || pc.personnage.nom == CharacterClass.CharacterName.Chuubei)) {
+                pc.personnage.PouvoirCallMethod(pc);
+            }
             IAScript ia = player.GetComponent<IAScript>();
             ia.LancerEffetStationUneFoisArriver();
             if (GameManager.gm.isGameOver || !CameraNewControlsScript.ccs.isOnCinematic) {

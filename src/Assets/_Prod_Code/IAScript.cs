@@ -169,14 +169,14 @@ public class IAScript : MonoBehaviour {
 	public void SeDeplacer()
 	{
 
-		if (!GameManager.gm.isGameOver && !UIManager.uim.currentPlayer.GetComponent<PlayerClass>().isNeutre)
+		if (!GameManager.gm.isGameOver)
 		{	
 			//Centrer la caméra sur la station ou le joueur se trouve
 			CameraNewControlsScript.ccs.MoveCameraToStation(myPlayerClass.stationActuelle);
 			
 			GameObject stationDeChoix = null;
 			
-			stationDeChoix = ChoisirStation();
+			stationDeChoix = myPlayerClass.isNeutre ? ChoisirStationJoueurNeutre() : ChoisirStation();
 			
 			
 			if (stationDeChoix)
@@ -851,7 +851,7 @@ public class IAScript : MonoBehaviour {
 		GameManager.gm.selectedCards.Clear();
 		GameManager.gm.selectedCards.TrimExcess();
 			
-			if(getFirstPlayer.GetComponent<PlayerClass>().isIA){
+			if(getFirstPlayer.GetComponent<PlayerClass>().isIA || (getFirstPlayer.GetComponent<PlayerClass>().isNeutre && PlayerManager.pmscript.WhoIsFirstTwoPlayers().GetComponent<PlayerClass>().isIA)){
 				if(getFirstPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().type != StationClass.Stations.Relais){
 					getFirstPlayer.GetComponent<IAScript>().SeDeplacer();
 				} else
