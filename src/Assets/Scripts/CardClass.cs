@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class CardClass : MonoBehaviour {
 
@@ -66,9 +67,43 @@ public class CardClass : MonoBehaviour {
     public GameObject prefabRepasMenuRelais;
     #endregion
 
-    // Achat d'un souvenir à l'échoppe
+    // Achat d'un souvenir à l'échoppe (les prix de Sasayakko et ZenEmon sont réglés par l'appelant)
     public void AcheterSouvenir(PlayerClass player, CardClass card) {
-        throw new System.NotImplementedException("issue 5");
+        player.piece -= card.cout;
+
+        // La carte rejoint le premier ensemble sans sa famille : 1, 3, 5 ou 7 points selon sa place
+        int index = 1;
+        List<CardClass> ensemble = PlayerManager.pmscript.FindASouvenirSet(player, index);
+        while (ensemble.Exists(c => c.echoppeFamille == card.echoppeFamille)) {
+            index++;
+            ensemble = PlayerManager.pmscript.FindASouvenirSet(player, index);
+        }
+        int points = 2 * ensemble.Count + 1;
+
+        player.collection.Add(card);
+        player.howmanySouvenirs++;
+        IAScript ia = player.GetComponent<IAScript>();
+        switch (card.echoppeFamille) {
+            case Familles.Accessoire:
+                player.ind_accessoire++;
+                if (ia) ia.indiceCollectionAccessoire++;
+                break;
+            case Familles.Vetement:
+                player.ind_vetement++;
+                if (ia) ia.indiceCollectionVetement++;
+                break;
+            case Familles.Culture:
+                player.ind_culture++;
+                if (ia) ia.indiceCollectionCulture++;
+                break;
+            case Familles.Nourriture:
+                player.ind_nourriture++;
+                if (ia) ia.indiceCollectionNourriture++;
+                break;
+        }
+
+        PlayerManager.pmscript.AddVictoryPoints(player, points);
+        UIManager.uim.CreateCardNotification(player, card);
     }
 
     // Effet d'une carte rencontre

@@ -78,7 +78,9 @@ public class CharacterClass : MonoBehaviour {
 
     // 1 pièce de la réserve offerte au temple
     private void PouvoirHirotada(PlayerClass player) {
-        throw new System.NotImplementedException("issue 5");
+        player.offrandeTemple++;
+        PlayerManager.pmscript.AddVictoryPoints(player, 1);
+        UIManager.uim.CreateTempleNotification(player, 1);
     }
 
     // 1 point et 1 pièce avant chaque rencontre

@@ -261,13 +261,35 @@ public class PlayerManager : Photon.MonoBehaviour {
         UIManager.uim.StartCoroutine(UIManager.uim.ShowNotificationVictoryPoint(howmany));
     }
 
+    // Offrande au temple : 1 point par pièce donnée
     public void AddCoinsToTemple(PlayerClass player, int howmany) {
-        throw new System.NotImplementedException("issue 5");
+        player.piece -= howmany;
+        player.offrandeTemple += howmany;
+        AddVictoryPoints(player, howmany);
+        UIManager.uim.CreateTempleNotification(player, howmany);
     }
 
-    // Le n-ième ensemble de souvenirs de familles différentes du joueur
+    // Le n-ième ensemble (à partir de 1) de souvenirs de familles différentes du joueur, dans l'ordre des achats (vide au-delà du dernier)
     public List<CardClass> FindASouvenirSet(PlayerClass player, int index) {
-        throw new System.NotImplementedException("issue 5");
+        List<List<CardClass>> ensembles = new List<List<CardClass>>();
+        foreach (CardClass card in player.collection) {
+            if (card.categorie != CardClass.Categories.Souvenir) {
+                continue;
+            }
+            List<CardClass> ensemble = null;
+            foreach (List<CardClass> e in ensembles) {
+                if (!e.Exists(c => c.echoppeFamille == card.echoppeFamille)) {
+                    ensemble = e;
+                    break;
+                }
+            }
+            if (ensemble == null) {
+                ensemble = new List<CardClass>();
+                ensembles.Add(ensemble);
+            }
+            ensemble.Add(card);
+        }
+        return index <= ensembles.Count ? ensembles[index - 1] : new List<CardClass>();
     }
     #endregion
 
@@ -338,8 +360,21 @@ public class PlayerManager : Photon.MonoBehaviour {
         throw new System.NotImplementedException("issue 9");
     }
 
+    // Les joueurs (sans le voyageur neutre) du plus grand donateur au plus petit
     public List<GameObject> ClassementTemple() {
-        throw new System.NotImplementedException("issue 5");
+        List<GameObject> classement = new List<GameObject>();
+        foreach (GameObject player in players) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.isNeutre) {
+                continue;
+            }
+            int rang = 0;
+            while (rang < classement.Count && classement[rang].GetComponent<PlayerClass>().offrandeTemple >= pc.offrandeTemple) {
+                rang++;
+            }
+            classement.Insert(rang, player);
+        }
+        return classement;
     }
 
     public List<GameObject> ClassementRiziere() {

@@ -66,11 +66,35 @@ public class StationClass : MonoBehaviour {
 
     // Humain : les 3 souvenirs de l'échoppe ; IA : les souvenirs qu'elle achète
     private List<CardClass> ActionEchoppe(PlayerClass pc) {
-        throw new System.NotImplementedException("issues 5, 8");
+        for (int i = 0; i < 3; i++) {
+            GameManager.gm.selectedCards.Add(GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.souvenirs));
+        }
+        if (!pc.isIA) {
+            CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchEchoppeTransition(GameManager.gm.selectedCards));
+            return GameManager.gm.selectedCards;
+        }
+
+        // L'IA achète le pack choisi (IAScript) ; si elle n'achète rien, les souvenirs retournent sous la pioche
+        List<CardClass> pack = pc.GetComponent<IAScript>().ChoisirLesObjetsEchoppe(GameManager.gm.selectedCards);
+        if (pack == null || pack.Count == 0) {
+            foreach (CardClass card in GameManager.gm.selectedCards) {
+                GameManager.gm.RemettreCarteEnDessousDeLaPioche(card, GameManager.gm.souvenirs);
+            }
+            GameManager.gm.selectedCards.Clear();
+        }
+        return pack;
     }
 
+    // Humain : la scène du temple (Hirotada offre d'abord sa pièce de la réserve) ; IA : son offrande
     private void ActionTemple(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 5");
+        if (pc.isIA) {
+            EffetTemple(pc.gameObject);
+            return;
+        }
+        if (pc.personnage.nom == CharacterClass.CharacterName.Hirotada) {
+            pc.personnage.PouvoirCallMethod(pc);
+        }
+        CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchTempleTransition());
     }
 
     private void ActionRelais(PlayerClass pc) {
@@ -95,7 +119,11 @@ public class StationClass : MonoBehaviour {
 
     // Offrande de l'IA au temple
     public void EffetTemple(GameObject player) {
-        throw new System.NotImplementedException("issue 5");
+        PlayerClass pc = player.GetComponent<PlayerClass>();
+        PlayerManager.pmscript.AddCoinsToTemple(pc, Mathf.Min(pc.currentOffrandeTemple, pc.piece));
+        if (pc.personnage.nom == CharacterClass.CharacterName.Hirotada) {
+            pc.personnage.PouvoirCallMethod(pc);
+        }
     }
     #endregion
 
