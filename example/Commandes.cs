@@ -24,7 +24,7 @@ public static class Commandes
         switch (words[0])
         {
             case "tap": return Tap(rest);
-            case "drag": return Drag(Number(words[1]), Number(words[2]));
+            case "drag": return Drag(Number(words[1]), Number(words[2]), words.Length > 3 ? Find(string.Join(" ", words.Skip(3))) : null);
             case "pinch": return Pinch(Number(words[1]));
             case "click": return Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
             case "set": return Set(words[1], string.Join(" ", words.Skip(2)));
@@ -59,12 +59,12 @@ public static class Commandes
         return "";
     }
 
-    // A swipe across the screen, over a few frames
-    static string Drag(float dx, float dy)
+    // A swipe across the screen, over a few frames, maybe starting on an object
+    static string Drag(float dx, float dy, GameObject picked)
     {
         Vector2 start = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
         const int frames = 10;
-        Gesture gesture = new Gesture { touchCount = 1, startPosition = start, position = start, swipe = Direction(dx, dy) };
+        Gesture gesture = new Gesture { touchCount = 1, startPosition = start, position = start, swipe = Direction(dx, dy), pickedObject = picked };
         EasyTouch.touchCount = 1;
         EasyTouch.RaiseDragStart(gesture);
         for (int i = 1; i <= frames; i++)
