@@ -81,16 +81,41 @@ public class StationClass : MonoBehaviour {
         throw new System.NotImplementedException("issue 6");
     }
 
+    // La partie suivante du panorama ("Panorama Riziere" -> Riziere) ; l'humain la voit se peindre
     private void ActionPanorama(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 7");
+        string nomPanorama = nom.Replace("Panorama ", "");
+        CardClass.Panoramas panorama = (CardClass.Panoramas)System.Enum.Parse(typeof(CardClass.Panoramas), nomPanorama);
+        PlayerManager.pmscript.PrendrePartiePanorama(pc, panorama);
+
+        if (!pc.isIA) {
+            int partie = pc.niveauPanoramaMer;
+            if (panorama == CardClass.Panoramas.Riziere) {
+                partie = pc.niveauPanoramaRiziere;
+            } else if (panorama == CardClass.Panoramas.Montagne) {
+                partie = pc.niveauPanoramaMontagne;
+            }
+            CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchCameraPanoramaTransition(nomPanorama, partie));
+        }
     }
 
+    // 3 pièces (le zoom et la fin du tour : ZoomCameraToBatimentCoroutine)
     private void ActionFerme(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 7");
+        PlayerManager.pmscript.AddCoins(pc, 3);
+        UIManager.uim.CreateCoinNotification(pc, 3);
     }
 
+    // Une carte source chaude de 2 ou 3 points (1 de plus pour Mitsukuni), remise sous la pioche
     private void ActionSourceChaude(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 7");
+        CardClass card = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.sourcesChaudes);
+        int points = card.pointDeVictoire;
+        if (pc.personnage.nom == CharacterClass.CharacterName.Mitsukuni) {
+            points++;
+        }
+        pc.howmanySourcesChaudes++;
+        pc.collection.Add(card);
+        PlayerManager.pmscript.AddVictoryPoints(pc, points);
+        UIManager.uim.CreateCardNotification(pc, card);
+        GameManager.gm.RemettreCarteEnDessousDeLaPioche(card, GameManager.gm.sourcesChaudes);
     }
 
     // Offrande de l'IA au temple
