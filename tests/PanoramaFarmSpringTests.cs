@@ -1,0 +1,140 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PanoramaFarmSpringTests
+{
+    const string Score = "ScenePanoramas/CanvasPanoramas/Recompense_Panel/Image/Image/ScorePanorama_Text";
+    const string Quitter = "CanvasPanoramas/ButtonLeaveStation_Panel/Panel/Button";
+
+    // The human whose turn it is (when the neutral traveller plays, it steps to the first shop)
+    static PlayerClass Humain()
+    {
+        if (Partie.Courant.isNeutre)
+        {
+            Taper(1);
+            Partie.Jouer("wait 1");
+        }
+        return Partie.Courant;
+    }
+
+    // A first tap selects the place, a second goes there
+    static void Taper(int station)
+    {
+        string tap = "tap Stations/Journee1_TokyoAido/Station_" + station;
+        Partie.Jouer(tap, tap);
+    }
+
+    static string Texte(string path)
+    {
+        return GameObject.Find(path).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void UnPanoramaMontreLaPartiePriseEtLaCompte()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 1);
+
+        PlayerClass premier = Humain();
+        Taper(2);
+        Partie.Jouer("wait 3");
+        Assert.Equal("1/3", Texte(Score));
+        Assert.Equal(1, premier.pointDeVictoire);
+        Assert.Contains(premier.collection, c => c.categorie == CardClass.Categories.Panorama && c.panorama == CardClass.Panoramas.Riziere && c.pointDeVictoire == 1);
+
+        // Quitter le panorama passe la main
+        Partie.Jouer("click " + Quitter + " CameraNewControlsScript.HidePanorama " + Quitter, "wait 4");
+        Assert.False(GameObject.Find("ScenePanoramas").activeSelf);
+        Assert.NotSame(premier, Partie.Courant);
+
+        // Une deuxième visite (nouvelle partie, la première partie déjà prise) : la partie suivante
+        Partie.JusquAuPlateau(2, 0, seed: 1);
+        PlayerClass second = Humain();
+        second.niveauPanoramaRiziere = 1;
+        Taper(2);
+        Partie.Jouer("wait 3");
+        Assert.Equal("2/3", Texte(Score));
+        Assert.Equal(2, second.pointDeVictoire);
+        Assert.Equal(2, second.niveauPanoramaRiziere);
+    }
+
+    [Fact]
+    public void UneFermeDonneTroisPiecesPuisPasseLaMain()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 2);
+        PlayerClass pc = Humain();
+        int pieces = pc.piece;
+
+        Taper(5);
+        Assert.Equal(pieces + 3, pc.piece);
+
+        Partie.Jouer("wait 4");
+        Assert.NotSame(pc, Partie.Courant);
+    }
+
+    [Fact]
+    public void UneSourceChaudeDonneSesPointsEtUnDePlusAMitsukuni()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 3);
+        CardClass dessus = GameManager.gm.sourcesChaudes[0];
+
+        PlayerClass pc = Humain();
+        Taper(7);
+        Assert.InRange(pc.pointDeVictoire, 2, 3);
+        Assert.Equal(dessus.pointDeVictoire, pc.pointDeVictoire);
+        Assert.Equal(1, pc.howmanySourcesChaudes);
+        Assert.Contains(dessus, pc.collection);
+        Assert.Same(dessus, GameManager.gm.sourcesChaudes[GameManager.gm.sourcesChaudes.Count - 1]);
+        Assert.Equal(12, GameManager.gm.sourcesChaudes.Count);
+
+        Partie.Jouer("wait 4");
+        PlayerClass mitsukuni = Humain();
+        mitsukuni.personnage = PlayerManager.pmscript.FindCharacter(CharacterClass.CharacterName.Mitsukuni);
+        dessus = GameManager.gm.sourcesChaudes[0];
+        Taper(13);
+        Assert.Equal(dessus.pointDeVictoire + 1, mitsukuni.pointDeVictoire);
+    }
+
+    [Fact]
+    public void UnPanoramaCompletNePeutEtreChoisi()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 1);
+        PlayerClass pc = Humain();
+        pc.niveauPanoramaRiziere = 3;
+        pc.niveauPanoramaMontagne = 4;
+        pc.niveauPanoramaMer = 5;
+
+        Taper(2);
+        Assert.Equal(0, pc.idStationOccupied);
+        Assert.False(PlayerManager.pmscript.DeplacerJoueurSurStation(Partie.Station(6)));
+        Assert.False(PlayerManager.pmscript.DeplacerJoueurSurStation(Partie.Station(9)));
+
+        pc.niveauPanoramaMer = 4;
+        Taper(9);
+        Partie.Jouer("wait 3");
+        Assert.Equal(9, pc.idStationOccupied);
+        Assert.Equal("5/5", Texte(Score));
+    }
+
+    [Fact]
+    public void SeulLePremierAFinirUnPanoramaPrendSonAccomplissement()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 1);
+        PlayerClass premier = Humain();
+        premier.niveauPanoramaMontagne = 3;
+        Taper(6);
+        Partie.Jouer("wait 3");
+        Assert.Equal("4/4", Texte(Score));
+        Assert.Equal(4 + 3, premier.pointDeVictoire);
+        Assert.Contains(premier.collection, c => c.accomplissement == CardClass.Accomplissements.PanoramaMontagne);
+        Assert.DoesNotContain(GameManager.gm.accomplissements, c => c.accomplissement == CardClass.Accomplissements.PanoramaMontagne);
+
+        // Le second à le finir (ici une IA : l'effet seul) n'a que la partie
+        PlayerClass second = Partie.Joueur(premier.id == 1 ? 2 : 1);
+        second.isIA = true;
+        second.niveauPanoramaMontagne = 3;
+        Partie.Station(6).GetComponent<StationClass>().ExecuterActionStation(second.gameObject);
+        Assert.Equal(4, second.pointDeVictoire);
+        Assert.DoesNotContain(second.collection, c => c.accomplissement == CardClass.Accomplissements.PanoramaMontagne);
+    }
+}
