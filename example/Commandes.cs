@@ -155,25 +155,27 @@ public static class Commandes
     static string Set(string path, string value)
     {
         GameObject go = Find(path);
-        if (go.GetComponent<Slider>() is Slider slider && slider)
+        foreach (Component c in go.GetComponents<Component>())
         {
-            slider.value = Number(value);
-            slider.onValueChanged.Invoke(slider.value);
-        }
-        else if (go.GetComponent<Toggle>() is Toggle toggle && toggle)
-        {
-            toggle.isOn = value == "true" || value == "1" || value == "on";
-            toggle.onValueChanged.Invoke(toggle.isOn);
-        }
-        else if (go.GetComponent<Dropdown>() is Dropdown dropdown && dropdown)
-        {
-            dropdown.value = int.Parse(value);
-            dropdown.onValueChanged.Invoke(dropdown.value);
-        }
-        else
-        {
-            go.GetComponent<InputField>().text = value;
-            go.transform.FindChild("Text").GetComponent<Text>().text = value;
+            switch (c)
+            {
+                case Slider slider:
+                    slider.value = Number(value);
+                    slider.onValueChanged.Invoke(slider.value);
+                    break;
+                case Toggle toggle:
+                    toggle.isOn = value == "true" || value == "1" || value == "on";
+                    toggle.onValueChanged.Invoke(toggle.isOn);
+                    break;
+                case Dropdown dropdown:
+                    dropdown.value = int.Parse(value);
+                    dropdown.onValueChanged.Invoke(dropdown.value);
+                    break;
+                case InputField field:
+                    field.text = value;
+                    go.transform.FindChild("Text").GetComponent<Text>().text = value;
+                    break;
+            }
         }
         Engine.Step();
         return "";

@@ -25,10 +25,11 @@ public static class Partie
     }
 
     // From the start panel to the board: Saru's introduction, each human takes the traveller on the left
-    public static void JusquAuPlateau(int humains, int ia, int seed = 1)
+    public static void JusquAuPlateau(int humains, int ia, int seed = 1, string reglage = "wait 0")
     {
         Demarrer(seed);
-        Jouer("set " + Solo + "Joueur_Slider " + humains,
+        Jouer(reglage,
+            "set " + Solo + "Joueur_Slider " + humains,
             "set " + Solo + "JoueurIA_Slider " + ia,
             "click " + Solo + "Start_Button GameManager.LaunchGame",
             "click DialogueBulle/Next_Button DialogueManager.LaunchNextText",
