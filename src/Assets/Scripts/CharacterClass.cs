@@ -71,9 +71,14 @@ public class CharacterClass : MonoBehaviour {
         throw new System.NotImplementedException("issue 6");
     }
 
-    // 1 point de plus par carte accomplissement
+    // 1 point de plus par carte accomplissement (chaque carte n'est comptée qu'une fois)
     private void PouvoirMitsukuni(PlayerClass player) {
-        throw new System.NotImplementedException("issue 9");
+        int accomplissements = PlayerManager.pmscript.HowManyAccomplissements(player);
+        int nouveaux = accomplissements - player.accomplissementsComptes;
+        player.accomplissementsComptes = accomplissements;
+        if (nouveaux > 0) {
+            PlayerManager.pmscript.AddBonusPoints(player, nouveaux);
+        }
     }
 
     // 1 pièce de la réserve offerte au temple

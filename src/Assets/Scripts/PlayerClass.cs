@@ -28,6 +28,8 @@ public class PlayerClass : MonoBehaviour {
     public int offrandeTemple;
     public int currentOffrandeTemple;       // Offrande choisie par l'IA au temple
     public List<CardClass> collection = new List<CardClass>();
+    public int bonusFinDePartie;            // Points du temple et des accomplissements en fin de partie
+    public int accomplissementsComptes;     // Cartes accomplissement déjà comptées par le pouvoir de Mitsukuni
     #endregion
 
     #region Compteurs

@@ -318,56 +318,187 @@ public class PlayerManager : Photon.MonoBehaviour {
     #endregion
 
     #region Fin de partie et classements
+    // Bonus de fin de partie : des points gagnés, comptés à part pour le classement final
+    public void AddBonusPoints(PlayerClass player, int howmany) {
+        player.bonusFinDePartie += howmany;
+        AddVictoryPoints(player, howmany);
+    }
+
+    // Offrandes au temple : 10, 7 et 4 points aux trois plus grands donateurs, 2 aux autres donateurs
+    // (à égalité, la même place ; le donateur suivant prend la place suivante)
     public void ResultatTemple() {
-        throw new System.NotImplementedException("issue 9");
+        int[] bonus = { 10, 7, 4 };
+        int place = -1;
+        int offrandePrecedente = -1;
+        foreach (GameObject player in ClassementTemple()) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.offrandeTemple <= 0) {
+                break;
+            }
+            if (pc.offrandeTemple != offrandePrecedente) {
+                place++;
+                offrandePrecedente = pc.offrandeTemple;
+            }
+            AddBonusPoints(pc, place < bonus.Length ? bonus[place] : 2);
+        }
     }
 
+    // Les accomplissements de fin de partie : 3 points à chacun des premiers (ex aequo compris), puis Mitsukuni
     public void DistributionDesAccomplissements() {
-        throw new System.NotImplementedException("issue 9");
+        RefreshHowManyCardTypeForPlayers();
+        DonnerAccomplissement(CardClass.Accomplissements.Gourmet, ClassementRelais(), delegate (PlayerClass pc) { return pc.howmanyCoinRepas; });
+        DonnerAccomplissement(CardClass.Accomplissements.Chatterbox, ClassementRencontre(), delegate (PlayerClass pc) { return pc.howmanyRencontres; });
+        DonnerAccomplissement(CardClass.Accomplissements.Collector, ClassementShop(), delegate (PlayerClass pc) { return pc.howmanySouvenirs; });
+        DonnerAccomplissement(CardClass.Accomplissements.Bather, ClassementSourceChaude(), delegate (PlayerClass pc) { return pc.howmanySourcesChaudes; });
+
+        foreach (GameObject player in players) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.personnage.nom == CharacterClass.CharacterName.Mitsukuni) {
+                pc.personnage.PouvoirCallMethod(pc);
+            }
+        }
     }
 
+    // La carte accomplissement rejoint la collection de chaque premier du classement ; personne ne la prend avec 0
+    private void DonnerAccomplissement(CardClass.Accomplissements accomplissement, List<GameObject> classement, System.Func<PlayerClass, int> compteur) {
+        CardClass carte = null;
+        foreach (CardClass card in GameManager.gm.accomplissements) {
+            if (card.accomplissement == accomplissement) {
+                carte = card;
+            }
+        }
+        if (!carte || classement.Count == 0) {
+            return;
+        }
+        int meilleur = compteur(classement[0].GetComponent<PlayerClass>());
+        if (meilleur <= 0) {
+            return;
+        }
+        GameManager.gm.accomplissements.Remove(carte);
+        foreach (GameObject player in classement) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (compteur(pc) == meilleur) {
+                pc.collection.Add(carte);
+                AddBonusPoints(pc, carte.pointDeVictoire);
+            }
+        }
+    }
+
+    public int HowManyAccomplissements(PlayerClass player) {
+        int howmany = 0;
+        foreach (CardClass card in player.collection) {
+            if (card.categorie == CardClass.Categories.Accomplissement) {
+                howmany++;
+            }
+        }
+        return howmany;
+    }
+
+    // Classement final (sans le voyageur neutre) : les points, puis les accomplissements ; montré dans classement_Panel
     public void ClassementFinal() {
-        throw new System.NotImplementedException("issue 9");
+        resultats.Clear();
+        resultats.AddRange(ClassementPointsDeVictoire());
+
+        Transform fond = UIManager.uim.classement_Panel.transform.FindChild("Background_Image");
+        int rang = 0;
+        for (int i = 0; i < 5; i++) {
+            Transform ligne = fond.FindChild("Player" + (i + 1) + "_Panel");
+            ligne.gameObject.SetActive(i < resultats.Count);
+            if (i >= resultats.Count) {
+                continue;
+            }
+            PlayerClass pc = resultats[i].GetComponent<PlayerClass>();
+            if (i == 0 || ValeurClassementFinal(pc) != ValeurClassementFinal(resultats[i - 1].GetComponent<PlayerClass>())) {
+                rang = i + 1;
+            }
+            ligne.FindChild("Rang/Text").GetComponent<UnityEngine.UI.Text>().text = "" + rang;
+            ligne.FindChild("Medaillon").GetComponent<UnityEngine.UI.Image>().sprite = pc.personnage.portrait;
+            ligne.FindChild("Couleur").GetComponent<UnityEngine.UI.Image>().color = pc.couleur;
+            ligne.FindChild("Nom_Text").GetComponent<UnityEngine.UI.Text>().text = "" + pc.personnage.nom;
+            ligne.FindChild("Points/Text").GetComponent<UnityEngine.UI.Text>().text = "" + pc.pointDeVictoire;
+            ligne.FindChild("Bonus/Text").GetComponent<UnityEngine.UI.Text>().text = "+" + pc.bonusFinDePartie;
+            ligne.FindChild("Accomplissements/Text").GetComponent<UnityEngine.UI.Text>().text = "" + HowManyAccomplissements(pc);
+            ligne.GetComponent<PortraitClassementScript>().id = pc.id;
+        }
+
+        UIManager.uim.classement_Panel.SetActive(true);
     }
 
+    // Les points d'abord, les accomplissements départagent (7 cartes au plus)
+    private int ValeurClassementFinal(PlayerClass pc) {
+        return pc.pointDeVictoire * 10 + HowManyAccomplissements(pc);
+    }
+
+    // Compte, dans la collection de chaque joueur, les souvenirs, les rencontres et les sources chaudes
     public void RefreshHowManyCardTypeForPlayers() {
-        throw new System.NotImplementedException("issue 9");
+        foreach (GameObject player in players) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            pc.howmanySouvenirs = 0;
+            pc.howmanyRencontres = 0;
+            pc.howmanySourcesChaudes = 0;
+            foreach (CardClass card in pc.collection) {
+                if (card.categorie == CardClass.Categories.Souvenir) {
+                    pc.howmanySouvenirs++;
+                } else if (card.categorie == CardClass.Categories.Rencontre) {
+                    pc.howmanyRencontres++;
+                } else if (card.categorie == CardClass.Categories.SourceChaude) {
+                    pc.howmanySourcesChaudes++;
+                }
+            }
+        }
+    }
+
+    // Les joueurs sans le voyageur neutre, du plus grand compteur au plus petit (à égalité, l'ordre des joueurs)
+    private List<GameObject> Classer(System.Func<PlayerClass, int> compteur) {
+        List<GameObject> classement = new List<GameObject>();
+        foreach (GameObject player in players) {
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.isNeutre) {
+                continue;
+            }
+            int index = 0;
+            while (index < classement.Count && compteur(classement[index].GetComponent<PlayerClass>()) >= compteur(pc)) {
+                index++;
+            }
+            classement.Insert(index, player);
+        }
+        return classement;
     }
 
     public List<GameObject> ClassementPointsDeVictoire() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(ValeurClassementFinal);
     }
 
     public List<GameObject> ClassementTemple() {
-        throw new System.NotImplementedException("issue 5");
+        return Classer(delegate (PlayerClass pc) { return pc.offrandeTemple; });
     }
 
     public List<GameObject> ClassementRiziere() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.niveauPanoramaRiziere; });
     }
 
     public List<GameObject> ClassementMontagne() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.niveauPanoramaMontagne; });
     }
 
     public List<GameObject> ClassementMer() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.niveauPanoramaMer; });
     }
 
     public List<GameObject> ClassementRencontre() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.howmanyRencontres; });
     }
 
     public List<GameObject> ClassementShop() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.howmanySouvenirs; });
     }
 
     public List<GameObject> ClassementSourceChaude() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.howmanySourcesChaudes; });
     }
 
     public List<GameObject> ClassementRelais() {
-        throw new System.NotImplementedException("issue 9");
+        return Classer(delegate (PlayerClass pc) { return pc.howmanyCoinRepas; });
     }
     #endregion
 
