@@ -114,6 +114,7 @@ public static partial class Scenes
         BuildPanoramas(ccs);
         BuildNotifications(uim);
         BuildVisuals();
+        BuildPanels(uim);
     }
 
     // The places' own scenes and the board's visuals, each in its file
@@ -122,6 +123,7 @@ public static partial class Scenes
     static partial void BuildPanoramas(CameraNewControlsScript ccs);
     static partial void BuildNotifications(UIManager uim);
     static partial void BuildVisuals();
+    static partial void BuildPanels(UIManager uim);
 
     #region Board
     static readonly List<GameObject> stations = new List<GameObject>();

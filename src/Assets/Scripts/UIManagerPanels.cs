@@ -41,14 +41,81 @@ public partial class UIManager : MonoBehaviour {
         portraitJoueur_Panel.transform.FindChild("Points/Text").GetComponent<Text>().text = "" + pc.pointDeVictoire;
     }
 
-    // Partie commune des panneaux de pouvoir des voyageurs
+    // Partie commune des panneaux de pouvoir des voyageurs : portrait, nom et pouvoir
     public void SetCharacterPanel(PlayerClass player) {
-        throw new System.NotImplementedException("issue 9");
+        characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.personnage.portrait;
+        characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.personnage.nom.ToString();
+        characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.personnage.pouvoirDescription);
     }
 
-    // Collection du joueur "PlayerN_Infos"
+    // Collection du joueur "PlayerN_Infos" : ses cartes par sorte, ses pièces, ses offrandes, ses points, son voyageur et ses repas
     public void SetCollectionPanel(string playerInfosName) {
-        throw new System.NotImplementedException("issue 9");
+        PlayerClass pc = null;
+        foreach (GameObject player in PlayerManager.pmscript.players) {
+            bool isOpen = player.name + "_Infos" == playerInfosName;
+            GameObject.Find(player.name + "_Infos").GetComponent<PlayerInfosScript>().isOpen = isOpen;
+            if (isOpen) {
+                pc = player.GetComponent<PlayerClass>();
+            }
+        }
+        if (!pc || !pc.personnage) {
+            return;
+        }
+
+        collection_Panel.SetActive(true);
+        InitalizeCollectionPanel();
+        Transform fond = collection_Panel.transform.FindChild("Background_Image");
+        fond.FindChild("Top_Panel/Portrait").GetComponent<Image>().sprite = pc.personnage.portrait;
+        fond.FindChild("Top_Panel/Nom_Text").GetComponent<Text>().text = "" + pc.personnage.nom;
+        fond.FindChild("Top_Panel/Pouvoir_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc.personnage.pouvoirDescription);
+        fond.FindChild("Left_Panel/Coin_Image/Text").GetComponent<Text>().text = "" + pc.piece;
+        fond.FindChild("Left_Panel/Temple_Image/Text").GetComponent<Text>().text = "" + pc.offrandeTemple;
+        fond.FindChild("Left_Panel/Point_Image/Text").GetComponent<Text>().text = "" + pc.pointDeVictoire;
+        fond.FindChild("Left_Panel/Voyageur_Image").GetComponent<Image>().sprite = pc.personnage.portrait;
+        fond.FindChild("Left_Panel/Voyageur_Image/Text").GetComponent<Text>().text = "" + pc.personnage.nom;
+
+        // Chaque carte dans le panneau de sa sorte, dont l'icône compte les cartes (les points pour un panorama : 1, 3, 6, 10, 15)
+        Transform content = fond.FindChild("Content_Panel");
+        foreach (CardClass card in pc.collection) {
+            Transform panel;
+            switch (card.categorie) {
+                case CardClass.Categories.Souvenir:
+                    panel = content.FindChild("Souvenir_Panel/" + card.echoppeFamille + "_Panel");
+                    Image item = panel.FindChild("Carte" + CompterCarteCollection(panel, 1)).GetComponent<Image>();
+                    item.sprite = card.iconCollection;
+                    item.color = Color.white;
+                    break;
+                case CardClass.Categories.Panorama:
+                    panel = content.FindChild("Panorama_Panel/" + card.panorama + "_Panel");
+                    CompterCarteCollection(panel, card.pointDeVictoire);
+                    MontrerCarteCollection(panel.FindChild("Carte" + card.pointDeVictoire), card);
+                    break;
+                case CardClass.Categories.Repas:
+                    Transform label = content.FindChild("Repas_Panel/RepasRelais_Panel/Card_Label" + (CompterCarteCollection(content.FindChild("Repas_Panel"), 1) - 1) + "_Repas");
+                    label.FindChild("Nom").GetComponent<Text>().text = card.nom;
+                    label.FindChild("Coin").GetComponent<Image>().color = Color.white;
+                    break;
+                default:
+                    panel = content.FindChild(card.categorie + "_Panel");
+                    MontrerCarteCollection(panel.FindChild("Carte" + CompterCarteCollection(panel, 1)), card);
+                    break;
+            }
+        }
+    }
+
+    // Ajoute au compteur de l'icône du panneau, renvoie le nouveau total
+    private int CompterCarteCollection(Transform panel, int howmany) {
+        Text compteur = panel.FindChild("Icon/Image/Text").GetComponent<Text>();
+        int total;
+        int.TryParse(compteur.text, out total);
+        total += howmany;
+        compteur.text = "" + total;
+        return total;
+    }
+
+    private void MontrerCarteCollection(Transform carte, CardClass card) {
+        carte.GetComponent<Image>().sprite = card.sprite;
+        carte.GetComponent<Image>().enabled = true;
     }
     #endregion
 

@@ -343,6 +343,7 @@ public partial class UIManager : MonoBehaviour {
                     characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
@@ -362,7 +363,7 @@ public partial class UIManager : MonoBehaviour {
             {
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
                 characterPouvoir_Panel.transform.FindChild("Panel/Chuubei_Panel/RencontreBonus_Image").GetComponent<Image>().sprite = c.iconCollection;
                 characterPouvoir_Panel.transform.FindChild("Panel/Chuubei_Panel/RencontreBonus_Image/Nom_Text").GetComponent<Text>().text = c.nom;
@@ -398,7 +399,7 @@ public partial class UIManager : MonoBehaviour {
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
@@ -419,7 +420,7 @@ public partial class UIManager : MonoBehaviour {
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
 
             }
         }
@@ -441,7 +442,7 @@ public partial class UIManager : MonoBehaviour {
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
                 characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
