@@ -71,13 +71,118 @@ public class CardClass : MonoBehaviour {
         throw new System.NotImplementedException("issue 5");
     }
 
+    #region Rencontre
     // Effet d'une carte rencontre
     public void EffetRencontre(PlayerClass player, Rencontres rencontre) {
-        throw new System.NotImplementedException("issue 6");
+        // La carte rejoint la collection avant le souvenir du Shokunin (dernière carte montrée)
+        player.collection.Add(this);
+        player.howmanyRencontres++;
+        UIManager.uim.CreateCardNotification(player, this);
+
+        switch (rencontre) {
+            case Rencontres.Annaibito:
+                // La partie du panorama de la carte, ou d'un autre s'il est fini
+                Panoramas partie = panorama;
+                if (PanoramaComplet(player, partie) && !PanoramaLePlusAvance(player, out partie)) {
+                    break;
+                }
+                PlayerManager.pmscript.PrendrePartiePanorama(player, partie);
+                break;
+            case Rencontres.Shokunin:
+                // Un souvenir offert : le joueur reçoit son prix et l'achète
+                shokuninItem = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.souvenirs);
+                if (shokuninItem) {
+                    player.piece += shokuninItem.cout;
+                    shokuninItem.AcheterSouvenir(player, shokuninItem);
+                }
+                break;
+            case Rencontres.Samurai:
+                PlayerManager.pmscript.AddVictoryPoints(player, 3);
+                break;
+            case Rencontres.Kuge:
+                PlayerManager.pmscript.AddCoins(player, 3);
+                UIManager.uim.CreateCoinNotification(player, 3);
+                break;
+            case Rencontres.Miko:
+                // Une pièce de la réserve offerte au temple au nom du joueur
+                player.offrandeTemple++;
+                PlayerManager.pmscript.AddVictoryPoints(player, 1);
+                UIManager.uim.CreateTempleNotification(player, 1);
+                break;
+        }
+
+        GameManager.gm.RemettreCarteEnDessousDeLaPioche(this, GameManager.gm.rencontres);
+    }
+    #endregion
+
+    #region Panoramas
+    public static bool PanoramaComplet(PlayerClass player, Panoramas panorama) {
+        switch (panorama) {
+            case Panoramas.Riziere:
+                return player.niveauPanoramaRiziere >= 3;
+            case Panoramas.Montagne:
+                return player.niveauPanoramaMontagne >= 4;
+            default:
+                return player.niveauPanoramaMer >= 5;
+        }
+    }
+
+    private static int NiveauPanorama(PlayerClass player, Panoramas panorama) {
+        switch (panorama) {
+            case Panoramas.Riziere:
+                return player.niveauPanoramaRiziere;
+            case Panoramas.Montagne:
+                return player.niveauPanoramaMontagne;
+            default:
+                return player.niveauPanoramaMer;
+        }
+    }
+
+    // Le panorama inachevé où le joueur est le plus avancé (faux s'ils sont tous finis)
+    public static bool PanoramaLePlusAvance(PlayerClass player, out Panoramas panorama) {
+        panorama = Panoramas.Riziere;
+        bool trouve = false;
+        foreach (Panoramas p in new[] { Panoramas.Riziere, Panoramas.Montagne, Panoramas.Mer }) {
+            if (!PanoramaComplet(player, p) && (!trouve || NiveauPanorama(player, p) > NiveauPanorama(player, panorama))) {
+                panorama = p;
+                trouve = true;
+            }
+        }
+        return trouve;
+    }
+    #endregion
+
+    #region Relais
+    // Prix d'un repas pour le joueur : Kinko paie 1 pièce de moins, le repas offert à Satsuki est gratuit
+    public int PrixRepas(PlayerClass player) {
+        if (player.personnage.nom == CharacterClass.CharacterName.Satsuki && (player.isIA || this == UIManager.uim.repasOffert)) {
+            return 0;
+        }
+        if (player.personnage.nom == CharacterClass.CharacterName.Kinko) {
+            return cout - 1;
+        }
+        return cout;
+    }
+
+    public bool DejaMange(PlayerClass player) {
+        foreach (CardClass card in player.collection) {
+            if (card.categorie == Categories.Repas && card.nom == nom) {
+                return true;
+            }
+        }
+        return false;
     }
 
     // Achat d'un repas au relais
     public void EffetRepasRelais(PlayerClass player, CardClass card) {
-        throw new System.NotImplementedException("issue 6");
+        int prix = card.PrixRepas(player);
+        if (prix > 0) {
+            PlayerManager.pmscript.AddCoins(player, -prix);
+        }
+        player.howmanyCoinRepas += prix;
+        player.collection.Add(card);
+        PlayerManager.pmscript.AddVictoryPoints(player, card.pointDeVictoire);
+        UIManager.uim.CreateCardNotification(player, card);
     }
+    #endregion
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class CharacterClass : MonoBehaviour {
 
@@ -53,22 +54,53 @@ public class CharacterClass : MonoBehaviour {
 
     // Une partie de panorama à chacun des 3 relais du milieu
     private void PouvoirHiroshige(PlayerClass player) {
-        throw new System.NotImplementedException("issue 6");
+        if (player.isIA) {
+            player.GetComponent<IAScript>().PouvoirHiroshige();
+            return;
+        }
+        // Le panorama inachevé où il est le plus avancé
+        CardClass.Panoramas panorama;
+        if (CardClass.PanoramaLePlusAvance(player, out panorama)) {
+            PlayerManager.pmscript.PrendrePartiePanorama(player, panorama);
+        }
+        UIManager.uim.SetHiroshigePanel();
     }
 
     // Une rencontre à chacun des 3 relais du milieu
     private void PouvoirChuubei(PlayerClass player) {
-        throw new System.NotImplementedException("issue 6");
+        if (player.isIA) {
+            player.GetComponent<IAScript>().PouvoirChuubei();
+            return;
+        }
+        CardClass card = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.rencontres);
+        card.EffetRencontre(player, card.rencontreNom);
+        UIManager.uim.SetChuubeiPanel(card);
     }
 
     // Pioche 2 rencontres, en garde 1
     private void PouvoirYoshiyasu(PlayerClass player) {
-        throw new System.NotImplementedException("issue 6");
+        if (player.isIA) {
+            player.GetComponent<IAScript>().PouvoirYoshiyasu();
+            return;
+        }
+        // Le joueur garde la première, montrée dans la scène ; l'autre retourne sous la pioche
+        CardClass gardee = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.rencontres);
+        CardClass remise = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.rencontres);
+        GameManager.gm.RemettreCarteEnDessousDeLaPioche(remise, GameManager.gm.rencontres);
+        gardee.EffetRencontre(player, gardee.rencontreNom);
+        UIManager.uim.saveRencontreToggle = new List<CardClass> { gardee };
     }
 
     // Un repas offert à chaque relais
     private void PouvoirSatsuki(PlayerClass player) {
-        throw new System.NotImplementedException("issue 6");
+        // Un des repas de la table qu'elle n'a pas encore mangé, tiré au hasard (l'IA choisit le sien dans IAScript.ChoixDuRepas)
+        List<CardClass> possibles = new List<CardClass>();
+        foreach (CardClass repas in GameManager.gm.savedRepas) {
+            if (!repas.DejaMange(player)) {
+                possibles.Add(repas);
+            }
+        }
+        UIManager.uim.repasOffert = possibles.Count > 0 ? possibles[Random.Range(0, possibles.Count)] : null;
     }
 
     // 1 point de plus par carte accomplissement
@@ -83,6 +115,8 @@ public class CharacterClass : MonoBehaviour {
 
     // 1 point et 1 pièce avant chaque rencontre
     private void PouvoirUmegae(PlayerClass player) {
-        throw new System.NotImplementedException("issue 6");
+        PlayerManager.pmscript.AddVictoryPoints(player, 1);
+        PlayerManager.pmscript.AddCoins(player, 1);
+        UIManager.uim.CreateCoinNotification(player, 1);
     }
 }

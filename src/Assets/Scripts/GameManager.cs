@@ -110,12 +110,18 @@ public class GameManager : Photon.MonoBehaviour {
         deck.Add(card);
     }
 
+    // Pose un repas de la pioche sur la table du relais
     public CardClass PiocherUnRepas(List<CardClass> deck) {
-        throw new System.NotImplementedException("issue 6");
+        CardClass repas = PiocherUneCarteAuDessus(deck);
+        if (repas) {
+            savedRepas.Add(repas);
+        }
+        return repas;
     }
 
+    // Les repas restés sur la table sont défaussés
     public void ResetSavedRepas() {
-        throw new System.NotImplementedException("issue 6");
+        savedRepas.Clear();
     }
     #endregion
 

@@ -73,12 +73,54 @@ public class StationClass : MonoBehaviour {
         throw new System.NotImplementedException("issue 5");
     }
 
+    // Le premier arrivé pose les repas (un de plus que de joueurs), puis le joueur passe à table
     private void ActionRelais(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 6");
+        int arrives = 0;
+        foreach (GameObject occupant in occupants) {
+            if (!occupant.GetComponent<PlayerClass>().isNeutre) {
+                arrives++;
+            }
+        }
+        if (arrives == 1) {
+            GameManager.gm.ResetSavedRepas();
+            for (int i = 0; i <= PlayerManager.pmscript.howManyPlayers; i++) {
+                GameManager.gm.PiocherUnRepas(GameManager.gm.repas);
+            }
+        }
+        if (pc.isIA) {
+            return;
+        }
+
+        CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchRelaisTransition());
+        UIManager.uim.SetRelaisMenu(GameManager.gm.savedRepas);
+
+        CharacterClass.CharacterName nom = pc.personnage.nom;
+        // Satsuki se voit offrir un repas ; Hiroshige et Chuubei ont leur carte aux 3 relais du milieu
+        if (nom == CharacterClass.CharacterName.Satsuki
+            || (gameObject != PlayerManager.pmscript.endRelais && (nom == CharacterClass.CharacterName.Hiroshige || nom == CharacterClass.CharacterName.Chuubei))) {
+            pc.personnage.PouvoirCallMethod(pc);
+        }
     }
 
+    // Umegae d'abord, puis une rencontre piochée (Yoshiyasu en pioche 2) ; l'humain la voit dans sa scène
     private void ActionRencontre(PlayerClass pc) {
-        throw new System.NotImplementedException("issue 6");
+        if (pc.personnage.nom == CharacterClass.CharacterName.Umegae) {
+            pc.personnage.PouvoirCallMethod(pc);
+        }
+
+        List<CardClass> cards = new List<CardClass>();
+        if (pc.personnage.nom == CharacterClass.CharacterName.Yoshiyasu) {
+            pc.personnage.PouvoirCallMethod(pc);
+            cards = UIManager.uim.saveRencontreToggle;
+        } else {
+            CardClass card = GameManager.gm.PiocherUneCarteAuDessus(GameManager.gm.rencontres);
+            card.EffetRencontre(pc, card.rencontreNom);
+            cards.Add(card);
+        }
+
+        if (!pc.isIA) {
+            CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchRencontreTransition(cards));
+        }
     }
 
     private void ActionPanorama(PlayerClass pc) {

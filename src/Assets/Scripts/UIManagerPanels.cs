@@ -53,13 +53,58 @@ public partial class UIManager : MonoBehaviour {
     #endregion
 
     #region Relais
+    public CardClass repasOffert;           // Repas offert à Satsuki à ce relais
+
     // Premier toucher : montre le repas et son prix, second toucher : l'achète
     public void SelectRepasRelais(GameObject positionRepas) {
-        throw new System.NotImplementedException("issue 6");
+        // Le joueur a déjà mangé : la table est fermée
+        if (!positionRepas.GetComponent<BoxCollider>().enabled) {
+            return;
+        }
+        PlayerClass pc = currentPlayer.GetComponent<PlayerClass>();
+        CardClass repas = positionRepas.GetComponent<PositionRepasScript>().cardLinked;
+        Transform bulle = sceneRelais.transform.FindChild("CameraMenuRelais/Table/Personnage_Rencontre/Canvas/Dial_Panel/Window_Image");
+        Text texte = bulle.FindChild("Text").GetComponent<Text>();
+
+        if (saveRepasToggle != repas) {
+            // Le cuisinier présente le repas, son prix et ses points
+            CleanRepasTable();
+            saveRepasToggle = repas;
+            GameManager.gm.audioManager.transform.FindChild("Sfx/ButtonGeneric").GetComponent<AudioSource>().Play();
+            texte.text = repas.nom + " : " + repas.PrixRepas(pc) + " " + LanguageManager.Instance.GetTextValue("SmartLocalization.MainScene.CuistotAreYouSure");
+            bulle.FindChild("PointCounter").gameObject.SetActive(true);
+            bulle.FindChild("PointCounter/Text").GetComponent<Text>().text = "+" + repas.pointDeVictoire;
+            return;
+        }
+
+        CleanRepasTable();
+        bulle.FindChild("PointCounter").gameObject.SetActive(false);
+        if (repas.DejaMange(pc)) {
+            texte.text = LanguageManager.Instance.GetTextValue("SmartLocalization.MainScene.CuistotAlreadyEaten");
+            return;
+        }
+        if (repas.PrixRepas(pc) > pc.piece) {
+            texte.text = LanguageManager.Instance.GetTextValue("SmartLocalization.MainScene.CuistotSorry");
+            return;
+        }
+
+        // Le joueur mange : le repas quitte la table, qui se ferme pour lui
+        GameManager.gm.audioManager.transform.FindChild("Sfx/CoinSound").GetComponent<AudioSource>().Play();
+        repas.EffetRepasRelais(pc, repas);
+        GameManager.gm.savedRepas.Remove(repas);
+        foreach (Transform child in positionRepas.transform) {
+            Destroy(child.gameObject);
+        }
+        positionRepas.GetComponent<PositionRepasScript>().cardLinked = null;
+        for (int i = 0; i < 6; i++) {
+            GameObject.Find("CameraMenuRelais/Table/PositionRepas" + (i + 1)).GetComponent<BoxCollider>().enabled = false;
+        }
+        texte.text = LanguageManager.Instance.GetTextValue("SmartLocalization.MainScene.CuistotThanks");
     }
 
+    // Plus aucun repas sélectionné
     public void CleanRepasTable() {
-        throw new System.NotImplementedException("issue 6");
+        saveRepasToggle = null;
     }
     #endregion
 }
