@@ -213,6 +213,14 @@ public static class Commandes
         {
             sb.Append(" place " + sc.id + ": " + sc.nom + ", " + sc.occupants.Count + "/" + sc.emplacements + " travellers" + (sc.isSelected ? ", selected" : ""));
         }
+        if (go.GetComponents<MeshFilter>().FirstOrDefault() is MeshFilter mf && mf.sharedMesh != null && mf.sharedMesh.colors.Length > 0)
+        {
+            sb.Append(" vertex alpha: " + string.Join(" ", mf.sharedMesh.colors.Select(c => c.a.ToString("0.##", CultureInfo.InvariantCulture))));
+        }
+        if (go.GetComponents<CameraScript>().Length > 0)
+        {
+            sb.Append(" at x " + go.transform.position.x.ToString("0.##", CultureInfo.InvariantCulture));
+        }
         return sb.ToString();
     }
 
