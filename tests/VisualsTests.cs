@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class VisualsTests
+{
+    static float Alpha(int station)
+    {
+        return Partie.Station(station).transform.FindChild("Batiment/Maison").GetComponent<MeshFilter>().mesh.colors[0].a;
+    }
+
+    [Fact]
+    public void UneJourneeQuiSOuvrePrendSesCouleursEtLaJourneePasseeRedevientBlanche()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 1);
+        Engine.Run(1);
+        Assert.Equal(0f, Alpha(3));
+        Assert.Equal(1f, Alpha(20));
+
+        // La journée 2 s'ouvre comme au relais (UIManager.MaskActionPanel)
+        PlayerManager.pmscript.idJourney = 2;
+        PlateauManager.pm.SetStationsJourney();
+        CameraNewControlsScript.ccs.MoveToPathJourney(2);
+        Engine.Step();
+        Assert.InRange(Alpha(20), 0.01f, 0.99f);
+        Assert.InRange(Alpha(3), 0.01f, 0.99f);
+
+        Engine.Run(3);
+        Assert.Equal(0f, Alpha(20));
+        Assert.Equal(1f, Alpha(3));
+        Assert.Equal(1f, Alpha(30));
+    }
+
+    [Fact]
+    public void UnVoyageurQuiMarcheEffaceLaRouteSousSesPas()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 1);
+        PlayerClass humain = Partie.Courant;
+        Assert.False(humain.isIA);
+
+        // Il marche du relais 0 à la station 1, comme PlayerManager.DeplacerJoueurSurStation le fait marcher
+        humain.isMoving = true;
+        humain.GetComponent<NavMeshAgent>().SetDestination(Partie.Station(1).transform.position);
+        Engine.Run(1);
+
+        Color[] route = GameObject.Find("Continent/Terrain1/Route").GetComponent<MeshFilter>().mesh.colors;
+        Assert.True(route[0].a < 0.9f && route[1].a < 0.9f);
+        Assert.All(route.Skip(2), c => Assert.Equal(1f, c.a));
+    }
+}
