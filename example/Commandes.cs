@@ -222,6 +222,14 @@ public static class Commandes
                     break;
             }
         }
+        if (go.GetComponents<MeshFilter>().FirstOrDefault() is MeshFilter mf && mf.sharedMesh != null && mf.sharedMesh.colors.Length > 0)
+        {
+            sb.Append(" vertex alpha: " + string.Join(" ", mf.sharedMesh.colors.Select(c => c.a.ToString("0.##", CultureInfo.InvariantCulture))));
+        }
+        if (go.GetComponents<CameraScript>().Length > 0)
+        {
+            sb.Append(" at x " + go.transform.position.x.ToString("0.##", CultureInfo.InvariantCulture));
+        }
         return sb.ToString();
     }
 
