@@ -163,11 +163,6 @@ public static partial class Scenes
             }
         }
         pm.stations.AddRange(stations);
-
-        // The ground under the road, where the camera's target finds the floor
-        BoxCollider sol = Blank("Sol", plateau.transform).AddComponent<BoxCollider>();
-        sol.center = new Vector3(54f, -0.5f, 0);
-        sol.size = new Vector3(120f, 1f, 40f);
         foreach (Transform journee in plateau.transform.FindChild("Stations"))
         {
             pm.days.Add(journee.gameObject);
