@@ -26,7 +26,7 @@ public static class Commandes
             case "tap": return Tap(rest);
             case "drag": return Drag(Number(words[1]), Number(words[2]));
             case "pinch": return Pinch(Number(words[1]));
-            case "click": return Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+            case "click": return words.Length == 2 ? Press(words[1]) : Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
             case "set": return Set(words[1], string.Join(" ", words.Skip(2)));
             case "wait": Engine.Run(Number(words[1])); return "";
             case "pref": return Pref(words[1], string.Join(" ", words.Skip(2)));
@@ -127,6 +127,19 @@ public static class Commandes
         return "";
     }
 
+    // A button pressed: what it was wired to (in the scene, or by the game at run time) runs
+    static string Press(string path)
+    {
+        GameObject button = Find(path);
+        if (!button.activeInHierarchy)
+        {
+            return path + " is not on the screen";
+        }
+        button.GetComponent<Button>().onClick.Invoke();
+        Engine.Step();
+        return "";
+    }
+
     static Type FindType(string name)
     {
         foreach (Assembly assembly in new[] { typeof(UIManager).Assembly, typeof(Component).Assembly })
@@ -212,6 +225,25 @@ public static class Commandes
         if (go.GetComponent<StationClass>() is StationClass sc && sc)
         {
             sb.Append(" place " + sc.id + ": " + sc.nom + ", " + sc.occupants.Count + "/" + sc.emplacements + " travellers" + (sc.isSelected ? ", selected" : ""));
+        }
+        return sb.ToString() + Values(go);
+    }
+
+    // What the player typed or chose: input fields, dropdowns, the travellers' names
+    static string Values(GameObject go)
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            if (c is InputField field) sb.Append(" input: \"" + field.text + "\"");
+            if (c is Dropdown dropdown) sb.Append(" value: " + dropdown.value);
+            if (c is PlayerManager pm)
+            {
+                for (int id = 0; id < pm.pseudosplayers.Length; id++)
+                {
+                    if (!string.IsNullOrEmpty(pm.pseudosplayers[id])) sb.Append(" name #" + id + ": \"" + pm.pseudosplayers[id] + "\"");
+                }
+            }
         }
         return sb.ToString();
     }

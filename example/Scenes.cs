@@ -24,6 +24,8 @@ public static partial class Scenes
         switch (name)
         {
             case "game": BuildGame(); break;
+            case "splash": BuildSplash(); break;
+            case "menu": BuildMenu(); break;
             default: throw new ArgumentException("unknown scene: " + name);
         }
         foreach (GameObject root in roots)
