@@ -55,7 +55,19 @@ public class CharacterClass : MonoBehaviour {
     // Une partie de panorama à chacun des 3 relais du milieu
     private void PouvoirHiroshige(PlayerClass player) {
         if (player.isIA) {
+            // L'IA choisit le panorama (son niveau monte), puis en reçoit la partie comme à la station
+            int riziere = player.niveauPanoramaRiziere, montagne = player.niveauPanoramaMontagne, mer = player.niveauPanoramaMer;
             player.GetComponent<IAScript>().PouvoirHiroshige();
+            if (player.niveauPanoramaRiziere > riziere) {
+                player.niveauPanoramaRiziere = riziere;
+                PlayerManager.pmscript.PrendrePartiePanorama(player, CardClass.Panoramas.Riziere);
+            } else if (player.niveauPanoramaMontagne > montagne) {
+                player.niveauPanoramaMontagne = montagne;
+                PlayerManager.pmscript.PrendrePartiePanorama(player, CardClass.Panoramas.Montagne);
+            } else if (player.niveauPanoramaMer > mer) {
+                player.niveauPanoramaMer = mer;
+                PlayerManager.pmscript.PrendrePartiePanorama(player, CardClass.Panoramas.Mer);
+            }
             return;
         }
         // Le panorama inachevé où il est le plus avancé

@@ -184,7 +184,7 @@ public class PlayerManager : Photon.MonoBehaviour {
         pc.isMoving = true;
         StartCoroutine(MarcherVersStation(player, PositionSurStation(station, pc.ordre)));
 
-        if (!pc.isIA && !pc.isNeutre) {
+        if (!pc.isIA && (!pc.isNeutre || cible.type == StationClass.Stations.Relais)) {
             cible.ExecuterActionStation(player);
         }
         return true;

@@ -99,19 +99,14 @@ public class StationClass : MonoBehaviour {
 
     // Le premier arrivé pose les repas (un de plus que de joueurs), puis le joueur passe à table
     private void ActionRelais(PlayerClass pc) {
-        int arrives = 0;
-        foreach (GameObject occupant in occupants) {
-            if (!occupant.GetComponent<PlayerClass>().isNeutre) {
-                arrives++;
-            }
-        }
-        if (arrives == 1) {
+        // Le premier arrivé (même le voyageur neutre) pioche les repas, comme l'IA le fait
+        if (occupants.Count == 1) {
             GameManager.gm.ResetSavedRepas();
             for (int i = 0; i <= PlayerManager.pmscript.howManyPlayers; i++) {
                 GameManager.gm.PiocherUnRepas(GameManager.gm.repas);
             }
         }
-        if (pc.isIA) {
+        if (pc.isIA || pc.isNeutre) {
             return;
         }
 
