@@ -11,11 +11,6 @@ public class EndPanelsTests
         return pc;
     }
 
-    static string Texte(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
-    }
-
     static void Donner(PlayerClass pc, System.Collections.Generic.List<CardClass> deck, int howmany)
     {
         pc.collection.AddRange(deck.GetRange(0, howmany));
@@ -37,10 +32,10 @@ public class EndPanelsTests
 
         const string ligne = "UIManager/classement_Panel/Background_Image/Player";
         Assert.True(UIManager.uim.classement_Panel.activeSelf);
-        Assert.Equal(new[] { "Mitsukuni", "36", "+11" }, new[] { Texte(ligne + "1_Panel/Nom_Text"), Texte(ligne + "1_Panel/Points/Text"), Texte(ligne + "1_Panel/Bonus/Text") });
+        Assert.Equal(new[] { "Mitsukuni", "36", "+11" }, new[] { Partie.Texte(ligne + "1_Panel/Nom_Text"), Partie.Texte(ligne + "1_Panel/Points/Text"), Partie.Texte(ligne + "1_Panel/Bonus/Text") });
         // 33 points each: two achievements before one
-        Assert.Equal(new[] { "Hirotada", "33", "2" }, new[] { Texte(ligne + "2_Panel/Nom_Text"), Texte(ligne + "2_Panel/Points/Text"), Texte(ligne + "2_Panel/Accomplissements/Text") });
-        Assert.Equal(new[] { "Kinko", "33", "+13" }, new[] { Texte(ligne + "3_Panel/Nom_Text"), Texte(ligne + "3_Panel/Points/Text"), Texte(ligne + "3_Panel/Bonus/Text") });
+        Assert.Equal(new[] { "Hirotada", "33", "2" }, new[] { Partie.Texte(ligne + "2_Panel/Nom_Text"), Partie.Texte(ligne + "2_Panel/Points/Text"), Partie.Texte(ligne + "2_Panel/Accomplissements/Text") });
+        Assert.Equal(new[] { "Kinko", "33", "+13" }, new[] { Partie.Texte(ligne + "3_Panel/Nom_Text"), Partie.Texte(ligne + "3_Panel/Points/Text"), Partie.Texte(ligne + "3_Panel/Bonus/Text") });
         Assert.False(GameObject.Find(ligne + "4_Panel").activeSelf);
         Assert.Equal(new[] { mitsukuni.gameObject, hirotada.gameObject, kinko.gameObject }, PlayerManager.pmscript.resultats);
         Assert.Contains(("achievement_traveler", 100.0), Social.reported);
@@ -48,7 +43,7 @@ public class EndPanelsTests
         Partie.Jouer("click UIManager/canvas_UI/Bonus_Button UIManager.OpenLeaderboardAchievement");
         const string objectif = "UIManager/achievements_Panel/Background_Image/Content_Panel/Objectif_";
         Assert.Same(hirotada.personnage.portrait, GameObject.Find(objectif + "Relais_Panel/Player1_Classement_Panel/Medaillon").GetComponent<Image>().sprite);
-        Assert.Equal("2", Texte(objectif + "Relais_Panel/Player1_Classement_Panel/Score/Text"));
+        Assert.Equal("2", Partie.Texte(objectif + "Relais_Panel/Player1_Classement_Panel/Score/Text"));
         Assert.Same(mitsukuni.personnage.portrait, GameObject.Find(objectif + "Rencontre_Panel/Player1_Classement_Panel/Medaillon").GetComponent<Image>().sprite);
         Assert.Same(kinko.personnage.portrait, GameObject.Find(objectif + "Temple_Panel/Player1_Classement_Panel/Medaillon").GetComponent<Image>().sprite);
     }
@@ -69,25 +64,25 @@ public class EndPanelsTests
         const string fond = "UIManager/collection_Panel/Background_Image/";
         const string content = fond + "Content_Panel/";
         Assert.True(UIManager.uim.collection_Panel.activeSelf);
-        Assert.Equal(new[] { "Hiroshige", "" + pc.piece, "2" }, new[] { Texte(fond + "Top_Panel/Nom_Text"), Texte(fond + "Left_Panel/Coin_Image/Text"), Texte(fond + "Left_Panel/Temple_Image/Text") });
-        Assert.Equal("1", Texte(content + "Souvenir_Panel/Culture_Panel/Icon/Image/Text"));
+        Assert.Equal(new[] { "Hiroshige", "" + pc.piece, "2" }, new[] { Partie.Texte(fond + "Top_Panel/Nom_Text"), Partie.Texte(fond + "Left_Panel/Coin_Image/Text"), Partie.Texte(fond + "Left_Panel/Temple_Image/Text") });
+        Assert.Equal("1", Partie.Texte(content + "Souvenir_Panel/Culture_Panel/Icon/Image/Text"));
         Image carte = GameObject.Find(content + "Souvenir_Panel/Culture_Panel/Carte1").GetComponent<Image>();
         Assert.Equal((souvenir.iconCollection, 1f), (carte.sprite, carte.color.a));
-        Assert.Equal("6", Texte(content + "Panorama_Panel/Montagne_Panel/Icon/Image/Text"));   // parts 1 to 3, as LaunchPan reads
-        Assert.Equal("2", Texte(content + "Rencontre_Panel/Icon/Image/Text"));
-        Assert.Equal(GameManager.gm.repas[0].nom, Texte(content + "Repas_Panel/RepasRelais_Panel/Card_Label0_Repas/Nom"));
+        Assert.Equal("6", Partie.Texte(content + "Panorama_Panel/Montagne_Panel/Icon/Image/Text"));   // parts 1 to 3, as LaunchPan reads
+        Assert.Equal("2", Partie.Texte(content + "Rencontre_Panel/Icon/Image/Text"));
+        Assert.Equal(GameManager.gm.repas[0].nom, Partie.Texte(content + "Repas_Panel/RepasRelais_Panel/Card_Label0_Repas/Nom"));
 
         Partie.Jouer("click Player1_Infos PlayerInfosScript.OpenCollection");
         Assert.False(UIManager.uim.collection_Panel.activeSelf);
 
         // Another player's collection starts empty
         Partie.Jouer("click Player2_Infos PlayerInfosScript.OpenCollection");
-        Assert.Equal("0", Texte(content + "Souvenir_Panel/Culture_Panel/Icon/Image/Text"));
+        Assert.Equal("0", Partie.Texte(content + "Souvenir_Panel/Culture_Panel/Icon/Image/Text"));
         Assert.Equal(0f, carte.color.a);
 
         // The traveller's power panel
         Partie.Jouer("click UIManager/portraitJoueur_Panel/Pouvoir_Button UIManager.SetHiroshigePanel");
-        Assert.Equal(SmartLocalization.LanguageManager.Instance.GetTextValue(pc.personnage.pouvoirDescription), Texte("UIManager/characterPouvoir_Panel/Panel/PouvoirText_Panel/Text"));
+        Assert.Equal(SmartLocalization.LanguageManager.Instance.GetTextValue(pc.personnage.pouvoirDescription), Partie.Texte("UIManager/characterPouvoir_Panel/Panel/PouvoirText_Panel/Text"));
         Assert.True(GameObject.Find("UIManager/characterPouvoir_Panel/Panel/Hiroshige_Panel").activeInHierarchy);
         Partie.Jouer("click UIManager/characterPouvoir_Panel/Close_Button UIManager.CloseCharacterPouvoirPanel");
         Assert.False(UIManager.uim.characterPouvoir_Panel.activeSelf);

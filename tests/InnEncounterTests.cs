@@ -11,8 +11,8 @@ public class InnEncounterTests
 
     static void Aller(int id)
     {
-        string station = "tap Stations/Journee1_TokyoAido/Station_" + id;
-        Partie.Jouer(station, station, "wait 2");
+        Partie.Aller(id);
+        Partie.Jouer("wait 2");
     }
 
     static string Cuisinier()

@@ -17,16 +17,11 @@ public class MenuNotificationsTests
         Engine.Step();
     }
 
-    static string Texte(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
-    }
-
     // Reads the rooms counter when the menu asks Photon to connect
     class Sonde : MonoBehaviour
     {
         public static string lu;
-        void OnConnectedToMaster() { lu = Texte("Canvas/RoomsAvailable_Text"); }
+        void OnConnectedToMaster() { lu = Partie.Texte("Canvas/RoomsAvailable_Text"); }
     }
 
     [Fact]
@@ -39,7 +34,7 @@ public class MenuNotificationsTests
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
         Assert.Empty(Object.FindObjectsOfType<VideoManagerScript>());
         Partie.Jouer("wait 0.05");
-        Assert.Equal("Player", Texte("Canvas/Profil_Panel/PlayerName_Text"));
+        Assert.Equal("Player", Partie.Texte("Canvas/Profil_Panel/PlayerName_Text"));
     }
 
     [Fact]
@@ -54,10 +49,10 @@ public class MenuNotificationsTests
         Engine.Step();
 
         Assert.Equal("Loading", Sonde.lu);
-        Assert.Equal("0 room available", Texte("Canvas/RoomsAvailable_Text"));
+        Assert.Equal("0 room available", Partie.Texte("Canvas/RoomsAvailable_Text"));
         PhotonNetwork.CreateRoom("Partie");
         Partie.Jouer("wait 3.1");       // il regarde toutes les 3 s
-        Assert.Equal("1 room available", Texte("Canvas/RoomsAvailable_Text"));
+        Assert.Equal("1 room available", Partie.Texte("Canvas/RoomsAvailable_Text"));
     }
 
     [Fact]
@@ -65,11 +60,11 @@ public class MenuNotificationsTests
     {
         PlayerPrefs.DeleteAll();
         Ouvrir("menu");
-        Assert.Equal("Player", Texte("Canvas/Profil_Panel/PlayerName_Text"));
+        Assert.Equal("Player", Partie.Texte("Canvas/Profil_Panel/PlayerName_Text"));
         Assert.False(GameObject.Find("Canvas/Tutorial_Button/Tutorial_Image").GetComponent<Image>().enabled);
 
         Partie.Jouer("pref PlayerName Hanako", "click Canvas/Profil_Button", "click " + Avatars + "Avatar1", "click " + Avatars + "Avatar2");
-        Assert.Equal("Hanako", Texte("Canvas/Profil_Panel/PlayerName_Text"));
+        Assert.Equal("Hanako", Partie.Texte("Canvas/Profil_Panel/PlayerName_Text"));
         Assert.Equal(2, PlayerPrefs.GetInt("AccountAvatar"));
         for (int i = 1; i <= 4; i++)
         {
@@ -138,7 +133,7 @@ public class MenuNotificationsTests
         Partie.Demarrer(1);
         Partie.Jouer("click " + Partie.Solo + "NomJoueur2_Button");
         Assert.True(UIManager.uim.askName_Panel.activeSelf);
-        Assert.Equal("Player #2", Texte(Nom + "Text"));
+        Assert.Equal("Player #2", Partie.Texte(Nom + "Text"));
 
         Partie.Jouer("set " + Nom + "Titre_Text/InputField Hanako", "click " + Nom + "Button_ValidName/Button_Validation");
         Assert.Equal("Hanako", PlayerManager.pmscript.pseudosplayers[2]);

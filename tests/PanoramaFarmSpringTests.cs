@@ -12,22 +12,10 @@ public class PanoramaFarmSpringTests
     {
         if (Partie.Courant.isNeutre)
         {
-            Taper(1);
+            Partie.Aller(1);
             Partie.Jouer("wait 1");
         }
         return Partie.Courant;
-    }
-
-    // A first tap selects the place, a second goes there
-    static void Taper(int station)
-    {
-        string tap = "tap Stations/Journee1_TokyoAido/Station_" + station;
-        Partie.Jouer(tap, tap);
-    }
-
-    static string Texte(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
     }
 
     [Fact]
@@ -36,9 +24,9 @@ public class PanoramaFarmSpringTests
         Partie.JusquAuPlateau(2, 0, seed: 1);
 
         PlayerClass premier = Humain();
-        Taper(2);
+        Partie.Aller(2);
         Partie.Jouer("wait 3");
-        Assert.Equal("1/3", Texte(Score));
+        Assert.Equal("1/3", Partie.Texte(Score));
         Assert.Equal(1, premier.pointDeVictoire);
         Assert.Contains(premier.collection, c => c.categorie == CardClass.Categories.Panorama && c.panorama == CardClass.Panoramas.Riziere && c.pointDeVictoire == 1);
 
@@ -51,9 +39,9 @@ public class PanoramaFarmSpringTests
         Partie.JusquAuPlateau(2, 0, seed: 1);
         PlayerClass second = Humain();
         second.niveauPanoramaRiziere = 1;
-        Taper(2);
+        Partie.Aller(2);
         Partie.Jouer("wait 3");
-        Assert.Equal("2/3", Texte(Score));
+        Assert.Equal("2/3", Partie.Texte(Score));
         Assert.Equal(2, second.pointDeVictoire);
         Assert.Equal(2, second.niveauPanoramaRiziere);
     }
@@ -65,7 +53,7 @@ public class PanoramaFarmSpringTests
         PlayerClass pc = Humain();
         int pieces = pc.piece;
 
-        Taper(5);
+        Partie.Aller(5);
         Assert.Equal(pieces + 3, pc.piece);
 
         Partie.Jouer("wait 4");
@@ -79,7 +67,7 @@ public class PanoramaFarmSpringTests
         CardClass dessus = GameManager.gm.sourcesChaudes[0];
 
         PlayerClass pc = Humain();
-        Taper(7);
+        Partie.Aller(7);
         Assert.InRange(pc.pointDeVictoire, 2, 3);
         Assert.Equal(dessus.pointDeVictoire, pc.pointDeVictoire);
         Assert.Equal(1, pc.howmanySourcesChaudes);
@@ -91,7 +79,7 @@ public class PanoramaFarmSpringTests
         PlayerClass mitsukuni = Humain();
         mitsukuni.personnage = PlayerManager.pmscript.FindCharacter(CharacterClass.CharacterName.Mitsukuni);
         dessus = GameManager.gm.sourcesChaudes[0];
-        Taper(13);
+        Partie.Aller(13);
         Assert.Equal(dessus.pointDeVictoire + 1, mitsukuni.pointDeVictoire);
     }
 
@@ -104,16 +92,16 @@ public class PanoramaFarmSpringTests
         pc.niveauPanoramaMontagne = 4;
         pc.niveauPanoramaMer = 5;
 
-        Taper(2);
+        Partie.Aller(2);
         Assert.Equal(0, pc.idStationOccupied);
         Assert.False(PlayerManager.pmscript.DeplacerJoueurSurStation(Partie.Station(6)));
         Assert.False(PlayerManager.pmscript.DeplacerJoueurSurStation(Partie.Station(9)));
 
         pc.niveauPanoramaMer = 4;
-        Taper(9);
+        Partie.Aller(9);
         Partie.Jouer("wait 3");
         Assert.Equal(9, pc.idStationOccupied);
-        Assert.Equal("5/5", Texte(Score));
+        Assert.Equal("5/5", Partie.Texte(Score));
     }
 
     [Fact]
@@ -122,9 +110,9 @@ public class PanoramaFarmSpringTests
         Partie.JusquAuPlateau(2, 0, seed: 1);
         PlayerClass premier = Humain();
         premier.niveauPanoramaMontagne = 3;
-        Taper(6);
+        Partie.Aller(6);
         Partie.Jouer("wait 3");
-        Assert.Equal("4/4", Texte(Score));
+        Assert.Equal("4/4", Partie.Texte(Score));
         Assert.Equal(4 + 3, premier.pointDeVictoire);
         Assert.Contains(premier.collection, c => c.accomplissement == CardClass.Accomplissements.PanoramaMontagne);
         Assert.DoesNotContain(GameManager.gm.accomplissements, c => c.accomplissement == CardClass.Accomplissements.PanoramaMontagne);

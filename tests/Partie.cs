@@ -44,6 +44,17 @@ public static class Partie
         Jouer("click SceneChoixPersonnage/WaitingChoix/WaitingWorldCanvas/Button UIManager.ShowVoyageurIAPanel_New", "wait 2.1");
     }
 
+    public static string Texte(string path)
+    {
+        return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    // A first tap selects the place, a second goes there
+    public static void Aller(int station)
+    {
+        Jouer("tap Station_" + station, "tap Station_" + station);
+    }
+
     public static PlayerClass Joueur(int id)
     {
         return GameObject.Find("Player" + id).GetComponent<PlayerClass>();

@@ -3,11 +3,10 @@ using Xunit;
 
 public class RouteTests
 {
-    // A first tap selects the place, a second goes there
     static void Aller(int station)
     {
-        string tap = "tap Stations/Journee1_TokyoAido/Station_" + station;
-        Partie.Jouer(tap, tap, "wait 4");
+        Partie.Aller(station);
+        Partie.Jouer("wait 4");
     }
 
     static PlayerClass LePlusEnArriere()

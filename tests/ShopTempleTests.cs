@@ -24,11 +24,6 @@ public class ShopTempleTests
         return GameObject.Find(Etablit + "Souvenir" + i).GetComponent<ItemSouvenirEchoppeScript>().cardAttributed;
     }
 
-    static string Texte(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void AlEchoppeUnTapMontreLesPointsUnSecondAcheteEtLesAutresRetournentSousLaPioche()
     {
@@ -40,13 +35,13 @@ public class ShopTempleTests
         for (int i = 1; i <= 3; i++)
         {
             Assert.Same(GameManager.gm.selectedCards[i - 1], Souvenir(i));
-            Assert.Equal(Souvenir(i).nom, Texte(Etablit + "Souvenir" + i + "/Panneauprix/Souvenir_Canvas/Souvenir_Name/Name_Text"));
+            Assert.Equal(Souvenir(i).nom, Partie.Texte(Etablit + "Souvenir" + i + "/Panneauprix/Souvenir_Canvas/Souvenir_Name/Name_Text"));
             Assert.Equal(Souvenir(i).cout >= 2, GameObject.Find(Etablit + "Souvenir" + i + "/Panneauprix/Souvenir_Canvas/Souvenir_Price/coin3").activeSelf);
         }
 
         CardClass achat = Souvenir(1);
         Partie.Jouer("tap " + Etablit + "Souvenir1/Objet");
-        Assert.Equal("+1", Texte(Etablit + "Souvenir1/Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text"));
+        Assert.Equal("+1", Partie.Texte(Etablit + "Souvenir1/Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text"));
         Assert.Equal(4, pc.piece);
         Partie.Jouer("tap " + Etablit + "Souvenir1/Objet");
         Assert.Equal(4 - achat.cout, pc.piece);
@@ -56,7 +51,7 @@ public class ShopTempleTests
         // Trop peu de pièces : le marchand s'excuse et rien ne change
         pc.piece = 0;
         Partie.Jouer("tap " + Etablit + "Souvenir2/Objet", "tap " + Etablit + "Souvenir2/Objet");
-        Assert.Equal("Sorry, you cannot pay for this one.", Texte(marchand));
+        Assert.Equal("Sorry, you cannot pay for this one.", Partie.Texte(marchand));
         Assert.Equal(0, pc.piece);
         Assert.Equal(1, pc.pointDeVictoire);
         Assert.Single(pc.collection);
@@ -80,14 +75,14 @@ public class ShopTempleTests
         Assert.Equal(1, pc.pointDeVictoire);
 
         Partie.Jouer(QuitterTemple, "wait 2");
-        Assert.Equal("You have to give at least one coin to the temple.", Texte(miko));
+        Assert.Equal("You have to give at least one coin to the temple.", Partie.Texte(miko));
         Assert.True(UIManager.uim.sceneTemple.activeSelf);
 
         Partie.Jouer("tap CameraMenuTemple/Coffre/Pieces/Coin1", "wait 1.2");
         Assert.Equal(7, pc.piece);
         Assert.Equal(2, pc.offrandeTemple);
         Assert.Equal(2, pc.pointDeVictoire);
-        Assert.Equal("2", Texte("DonatorImage1/Text"));
+        Assert.Equal("2", Partie.Texte("DonatorImage1/Text"));
         Assert.Equal(pc.personnage.portrait, GameObject.Find("DonatorImage1").GetComponent<Image>().sprite);
         Partie.Jouer("tap CameraMenuTemple/Coffre/Pieces/Coin2", "wait 1.2");
         Assert.Equal(6, pc.piece);
