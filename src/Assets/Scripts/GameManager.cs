@@ -62,15 +62,36 @@ public class GameManager : Photon.MonoBehaviour {
 
         MelangerLesPioches();
         PlayerManager.pmscript.CreerLesJoueurs(howManyHumans, howManyIA);
+        LancerLIntroduction();
+    }
+
+    // Partie tutoriel : un joueur contre deux voyageurs IA, le guide l'accompagne jusqu'au premier relais
+    public void StartTutorialGame() {
+        MelangerLesPioches();
+        PlayerManager.pmscript.CreerLesJoueurs(1, 2);
+
+        // Le joueur arrive le dernier au relais de départ : il joue le premier et entre à l'échoppe 1
+        GameObject joueur = PlayerManager.pmscript.players[0];
+        StationClass depart = joueur.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>();
+        GameObject dernier = depart.occupants[depart.occupants.Count - 1];
+        depart.occupants[depart.occupants.IndexOf(joueur)] = dernier;
+        depart.occupants[depart.occupants.Count - 1] = joueur;
+        dernier.GetComponent<PlayerClass>().ordre = joueur.GetComponent<PlayerClass>().ordre;
+        joueur.GetComponent<PlayerClass>().ordre = depart.occupants.Count;
+        Vector3 position = dernier.transform.position;
+        dernier.transform.position = joueur.transform.position;
+        joueur.transform.position = position;
+
+        LancerLIntroduction();
+    }
+
+    // Les médaillons de la carte, puis l'introduction de Saru
+    private void LancerLIntroduction() {
         UIManager.uim.SetMedaillonMap();
         UIManager.uim.SetOrderMedaillon();
 
         UIManager.uim.CloseStartGamePanel();
         UIManager.uim.ShowIntroductionPanel();
-    }
-
-    public void StartTutorialGame() {
-        throw new System.NotImplementedException("issue 12");
     }
 
     // Après le travelling vers la journée, le premier joueur prend la main

@@ -37,7 +37,7 @@ public class TutorialScriptingScript : MonoBehaviour {
         Vector3 playerPosition = player.transform.position;
 
         // deplace la camera
-        CameraNewControlsScript.ccs.pathPosition = player.GetComponent<StationClass>().id/55f;
+        CameraNewControlsScript.ccs.pathPosition = player.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().id/55f;
         CameraNewControlsScript.ccs.character.position = new Vector3(playerPosition.x, CameraNewControlsScript.ccs.character.position.y , playerPosition.z);
     }
 
