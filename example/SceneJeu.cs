@@ -71,6 +71,7 @@ public static partial class Scenes
         ccs.speedZoom = 20f;
         ccs.speedTranslationMax = 1f;
         Fill(ccs, false);
+        cam.AddComponent<TutorialScriptingScript>();     // the guide's camera moves: it zooms the object it is on
 
         GameObject gmObject = Root("GameManager", typeof(GameManager), typeof(PhotonView));
         GameManager gm = gmObject.GetComponent<GameManager>();
@@ -104,7 +105,6 @@ public static partial class Scenes
         Fill(op.curseur.AddComponent<CurseurDetectionScript>(), false);
         Fill(op, false);
 
-        Fill(Root("Tutorial", typeof(TutorialScriptingScript)).GetComponent<TutorialScriptingScript>(), false);
         Root("GooglePlay", typeof(GooglePlayFonctionnalitesScript));
         Root("DatabaseServer", typeof(DatabaseServerAPI));
 
@@ -115,6 +115,7 @@ public static partial class Scenes
         BuildNotifications(uim);
         BuildVisuals();
         BuildPanels(uim);
+        BuildTutorial(uim);
     }
 
     // The places' own scenes and the board's visuals, each in its file
@@ -124,6 +125,7 @@ public static partial class Scenes
     static partial void BuildNotifications(UIManager uim);
     static partial void BuildVisuals();
     static partial void BuildPanels(UIManager uim);
+    static partial void BuildTutorial(UIManager uim);
 
     #region Board
     static readonly List<GameObject> stations = new List<GameObject>();
