@@ -1,6 +1,7 @@
 // Stand-in for Photon PUN classic (the online game's network library), as one local client:
-// connecting succeeds at once, rooms live in this process, this client is master of the room it
-// creates, and photonView.RPC runs the [PunRPC] method here for All (and MasterClient when
+// connecting succeeds a fraction of a second later on the engine's clock (PUN's own object,
+// "PhotonMono", finishes it, then the callbacks come), rooms live in this process, this client
+// is master of the room it creates, and photonView.RPC runs the [PunRPC] method here for All (and MasterClient when
 // master) and sends nothing for Others, since no other client exists. PUN's callbacks are sent
 // by name to the scene's scripts.
 using System;
@@ -66,8 +67,12 @@ public static class PhotonNetwork
     static readonly List<Room> rooms = new List<Room>();
     static int roomCounter;
 
+    // Time the server takes to answer a connection, on the engine's clock.
+    public const float ConnectDelay = 0.2f;
+    static float connectAt;
+
     public static bool connected { get; private set; }
-    public static bool connecting { get { return false; } }
+    public static bool connecting { get; private set; }
     public static bool insideLobby { get; private set; }
     public static bool automaticallySyncScene { get; set; }
     public static bool offlineMode { get; set; }
@@ -89,19 +94,37 @@ public static class PhotonNetwork
 
     public static RoomInfo[] GetRoomList() { return rooms.ToArray(); }
 
+    // Starts connecting (refused while connected or connecting, as PUN does); see Tick.
     public static bool ConnectUsingSettings(string gameVersion)
     {
+        if (connected || connecting) return false;
+        connecting = true;
+        connectAt = Time.time + ConnectDelay;
+        if (!UnityEngine.Object.FindObjectOfType<PhotonHandler>())
+        {
+            GameObject mono = new GameObject("PhotonMono");
+            mono.AddComponent<PhotonHandler>();
+            UnityEngine.Object.DontDestroyOnLoad(mono);
+        }
+        return true;
+    }
+
+    // Each frame: the connection asked for is made once its delay has passed.
+    internal static void Tick()
+    {
+        if (!connecting || Time.time < connectAt - 1e-4f) return;
+        connecting = false;
         connected = true;
         insideLobby = true;
         Callback("OnConnectedToMaster");
         Callback("OnJoinedLobby");
-        return true;
     }
 
     public static void Disconnect()
     {
         if (room != null) Leave();
         connected = false;
+        connecting = false;
         insideLobby = false;
         Callback("OnDisconnectedFromPhoton");
     }
@@ -185,6 +208,7 @@ public static class PhotonNetwork
         roomCounter = 0;
         room = null;
         connected = false;
+        connecting = false;
         insideLobby = false;
         automaticallySyncScene = false;
         offlineMode = false;
@@ -230,6 +254,12 @@ public static class PhotonNetwork
             if (m != null) Engine.Call(c, m, args);
         }
     }
+}
+
+// PUN's own object: it runs the network each frame (here: finishes a connection).
+internal class PhotonHandler : UnityEngine.MonoBehaviour
+{
+    void Update() { PhotonNetwork.Tick(); }
 }
 
 public class PhotonView : UnityEngine.MonoBehaviour

@@ -22,13 +22,6 @@ public class MenuNotificationsTests
         return GameObject.Find(path).GetComponent<Text>().text;
     }
 
-    // Reads the rooms counter when the menu asks Photon to connect
-    class Sonde : MonoBehaviour
-    {
-        public static string lu;
-        void OnConnectedToMaster() { lu = Texte("Canvas/RoomsAvailable_Text"); }
-    }
-
     [Fact]
     public void LeSplashJoueLeFilmPuisArriveAuMenu()
     {
@@ -46,14 +39,12 @@ public class MenuNotificationsTests
     public void LeCompteurLitLoadingPuisLeNombreDePartiesOuvertes()
     {
         PlayerPrefs.DeleteAll();
-        Engine.Reset();
-        Engine.ThrowExceptions = true;
-        Scenes.Load("menu");
-        new GameObject("Sonde").AddComponent<Sonde>();
-        Sonde.lu = null;
-        Engine.Step();
+        Ouvrir("menu");
 
-        Assert.Equal("Loading", Sonde.lu);
+        // Photon answers a fraction of a second later; the counter looks again every 3 s
+        Assert.Equal("Loading", Texte("Canvas/RoomsAvailable_Text"));
+        Assert.True(PhotonNetwork.connecting);
+        Partie.Jouer("wait 3.1");
         Assert.Equal("0 room available", Texte("Canvas/RoomsAvailable_Text"));
         PhotonNetwork.CreateRoom("Partie");
         Partie.Jouer("wait 3.1");       // il regarde toutes les 3 s
