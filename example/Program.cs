@@ -15,11 +15,22 @@ public static class Program
             else scene = args[i];
         }
 
+        // The preferences given first were stored before the scene starts (an earlier visit to the menu)
+        string line = Console.ReadLine();
+        while (line != null && (line.Trim().StartsWith("pref ") || line.Trim().StartsWith("#") || line.Trim().Length == 0))
+        {
+            Commandes.Execute(line.Trim().StartsWith("#") ? "" : line);
+            line = Console.ReadLine();
+        }
+
         Scenes.Load(scene);
+        if (Scenes.online && DatabaseServerAPI.api)
+        {
+            StartScoreServer(DatabaseServerAPI.api.adresseServeur);
+        }
         Engine.Step();
 
-        string line;
-        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        for (; line != null && line.Trim() != "quit"; line = Console.ReadLine())
         {
             if (line.Trim().StartsWith("#"))
             {
@@ -30,6 +41,20 @@ public static class Program
             {
                 Console.WriteLine(shown);
             }
+        }
+    }
+
+    // The score server's stand-in, where the scene's DatabaseServerAPI sends an online score
+    static void StartScoreServer(string url)
+    {
+        try
+        {
+            ScoreServer.Start(url);
+            ScoreServer.Received += form => Console.WriteLine("score server received: " + form);
+        }
+        catch (Exception e)
+        {
+            Console.Error.WriteLine("score server not started at " + url + ": " + e.Message);
         }
     }
 }

@@ -115,6 +115,7 @@ public static partial class Scenes
         BuildNotifications(uim);
         BuildVisuals();
         BuildPanels(uim);
+        BuildOnline(uim);
     }
 
     // The places' own scenes and the board's visuals, each in its file
@@ -124,6 +125,7 @@ public static partial class Scenes
     static partial void BuildNotifications(UIManager uim);
     static partial void BuildVisuals();
     static partial void BuildPanels(UIManager uim);
+    static partial void BuildOnline(UIManager uim);
 
     #region Board
     static readonly List<GameObject> stations = new List<GameObject>();

@@ -139,7 +139,7 @@ public partial class UIManager : MonoBehaviour {
 			sceneChoixPersonnage.transform.FindChild ("fond/SelectionWorldCanvas/Bulle_Panel New").gameObject.SetActive (false);
 			Animator animTransitionInstance = sceneChoixPersonnage.transform.FindChild ("CanvasSceneChoixPersonnage/TransitionChoixPersonnage_Layer").GetComponent<Animator> ();
 			animTransitionInstance.SetBool ("isTransition", true);
-			SetVoyageurPanel_New ();
+			if (GameManager.gm.onlineGame) GameManager.gm.ProposerVoyageursOnline (); else SetVoyageurPanel_New ();
 			}
 		else {
             foreach(CharacterClass ch in saveCharacter)

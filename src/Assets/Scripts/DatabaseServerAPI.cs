@@ -1,8 +1,11 @@
 using UnityEngine;
+using System.Collections;
 
 public class DatabaseServerAPI : MonoBehaviour {
 
     public static DatabaseServerAPI api;
+
+    public string adresseServeur = "http://localhost:8642/scores";     // Serveur des scores en ligne
 
     void Awake() {
         api = this;
@@ -10,6 +13,17 @@ public class DatabaseServerAPI : MonoBehaviour {
 
     // Envoie le score du joueur au serveur des scores
     public void GetAndSendScoreToDB(int score) {
-        throw new System.NotImplementedException("issue 11");
+        StartCoroutine(EnvoyerScore(PlayerPrefs.GetString("PlayerName", "Player"), score));
+    }
+
+    private IEnumerator EnvoyerScore(string pseudo, int score) {
+        WWWForm form = new WWWForm();
+        form.AddField("pseudo", pseudo);
+        form.AddField("score", score);
+        WWW www = new WWW(adresseServeur, form);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error)) {
+            Debug.Log("Score non envoyé : " + www.error);
+        }
     }
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using SmartLocalization;
 
 public class GameManager : Photon.MonoBehaviour {
 
@@ -142,46 +143,224 @@ public class GameManager : Photon.MonoBehaviour {
     #endregion
 
     #region Réseau
+    private bool creationDeRoom;            // Une fois connecté, ce client crée une room
+    private bool rechercheDeRoom;           // ... ou rejoint une room ouverte
+
+    // Partie en ligne : une room est créée dès que la connexion est faite
     public void CreateNewGameTest() {
-        throw new System.NotImplementedException("issue 11");
+        creationDeRoom = true;
+        if (PhotonNetwork.insideLobby) {
+            OnJoinedLobby();
+        }
     }
 
+    // Rejoindre une partie : une room ouverte dès que la connexion est faite
     public void JoinWaitingRoom() {
-        throw new System.NotImplementedException("issue 11");
+        rechercheDeRoom = true;
+        UIManager.uim.startgame_Panel.transform.FindChild("JoiningRoom_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Online.Joining");
+        if (PhotonNetwork.insideLobby) {
+            OnJoinedLobby();
+        }
     }
 
+    void OnJoinedLobby() {
+        PhotonNetwork.playerName = PlayerPrefs.GetString("PlayerName", "Player");
+        if (creationDeRoom) {
+            creationDeRoom = false;
+            PhotonNetwork.CreateRoom(null, new RoomOptions() { maxPlayers = 5 }, TypedLobby.Default);
+        } else if (rechercheDeRoom) {
+            rechercheDeRoom = false;
+            PhotonNetwork.JoinRandomRoom();
+        }
+    }
+
+    void OnJoinedRoom() {
+        SetWaitingRoom();
+    }
+
+    void OnPhotonPlayerConnected(PhotonPlayer newPlayer) {
+        if (!gameLaunched) {
+            SetWaitingRoom();
+        }
+    }
+
+    // Aucune room ouverte
+    void OnPhotonRandomJoinFailed(object[] codeAndMsg) {
+        UIManager.uim.startgame_Panel.transform.FindChild("JoiningRoom_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Online.NoRoom");
+    }
+
+    // Le joueur expulsé a quitté la room
+    void OnLeftRoom() {
+        if (isKicked) {
+            UIManager.uim.kick_Panel.SetActive(true);
+            UIManager.uim.kick_Panel.transform.FindChild("Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Online.Kicked");
+        }
+    }
+
+    // Salle d'attente : la room, ses joueurs ; seul le maître de la room lance la partie
+    public void SetWaitingRoom() {
+        Transform waitingRoom = UIManager.uim.startgame_Panel.transform.FindChild("WaitingRoom_Panel");
+        UIManager.uim.startgame_Panel.transform.FindChild("JoiningRoom_Panel").gameObject.SetActive(false);
+        waitingRoom.gameObject.SetActive(true);
+        string noms = "";
+        foreach (PhotonPlayer p in PhotonNetwork.playerList) {
+            noms += (noms == "" ? "" : ", ") + p.NickName;
+        }
+        waitingRoom.FindChild("Room_Text").GetComponent<Text>().text = PhotonNetwork.room.name;
+        waitingRoom.FindChild("Players_Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Online.Players") + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers + " (" + noms + ")";
+        waitingRoom.FindChild("Start_Button").gameObject.SetActive(PhotonNetwork.isMasterClient);
+    }
+
+    // Bouton "commencer" de la salle d'attente (avec UIManager.CloseStartGamePanel) : les clients de la room
+    // sont les joueurs humains, chaque place que personne n'occupe est jouée par un voyageur IA
+    public void LaunchOnlineGame() {
+        Transform waitingRoom = UIManager.uim.startgame_Panel.transform.FindChild("WaitingRoom_Panel");
+        PhotonPlayer[] clients = PhotonNetwork.playerList;
+        int places = Mathf.Max(clients.Length, (int)waitingRoom.FindChild("Places_Slider").GetComponent<Slider>().value);
+        PhotonNetwork.room.open = false;
+
+        MelangerLesPioches();
+        PlayerManager.pmscript.CreerLesJoueurs(places, 0);
+        for (int i = 0; i < places; i++) {
+            PlayerClass pc = PlayerManager.pmscript.players[i].GetComponent<PlayerClass>();
+            if (i < clients.Length) {
+                pc.online_id = clients[i].ID;
+                if (clients[i].isLocal) {
+                    yourPlayerIdOnNetwork = pc.id;
+                }
+            } else {
+                PlayerManager.pmscript.ChangePlayerWithIA(pc.id);
+            }
+        }
+        UIManager.uim.SetMedaillonMap();
+        UIManager.uim.SetOrderMedaillon();
+        UIManager.uim.ShowIntroductionPanel();
+    }
+
+    // Choix du voyageur en ligne : deux voyageurs tirés pour le joueur de ce client
+    public void ProposerVoyageursOnline() {
+        foreach (GameObject player in PlayerManager.pmscript.players) {
+            if (player.GetComponent<PlayerClass>().id == yourPlayerIdOnNetwork) {
+                UIManager.uim.currentPlayerVoyageurSelection = player;
+            }
+        }
+        CharacterClass gauche = PlayerManager.pmscript.RandomCharacter();
+        voyageurs.Remove(gauche);
+        CharacterClass droite = PlayerManager.pmscript.RandomCharacter();
+        voyageurs.Add(gauche);
+        UIManager.uim.SetVoyageurPanel_Online("" + gauche.nom, "" + droite.nom);
+    }
+
+    // Ce client joue ce voyageur (ou déplace le voyageur neutre)
+    public bool IsMyPlayer(PlayerClass pc) {
+        return pc.id == yourPlayerIdOnNetwork || (pc.isNeutre && pc.online_id == yourPlayerIdOnNetwork);
+    }
+
+    // Le minuteur du tour repart si ce client joue le voyageur, sinon il s'arrête
+    private void RelancerMinuteur(GameObject player) {
+        TimerScript.tm.ResetTurnTimer();
+        if (!isGameOver && IsMyPlayer(player.GetComponent<PlayerClass>())) {
+            TimerScript.tm.SetTurnTimer(minuteTimer, secondeTimer);
+        }
+    }
+
+    // Après l'échoppe : la pioche des souvenirs, dans son ordre, pour les autres joueurs
     public void UpdateCardsDecks() {
-        throw new System.NotImplementedException("issue 11");
+        photonView.RPC("UpdateSouvenirsCards", PhotonTargets.Others, Ids(souvenirs));
     }
 
+    private int[] Ids(List<CardClass> cards) {
+        int[] ids = new int[cards.Count];
+        for (int i = 0; i < cards.Count; i++) {
+            ids[i] = cards[i].id;
+        }
+        return ids;
+    }
+
+    // Les cartes de ces ids, prises dans les pioches données
+    private List<CardClass> CartesParIds(int[] ids, params List<CardClass>[] decks) {
+        List<CardClass> cards = new List<CardClass>();
+        foreach (int id in ids) {
+            foreach (List<CardClass> deck in decks) {
+                CardClass card = deck.Find(c => c.id == id);
+                if (card) {
+                    cards.Add(card);
+                    break;
+                }
+            }
+        }
+        return cards;
+    }
+
+    [PunRPC]
+    public void UpdateSouvenirsCards(int[] souvenirIds) {
+        List<CardClass> deck = CartesParIds(souvenirIds, souvenirs);
+        souvenirs.Clear();
+        souvenirs.AddRange(deck);
+    }
+
+    // Fin du tour d'un joueur. Au relais, en ligne, le tour de ce client passe ici (la scène du relais ne le
+    // passe pas) ; sinon il est déjà passé, et le minuteur repart pour celui qui joue maintenant
     [PunRPC]
     public void SendFinDeTourToPlayers() {
-        throw new System.NotImplementedException("issue 11");
+        PlayerClass pc = UIManager.uim.currentPlayer.GetComponent<PlayerClass>();
+        bool finDeMonTourAuRelais = PlayerManager.pmscript.isNewTurn && IsMyPlayer(pc) && pc.stationActuelle.GetComponent<StationClass>().type == StationClass.Stations.Relais;
+        PlayerManager.pmscript.isNewTurn = false;
+        if (isGameOver) {
+            return;
+        }
+        if (finDeMonTourAuRelais) {
+            UIManager.uim.CloseActionPanel();
+        } else {
+            RelancerMinuteur(PlayerManager.pmscript.WhoIsFirst());
+        }
     }
 
+    // Une IA a rempli le relais : la journée suivante commence
     [PunRPC]
     public void SendFinDeTourIAonRelais() {
-        throw new System.NotImplementedException("issue 11");
+        PlateauManager.pm.SetStationsJourney();
+        CameraNewControlsScript.ccs.MoveToPathJourney(PlayerManager.pmscript.idJourney);
     }
 
+    // Le maître a fini la partie : le classement, et le score de ce client part au serveur
     [PunRPC]
     public void SendFinDuGameToPlayers() {
-        throw new System.NotImplementedException("issue 11");
+        isGameOver = true;
+        UIManager.uim.ResetToggles();
+        PlayerManager.pmscript.ResultatTemple();
+        PlayerManager.pmscript.DistributionDesAccomplissements();
+        PlayerManager.pmscript.ClassementFinal();
+        int yourScore = 0;
+        foreach (GameObject player in PlayerManager.pmscript.players) {
+            if (player.GetComponent<PlayerClass>().id == yourPlayerIdOnNetwork) {
+                yourScore = player.GetComponent<PlayerClass>().pointDeVictoire;
+                GooglePlayFonctionnalitesScript.gpf.UpdateAventurierAchievement();
+            }
+        }
+        DatabaseServerAPI.api.GetAndSendScoreToDB(yourScore);
     }
 
+    // Le tour passe : le minuteur repart pour le joueur qui a la main
     [PunRPC]
     public void SendSetTimer() {
-        throw new System.NotImplementedException("issue 11");
+        RelancerMinuteur(UIManager.uim.currentPlayer);
     }
 
     [PunRPC]
     public void RefreshFirstPlayerForAll() {
-        throw new System.NotImplementedException("issue 11");
+        PlayerManager.pmscript.IndicateWhoIsFirst(PlayerManager.pmscript.WhoIsFirst(), false);
     }
 
+    // Les repas restés sur la table du relais
     [PunRPC]
     public void UpdateRepasCards(int[] repasIds) {
-        throw new System.NotImplementedException("issue 11");
+        List<CardClass> table = CartesParIds(repasIds, savedRepas, repas);
+        foreach (CardClass card in table) {
+            repas.Remove(card);
+        }
+        savedRepas.Clear();
+        savedRepas.AddRange(table);
     }
     #endregion
 }

@@ -137,6 +137,11 @@ public class PlayerManager : Photon.MonoBehaviour {
     public void IndicateWhoIsFirst(GameObject player, bool silencieux) {
         UIManager.uim.currentPlayer = player;
         PlayerClass pc = player.GetComponent<PlayerClass>();
+        if (pc.isNeutre) {
+            // En ligne, celui qui le déplace : le premier des deux joueurs, ou le joueur du maître à la place d'une IA
+            PlayerClass premier = WhoIsFirstTwoPlayers().GetComponent<PlayerClass>();
+            pc.online_id = premier.isIA && PhotonNetwork.isMasterClient ? GameManager.gm.yourPlayerIdOnNetwork : premier.id;
+        }
 
         if (!silencieux) {
             UIManager.uim.yourTurn_feedback.SetActive(!pc.isIA);
@@ -184,7 +189,7 @@ public class PlayerManager : Photon.MonoBehaviour {
         pc.isMoving = true;
         StartCoroutine(MarcherVersStation(player, PositionSurStation(station, pc.ordre)));
 
-        if (!pc.isIA && !pc.isNeutre) {
+        if (!pc.isIA && !pc.isNeutre && (!GameManager.gm.onlineGame || pc.id == GameManager.gm.yourPlayerIdOnNetwork)) {
             cible.ExecuterActionStation(player);
         }
         return true;
@@ -535,39 +540,75 @@ public class PlayerManager : Photon.MonoBehaviour {
     #endregion
 
     #region Réseau
+    public PlayerClass FindPlayer(int playerId) {
+        foreach (GameObject player in players) {
+            if (player.GetComponent<PlayerClass>().id == playerId) {
+                return player.GetComponent<PlayerClass>();
+            }
+        }
+        return null;
+    }
+
+    // Le voyageur qui a la main va sur la station (un joueur d'un autre client, ou une IA : envoyé à tous)
     [PunRPC]
     public void DeplacerJoueurSurStation_Online(int stationId) {
-        throw new System.NotImplementedException("issue 11");
+        DeplacerJoueurSurStation(PlateauManager.pm.FindStationByID(stationId));
     }
 
     [PunRPC]
     public void PopFeedbackPoint(int playerId) {
-        throw new System.NotImplementedException("issue 11");
+        PopFeedback(playerId, FindPlayer(playerId).GetComponent<IAScript>().feedbackPoint);
     }
 
     [PunRPC]
     public void PopFeedbackCoin(int playerId) {
-        throw new System.NotImplementedException("issue 11");
+        PopFeedback(playerId, FindPlayer(playerId).GetComponent<IAScript>().feedbackCoin);
     }
 
+    private void PopFeedback(int playerId, GameObject feedback) {
+        Instantiate(feedback, FindPlayer(playerId).transform.FindChild("IconJoueur").position - new Vector3(0, 1, 0), Quaternion.identity);
+    }
+
+    // La rencontre d'une IA jouée chez un autre client (Annaibito de Yoshiyasu)
     [PunRPC]
     public void EffetRencontre_Online(int playerId, int cardId, string rencontreNom) {
-        throw new System.NotImplementedException("issue 11");
+        CardClass card = GameManager.gm.rencontres.Find(c => c.id == cardId);
+        GameManager.gm.rencontres.Remove(card);
+        card.EffetRencontre(FindPlayer(playerId), (CardClass.Rencontres)System.Enum.Parse(typeof(CardClass.Rencontres), rencontreNom));
     }
 
     [PunRPC]
     public void ForcedSetPlayerCoins(int playerId, int coins) {
-        throw new System.NotImplementedException("issue 11");
+        FindPlayer(playerId).piece = coins;
+        UIManager.uim.RefreshPlayersInfos();
     }
 
+    // Un voyageur IA prend la place (vide, ou d'un joueur expulsé) ; le maître joue son tour s'il a la main
     [PunRPC]
     public void ChangePlayerWithIA(int playerId) {
-        throw new System.NotImplementedException("issue 11");
+        PlayerClass pc = FindPlayer(playerId);
+        if (pc.isIA) {
+            return;
+        }
+        pc.isIA = true;
+        howManyIAPlayers++;
+        if (pc.personnage == null) {
+            CharacterClass character = RandomCharacter();
+            GameManager.gm.voyageurs.Remove(character);
+            ChoseCharacterPlayer(pc, "" + character.nom);
+            UIManager.uim.SetMeshCharacter(pc.gameObject);
+        }
+        IAScript ia = pc.GetComponent<IAScript>();
+        ia.DeterminerProfils(pc.personnage.name);
+        if (GameManager.gm.gameLaunched && UIManager.uim.currentPlayer == pc.gameObject && !pc.isMoving && PhotonNetwork.isMasterClient) {
+            ia.SeDeplacer();
+        }
     }
 
+    // Le joueur dont c'est le tour le voit sur l'écran de son client
     [PunRPC]
     public void ShowTurnToFirstPlayer(int playerId) {
-        throw new System.NotImplementedException("issue 11");
+        UIManager.uim.yourTurn_feedback.SetActive(GameManager.gm.IsMyPlayer(FindPlayer(playerId)));
     }
     #endregion
 }

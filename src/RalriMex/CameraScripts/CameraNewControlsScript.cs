@@ -2308,7 +2308,7 @@ public class CameraNewControlsScript : MonoBehaviour
 
     public void HidePanorama(GameObject bouton)
     {
-        bouton.transform.parent.parent.parent.GetComponent<Animator>().SetTrigger("LeaveStation");
+        if (bouton) bouton.transform.parent.parent.parent.GetComponent<Animator>().SetTrigger("LeaveStation");
         if (!isPanoramaFromCollection)
         {
             if (UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().nom != "Rencontre")
