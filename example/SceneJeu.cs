@@ -116,6 +116,7 @@ public static partial class Scenes
         BuildVisuals();
         BuildPanels(uim);
         BuildTutorial(uim);
+        BuildOnline(uim);
     }
 
     // The places' own scenes and the board's visuals, each in its file
@@ -126,6 +127,7 @@ public static partial class Scenes
     static partial void BuildVisuals();
     static partial void BuildPanels(UIManager uim);
     static partial void BuildTutorial(UIManager uim);
+    static partial void BuildOnline(UIManager uim);
 
     #region Board
     static readonly List<GameObject> stations = new List<GameObject>();

@@ -17,13 +17,6 @@ public class MenuNotificationsTests
         Engine.Step();
     }
 
-    // Reads the rooms counter when the menu asks Photon to connect
-    class Sonde : MonoBehaviour
-    {
-        public static string lu;
-        void OnConnectedToMaster() { lu = Partie.Texte("Canvas/RoomsAvailable_Text"); }
-    }
-
     [Fact]
     public void LeSplashJoueLeFilmPuisArriveAuMenu()
     {
@@ -41,14 +34,12 @@ public class MenuNotificationsTests
     public void LeCompteurLitLoadingPuisLeNombreDePartiesOuvertes()
     {
         PlayerPrefs.DeleteAll();
-        Engine.Reset();
-        Engine.ThrowExceptions = true;
-        Scenes.Load("menu");
-        new GameObject("Sonde").AddComponent<Sonde>();
-        Sonde.lu = null;
-        Engine.Step();
+        Ouvrir("menu");
 
-        Assert.Equal("Loading", Sonde.lu);
+        // Photon answers a fraction of a second later; the counter looks again every 3 s
+        Assert.Equal("Loading", Partie.Texte("Canvas/RoomsAvailable_Text"));
+        Assert.True(PhotonNetwork.connecting);
+        Partie.Jouer("wait 3.1");
         Assert.Equal("0 room available", Partie.Texte("Canvas/RoomsAvailable_Text"));
         PhotonNetwork.CreateRoom("Partie");
         Partie.Jouer("wait 3.1");       // il regarde toutes les 3 s
