@@ -54,7 +54,8 @@ public class IATests
         Partie.JusquAuPlateau(1, 3, seed: 5);
         for (int tour = 0; tour < 400 && !GameManager.gm.isGameOver; tour++)
         {
-            if (!Partie.Courant.isIA && !Partie.Courant.isMoving && !CameraNewControlsScript.ccs.isOnCinematic)
+            if (!Partie.Courant.isIA && !Partie.Courant.isMoving && !CameraNewControlsScript.ccs.isOnCinematic
+                && !(Partie.Courant.isNeutre && PlayerManager.pmscript.WhoIsFirstTwoPlayers().GetComponent<PlayerClass>().isIA))
             {
                 TourDuHumain();
             }
@@ -111,5 +112,18 @@ public class IATests
         Partie.Station(3).GetComponent<StationClass>().EffetTemple(pc.gameObject);
         Assert.Equal(0, pc.piece);
         Assert.Equal(1, pc.offrandeTemple);
+    }
+
+    [Fact]
+    public void ANDeuxJoueursLIADeplaceLeVoyageurNeutreQuandElleEstDevant()
+    {
+        Partie.JusquAuPlateau(1, 1, seed: 2);
+        PlayerClass neutre = Partie.Courant;
+        Assert.True(neutre.isNeutre);
+        Assert.True(PlayerManager.pmscript.WhoIsFirstTwoPlayers().GetComponent<PlayerClass>().isIA);
+
+        Partie.Jouer("wait 3");
+        Assert.InRange(neutre.idStationOccupied, 1, 5);
+        Assert.NotSame(neutre, Partie.Courant);
     }
 }

@@ -2682,7 +2682,7 @@ public class CameraNewControlsScript : MonoBehaviour
         {
             GameObject firstPlayer = PlayerManager.pmscript.WhoIsFirst();
 
-            if (firstPlayer.GetComponent<PlayerClass>().isIA)
+            if (firstPlayer.GetComponent<PlayerClass>().isIA || (firstPlayer.GetComponent<PlayerClass>().isNeutre && PlayerManager.pmscript.WhoIsFirstTwoPlayers().GetComponent<PlayerClass>().isIA))
             {
                 firstPlayer.GetComponent<IAScript>().SeDeplacer();
             }
