@@ -12,7 +12,6 @@ public static class Program
         {
             if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
             else if (args[i] == "--online") Scenes.online = true;
-            else if (args[i] == "--pref") Commandes.Execute("pref " + args[++i].Replace('=', ' '));
             else scene = args[i];
         }
 
