@@ -70,19 +70,6 @@ public class GameManager : Photon.MonoBehaviour {
     public void StartTutorialGame() {
         MelangerLesPioches();
         PlayerManager.pmscript.CreerLesJoueurs(1, 2);
-
-        // Le joueur arrive le dernier au relais de départ : il joue le premier et entre à l'échoppe 1
-        GameObject joueur = PlayerManager.pmscript.players[0];
-        StationClass depart = joueur.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>();
-        GameObject dernier = depart.occupants[depart.occupants.Count - 1];
-        depart.occupants[depart.occupants.IndexOf(joueur)] = dernier;
-        depart.occupants[depart.occupants.Count - 1] = joueur;
-        dernier.GetComponent<PlayerClass>().ordre = joueur.GetComponent<PlayerClass>().ordre;
-        joueur.GetComponent<PlayerClass>().ordre = depart.occupants.Count;
-        Vector3 position = dernier.transform.position;
-        dernier.transform.position = joueur.transform.position;
-        joueur.transform.position = position;
-
         LancerLIntroduction();
     }
 

@@ -52,6 +52,11 @@ public class PlayerManager : Photon.MonoBehaviour {
         // La file d'attente au relais de départ est tirée au hasard
         List<GameObject> file = new List<GameObject>(players);
         file.Shuffle();
+        if (GameManager.gm.isTutorial) {
+            // Au tutoriel, le joueur est le dernier de la file : il joue le premier et entre à l'échoppe 1
+            file.Remove(players[0]);
+            file.Add(players[0]);
+        }
         StationClass depart = startRelais.GetComponent<StationClass>();
         depart.occupants.Clear();
         foreach (GameObject player in file) {
