@@ -240,9 +240,7 @@ public class GameManager : Photon.MonoBehaviour {
                 PlayerManager.pmscript.ChangePlayerWithIA(pc.id);
             }
         }
-        UIManager.uim.SetMedaillonMap();
-        UIManager.uim.SetOrderMedaillon();
-        UIManager.uim.ShowIntroductionPanel();
+        LancerLIntroduction();
     }
 
     // Choix du voyageur en ligne : deux voyageurs tirés pour le joueur de ce client
