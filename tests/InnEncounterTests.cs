@@ -83,7 +83,7 @@ public class InnEncounterTests
         Assert.Equal("Sorry, you cannot pay for this meal.", Cuisinier());
         Assert.Equal(0, pc.pointDeVictoire);
         Assert.Equal(3, GameManager.gm.savedRepas.Count);
-        Assert.Equal(1, pc.collection.Count);
+        Assert.Single(pc.collection);
 
         // Kinko paie 1 pièce de moins ; à son arrivée, Satsuki se voit offrir un des repas
         pc.personnage = PlayerManager.pmscript.FindCharacter(CharacterClass.CharacterName.Kinko);

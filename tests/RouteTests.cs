@@ -49,6 +49,25 @@ public class RouteTests
     }
 
     [Fact]
+    public void UnGlisserAvanceLaCameraLeLongDeLaRouteEtUnPincementZoomeEntreSesBornes()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 1);
+        CameraNewControlsScript ccs = CameraNewControlsScript.ccs;
+
+        Partie.Jouer("drag -300 0", "wait 1");
+        Assert.True(ccs.pathPosition > 0);
+        Assert.True(ccs.character.position.x > 1f);
+        Assert.True(ccs.transform.parent.position.x > 0.5f);
+
+        Partie.Jouer("pinch 5");
+        Assert.InRange(ccs.transform.localPosition.z, ccs.zoomMin + 1, ccs.zoomMax);
+        Partie.Jouer("pinch 50");
+        Assert.Equal(ccs.zoomMax, ccs.transform.localPosition.z);
+        Partie.Jouer("pinch -100");
+        Assert.Equal(ccs.zoomMin, ccs.transform.localPosition.z);
+    }
+
+    [Fact]
     public void LesDeplacementsInterditsSontRefusesEtLeJoueurGardeLaMain()
     {
         Partie.JusquAuPlateau(2, 0, seed: 1);
