@@ -162,7 +162,7 @@ public class CardClass : MonoBehaviour {
         }
     }
 
-    private static int NiveauPanorama(PlayerClass player, Panoramas panorama) {
+    public static int NiveauPanorama(PlayerClass player, Panoramas panorama) {
         switch (panorama) {
             case Panoramas.Riziere:
                 return player.niveauPanoramaRiziere;

@@ -149,13 +149,7 @@ public class StationClass : MonoBehaviour {
         PlayerManager.pmscript.PrendrePartiePanorama(pc, panorama);
 
         if (!pc.isIA) {
-            int partie = pc.niveauPanoramaMer;
-            if (panorama == CardClass.Panoramas.Riziere) {
-                partie = pc.niveauPanoramaRiziere;
-            } else if (panorama == CardClass.Panoramas.Montagne) {
-                partie = pc.niveauPanoramaMontagne;
-            }
-            CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchCameraPanoramaTransition(nomPanorama, partie));
+            CameraNewControlsScript.ccs.StartCoroutine(CameraNewControlsScript.ccs.LaunchCameraPanoramaTransition(nomPanorama, CardClass.NiveauPanorama(pc, panorama)));
         }
     }
 
