@@ -24,7 +24,7 @@ public static class Commandes
         switch (words[0])
         {
             case "tap": return Tap(rest);
-            case "drag": return Drag(Number(words[1]), Number(words[2]), words.Length > 3 ? Find(string.Join(" ", words.Skip(3))) : null);
+            case "drag": return Drag(Number(words[1]), Number(words[2]), words.Length > 3 ? Touch(Find(string.Join(" ", words.Skip(3))))?.pickedObject : null);
             case "pinch": return Pinch(Number(words[1]));
             case "click": return words.Length == 2 ? Press(words[1]) : Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
             case "set": return Set(words[1], string.Join(" ", words.Skip(2)));
@@ -49,14 +49,36 @@ public static class Commandes
     #region Touches
     static string Tap(string path)
     {
-        GameObject picked = Find(path);
-        if (!picked.activeInHierarchy)
+        Gesture gesture = Touch(Find(path));
+        if (gesture == null)
         {
-            return path + " is not on the screen";
+            return path + ": nothing is touched there";
         }
-        EasyTouch.RaiseSimpleTap(new Gesture { pickedObject = picked, touchCount = 1, position = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f) });
+        EasyTouch.RaiseSimpleTap(gesture);
         Engine.Step();
         return "";
+    }
+
+    // A finger where the object shows on the screen: as EasyTouch, what the ray of an enabled camera meets first
+    static Gesture Touch(GameObject target)
+    {
+        if (!target.activeInHierarchy)
+        {
+            return null;
+        }
+        Collider collider = target.GetComponents<Collider>().FirstOrDefault();
+        Vector3 point = collider != null ? collider.bounds.center : target.transform.position;
+        foreach (Camera camera in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+        {
+            Vector3 screen = camera.WorldToScreenPoint(point);
+            if (screen.z > 0 && screen.x >= 0 && screen.x <= UnityEngine.Screen.width && screen.y >= 0 && screen.y <= UnityEngine.Screen.height
+                && Physics.Raycast(camera.ScreenPointToRay(screen), out RaycastHit hit))
+            {
+                Input.mousePosition = screen;
+                return new Gesture { pickedObject = hit.collider.gameObject, touchCount = 1, position = screen };
+            }
+        }
+        return null;
     }
 
     // A swipe across the screen, over a few frames, maybe starting on an object
@@ -186,7 +208,6 @@ public static class Commandes
                     break;
                 case InputField field:
                     field.text = value;
-                    go.transform.FindChild("Text").GetComponent<Text>().text = value;
                     break;
             }
         }
@@ -222,7 +243,7 @@ public static class Commandes
             switch (c)
             {
                 case Text text: sb.Append(" text: \"" + text.text + "\""); break;
-                case Image image: sb.Append(" image: " + (image.sprite ? image.sprite.name : "none")); break;
+                case Image image: sb.Append(" image: " + (image.sprite ? image.sprite.name : "none") + (image.enabled ? "" : " (disabled)")); break;
                 case SpriteRenderer sr: sb.Append(" sprite: " + (sr.sprite ? sr.sprite.name : "none")); break;
                 case Animator anim: sb.Append(" animator: " + anim.Describe()); break;
                 case Camera cam: sb.Append(cam.enabled ? " camera on" : " camera off"); break;

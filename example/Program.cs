@@ -36,7 +36,16 @@ public static class Program
             {
                 continue;
             }
-            string shown = Commandes.Execute(line);
+            // Like Unity, an exception is logged and the game goes on
+            string shown = "";
+            try
+            {
+                shown = Commandes.Execute(line);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("Exception: " + (e.InnerException ?? e));
+            }
             if (shown.Length > 0)
             {
                 Console.WriteLine(shown);

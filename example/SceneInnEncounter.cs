@@ -1,5 +1,6 @@
 // The inn's and the encounter's own scenes: the table with its six meal places and the cook's
 // bubble, the meals' price boards, and the five encounter characters with the dialogue bubble.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,6 +10,7 @@ public static partial class Scenes
     {
         // SceneRelais/CameraMenuRelais/Table: the meal places (a tap on a meal), the table itself, the cook
         Transform table = Blank("Table", uim.sceneRelais.transform.FindChild("CameraMenuRelais"), true).transform;
+        table.localPosition = new Vector3(0, 0, 5f);     // in front of its camera
         table.gameObject.AddComponent<Animator>();
         for (int i = 1; i <= 6; i++)
         {
@@ -19,7 +21,9 @@ public static partial class Scenes
             position.AddComponent<PositionRepasScript>().position = i;
             position.AddComponent<BoxCollider>().enabled = false;
         }
-        Blank("TableRepas", table).AddComponent<BoxCollider>();
+        GameObject tableRepas = Blank("TableRepas", table);
+        tableRepas.transform.localPosition = new Vector3(0, -1f, 0);     // under the meals
+        tableRepas.AddComponent<BoxCollider>();
         Transform bulle = Path(table, "Personnage_Rencontre/Canvas/Dial_Panel/Window_Image").transform;
         Path(bulle, "Text").AddComponent<Text>();
         Path(Path(bulle, "PointCounter", false).transform, "Text").AddComponent<Text>();
@@ -60,7 +64,15 @@ public static partial class Scenes
         GameObject bulleRencontre = Path(dialogue, "BulleDialogue_Image");
         bulleRencontre.AddComponent<Animator>();
         Path(bulleRencontre.transform, "Text").AddComponent<Text>();
-        Path(dialogue, "SuiteRencontre_Button");
+        // The next button: the Coin1 sprite SetRencontreMenu named after the card's panorama (the newest so
+        // named: the lookups of HideRencontre leave blanks beside it)
+        Transform coin1 = effetAnnaibito.FindChild("Coin1");
+        string[] panoramas = System.Enum.GetNames(typeof(CardClass.Panoramas));
+        Path(dialogue, "SuiteRencontre_Button").AddComponent<Button>().onClick.AddListener(delegate
+        {
+            Transform sprite = coin1.Cast<Transform>().LastOrDefault(t => System.Array.IndexOf(panoramas, t.name) >= 0);
+            CameraNewControlsScript.ccs.LaunchPanRencontre((sprite ?? coin1.GetChild(0)).gameObject);
+        });
         foreach (string son in new[] { "CloseDialogueMaleSound", "CloseDialogueFemaleSound" })
         {
             Path(dialogue, son).AddComponent<AudioSource>();

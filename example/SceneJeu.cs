@@ -28,6 +28,7 @@ public static partial class Scenes
         uim.sceneRelais = sceneRelais;
         uim.sceneRencontre = sceneRencontre;
         uim.sceneChoixPersonnage = Blank("SceneChoixPersonnage", null, false);
+        Blank("WaitingChoix", uim.sceneChoixPersonnage.transform, false);     // shown when all have chosen
         uim.map_Panel = MapPoints().parent.gameObject;
         Fill(uim, true, "currentPlayer", "currentPlayerVoyageurSelection", "med", "stationPoint", "stationStartPoint", "sp",
             "playerClass", "coinLaunched2", "coinLaunched3", "moneybox", "saveRepasToggle", "characterClassSetVoyageurPanel",
@@ -43,7 +44,9 @@ public static partial class Scenes
         GameObject cam = Blank("Main Camera", rig.transform);
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 3.56f, -10f);
-        cam.AddComponent<Camera>().enabled = false;     // the board's camera starts when the board opens
+        Camera boardCamera = cam.AddComponent<Camera>();
+        boardCamera.enabled = false;     // the board's camera starts when the board opens
+        boardCamera.orthographicSize = 17f;     // a journey on the screen
         CameraNewControlsScript ccs = cam.AddComponent<CameraNewControlsScript>();
         ccs.character = Root("CameraTarget").transform;
         ccs.sceneStations = sceneStations;
@@ -60,6 +63,7 @@ public static partial class Scenes
         foreach (GameObject camera in new[] { ccs.cameraEchoppe, ccs.cameraTemple, ccs.cameraRelais, ccs.cameraRencontre, ccs.cameraPanoramas })
         {
             camera.AddComponent<Camera>().enabled = false;
+            camera.transform.parent.position = new Vector3(0, -100f, 0);     // each place's scene out of the board camera's sight
         }
         ccs.controlPath = RoadPath(false);
         ccs.controlPathAlternative = RoadPath(true);

@@ -50,7 +50,7 @@ public static partial class Scenes
         for (int i = 0; i < champs.Length; i++)
         {
             compte.inputfields[i] = ObjetUI(champs[i], compte.transform, typeof(InputField)).GetComponent<InputField>();
-            ObjetUI("Text", compte.inputfields[i].transform, typeof(Text));
+            compte.inputfields[i].textComponent = ObjetUI("Text", compte.inputfields[i].transform, typeof(Text)).GetComponent<Text>();
         }
         ObjetUI("Effacer_Button", compte.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(compte.Erase);
 

@@ -41,7 +41,7 @@ public static partial class Scenes
         Transform fond = ObjetUI("Fond_Image", ObjetUI("Bulle_Panel", uim.askName_Panel.transform).transform, typeof(Image)).transform;
         ObjetUI("Text", fond, typeof(Text));
         GameObject field = ObjetUI("InputField", ObjetUI("Titre_Text", fond, typeof(Text)).transform, typeof(InputField));
-        ObjetUI("Text", field.transform, typeof(Text));
+        field.GetComponent<InputField>().textComponent = ObjetUI("Text", field.transform, typeof(Text)).GetComponent<Text>();
         ObjetUI("Button_Validation", ObjetUI("Button_ValidName", fond).transform, typeof(Button));
 
         // In the solo start panel, a name button for each player

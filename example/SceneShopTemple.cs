@@ -15,6 +15,7 @@ public static partial class Scenes
     static void BuildShop(Transform camera)
     {
         GameObject scene = Blank("SceneEchoppe", camera);
+        scene.transform.localPosition = new Vector3(0, 0, 5f);     // in front of its camera
         scene.AddComponent<Animator>();
         GameObject etablit = Blank("Etablit", scene.transform);
         etablit.AddComponent<EtablitEchoppeScript>();
@@ -31,6 +32,7 @@ public static partial class Scenes
             item.souvenirObjet.AddComponent<Animator>();
 
             item.souvenirPanneauPrix = Blank("Panneauprix", spot.transform);
+            item.souvenirPanneauPrix.transform.localPosition = new Vector3(0, 1.2f, 0);     // the price board above the souvenir
             item.souvenirPanneauPrix.AddComponent<BoxCollider>();
             Transform canvas = Path(item.souvenirPanneauPrix.transform, "Souvenir_Canvas").transform;
             Path(canvas, "Souvenir_Name/Name_Text").AddComponent<Text>();
@@ -44,6 +46,7 @@ public static partial class Scenes
 
         // The card of the souvenir just bought, on the stall
         GameObject carte = Path(etablit.transform, "Etablis/Carte_Souvenir");
+        carte.transform.parent.localPosition = new Vector3(0, -1.5f, 0);     // the stall under the souvenirs
         carte.tag = "Item_CarteSouvenir";
         carte.AddComponent<Animator>();
         carte.AddComponent<SpriteRenderer>();

@@ -149,7 +149,7 @@ public static partial class Scenes
     static bool IsPrefabName(string name)
     {
         string n = name.ToLowerInvariant();
-        return n.Contains("prefab") || n.Contains("effect") || n.Contains("feedback") || n.Contains("halo")
+        return n.Contains("prefab") || n.Contains("effect") || n.StartsWith("feedback") || n.Contains("halo")
             || n == "puff" || n == "baluchon";
     }
     #endregion

@@ -108,15 +108,38 @@ namespace UnityEngine.UI
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
 
-        // Kept as given (not clamped to minValue..maxValue).
-        public float value { get; set; }
+        float current;
+
+        // Like Unity: kept within minValue..maxValue, rounded when wholeNumbers.
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                current = wholeNumbers ? Mathf.Round(v) : v;
+            }
+        }
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
     }
 
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        string current = "";
+
+        // The Text that shows what the field holds
+        public Text textComponent { get; set; }
+
+        public string text
+        {
+            get { return current; }
+            set
+            {
+                current = value ?? "";
+                if (textComponent != null) textComponent.text = current;
+            }
+        }
     }
 
     public class Dropdown : Selectable

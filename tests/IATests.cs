@@ -31,7 +31,7 @@ public class IATests
                     "click CanvasSceneRelais/QuitRelais_Panel/Yes_Button UIManager.QuitRelais CanvasSceneRelais/QuitRelais_Panel/Yes_Button");
                 break;
             case StationClass.Stations.Rencontre:
-                Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button CameraNewControlsScript.LaunchPanRencontre Dialogue_Panel/SuiteRencontre_Button", "wait 2");
+                Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button", "wait 2");
                 if (UIManager.uim.sceneRencontre.transform.FindChild("set_up_rencontres GFX/Annaibito").gameObject.activeSelf)
                 {
                     Partie.Jouer("click " + Panorama + " CameraNewControlsScript.HidePanorama " + Panorama);

@@ -116,7 +116,7 @@ public class InnEncounterTests
         Assert.Equal(1, pc.howmanyRencontres);
         Assert.Same(guide, GameManager.gm.rencontres.Last());
 
-        Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button CameraNewControlsScript.LaunchPanRencontre Annaibito/EffetRencontre/Coin1/Montagne", "wait 1.8");
+        Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button", "wait 1.8");
         Assert.True(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
         Assert.Equal("Montagne", GameObject.Find("Annaibito/EffetRencontre").GetComponent<AudioSource>().played.Last().name);
     }

@@ -48,6 +48,11 @@ public class ShopTempleTests
         Assert.Equal(1, pc.pointDeVictoire);
         Assert.Equal(new[] { achat }, pc.collection);
 
+        // Le souvenir acheté ne se touche plus : pas de second achat
+        Partie.Jouer("tap " + Etablit + "Souvenir1/Objet", "tap " + Etablit + "Souvenir1/Objet");
+        Assert.Equal(4 - achat.cout, pc.piece);
+        Assert.Equal(new[] { achat }, pc.collection);
+
         // Trop peu de pièces : le marchand s'excuse et rien ne change
         pc.piece = 0;
         Partie.Jouer("tap " + Etablit + "Souvenir2/Objet", "tap " + Etablit + "Souvenir2/Objet");
@@ -78,7 +83,8 @@ public class ShopTempleTests
         Assert.Equal("You have to give at least one coin to the temple.", Partie.Texte(miko));
         Assert.True(UIManager.uim.sceneTemple.activeSelf);
 
-        Partie.Jouer("tap CameraMenuTemple/Coffre/Pieces/Coin1", "wait 1.2");
+        // La pièce donnée, touchée à nouveau, ne donne rien
+        Partie.Jouer("tap CameraMenuTemple/Coffre/Pieces/Coin1", "tap CameraMenuTemple/Coffre/Pieces/Coin1", "wait 1.2");
         Assert.Equal(7, pc.piece);
         Assert.Equal(2, pc.offrandeTemple);
         Assert.Equal(2, pc.pointDeVictoire);
