@@ -238,6 +238,11 @@ public static class Commandes
         Vector3 p = go.transform.position;
         sb.Append(PathOf(go.transform)).Append(go.activeInHierarchy ? " (active)" : " (inactive)")
             .Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z));
+        Vector3 turned = go.transform.eulerAngles;
+        if (turned != Vector3.zero)
+        {
+            sb.Append(string.Format(CultureInfo.InvariantCulture, " turned ({0:0.#;-0.#;0}, {1:0.#;-0.#;0}, {2:0.#;-0.#;0})", turned.x, turned.y, turned.z));
+        }
         foreach (Component c in go.GetComponents<Component>())
         {
             switch (c)
@@ -247,6 +252,7 @@ public static class Commandes
                 case SpriteRenderer sr: sb.Append(" sprite: " + (sr.sprite ? sr.sprite.name : "none")); break;
                 case Animator anim: sb.Append(" animator: " + anim.Describe()); break;
                 case Camera cam: sb.Append(cam.enabled ? " camera on" : " camera off"); break;
+                case AudioSource audio when audio.played.Count > 0: sb.Append(" played: " + string.Join(", ", audio.played.Select(clip => clip ? clip.name : "none"))); break;
                 case PlayerClass pc:
                     sb.Append(" traveller: " + (pc.personnage ? "" + pc.personnage.nom : "none") + ", coins " + pc.piece + ", points " + pc.pointDeVictoire
                         + ", place " + pc.idStationOccupied + ", cards " + pc.collection.Count + (pc.isIA ? ", AI" : "") + (pc.isNeutre ? ", neutral" : ""));

@@ -158,7 +158,14 @@ public static partial class Scenes
             sc.doubleemplacement = s[4] == "1";
             sc.iconMap = SpriteNamed("Icon_" + s[2]);
             sc.touchParticlesEffect = Engine.Prefab("TouchParticles");
+            // The help box, shown while the place is selected: a tap on its icon opens or closes the pop-up
             sc.helpbox = Blank("Helpbox", station.transform, false);
+            sc.helpbox.AddComponent<HelpBoxScript>();
+            sc.helpbox.AddComponent<Animator>();
+            GameObject icon = Blank("Icon", sc.helpbox.transform);
+            icon.tag = "Helpbox";
+            icon.transform.localPosition = new Vector3(0, 1.5f, 0);
+            icon.AddComponent<BoxCollider>();
             Blank("Batiment", station.transform);
             stations.Add(station);
 

@@ -43,12 +43,20 @@ public static partial class Scenes
 
         // The camera stays between its anchors
         CameraScript limits = ccs.transform.parent.gameObject.AddComponent<CameraScript>();
-        limits.anchorLeft = Anchor(continent.transform, "AnchorLeft", 0f);
-        limits.anchorRight = Anchor(continent.transform, "AnchorRight", 100f);
+        limits.anchorLeft = Anchor(continent.transform, "AnchorLeft", stations[0].transform.position.x);
+        limits.anchorRight = Anchor(continent.transform, "AnchorRight", stations[54].transform.position.x);
 
         BuildItemsGenerator();
 
-        Fill(Root("TestPerformance", typeof(TestPerformanceScript)).GetComponent<TestPerformanceScript>(), false);
+        // The test rotation turns the travellers
+        TestPerformanceScript test = Root("TestPerformance", typeof(TestPerformanceScript)).GetComponent<TestPerformanceScript>();
+        test.groups = new GameObject[5];
+        for (int i = 1; i <= 5; i++)
+        {
+            test.groups[i - 1] = GameObject.Find("Player" + i);
+        }
+        test.perso = test.groups[0];
+        Fill(test, false);
         GameObject snapshot = Root("SnapshotTest", typeof(SnapshotTestScript));
         new GameObject("Snapshot_Image", typeof(RectTransform), typeof(Image)).transform.SetParent(snapshot.transform, false);
     }
@@ -56,7 +64,8 @@ public static partial class Scenes
     // Continent/Terrain{n}: its road under the places of journey n, its bridge and its trees
     static void BuildTerrain(Transform continent, int n)
     {
-        GameObject terrain = new GameObject("Terrain" + n, typeof(MeshRenderer));
+        // Its land, under the journey's places, that the camera sees or not
+        GameObject terrain = new GameObject("Terrain" + n, typeof(MeshFilter), typeof(MeshRenderer));
         terrain.transform.SetParent(continent, false);
         ContinentOptimizationScript optimization = terrain.AddComponent<ContinentOptimizationScript>();
         optimization.journee = stations[0].transform.parent.parent.FindChild("Journee" + n + "_TokyoAido").gameObject;
@@ -64,6 +73,7 @@ public static partial class Scenes
 
         // One vertex under each place; the collider is the flat strip the travellers walk on
         int first = n == 1 ? 0 : inns[n - 1] + 1, last = inns[n];
+        terrain.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(first * 2f - 1f, -0.2f, -3f), new Vector3(last * 2f + 1f, -0.2f, 5f) } };
         Vector3[] road = new Vector3[last - first + 1];
         for (int id = first; id <= last; id++)
         {
@@ -118,7 +128,9 @@ public static partial class Scenes
         particles.AddComponent<ParticleSystem>();
         particles.AddComponent<AudioSource>();
         particles.AddComponent<RandomSoundScript>().sounds = new[] { new AudioClip { name = "Touch" } };
-        particles.AddComponent<SoundParticleScript>().OnBirthSound = new AudioClip { name = "TouchBirth" };
+        SoundParticleScript sons = particles.AddComponent<SoundParticleScript>();
+        sons.OnBirthSound = new AudioClip { name = "TouchBirth" };
+        sons.OnDeathSound = new AudioClip { name = "TouchDeath" };
     }
 
     // Coins thrown out of a building, picked by a tap

@@ -75,8 +75,27 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        // Nothing is drawn here: set it to say whether the camera would see the object.
-        public bool isVisible { get; set; } = true;
+        // Nothing is drawn here: seen when its bounds lie, even in part, within the view of an enabled camera.
+        public bool isVisible
+        {
+            get { return enabled && gameObject.activeInHierarchy && Camera.OfThisFrame().Any(c => c.enabled && c.Sees(Bounds())); }
+        }
+
+        // The world box of its mesh, else a unit box at the object
+        Bounds Bounds()
+        {
+            MeshFilter filter = gameObject.GetComponents<MeshFilter>().FirstOrDefault();
+            Vector3[] v = filter == null || filter.sharedMesh == null ? new Vector3[0] : filter.sharedMesh.vertices;
+            if (v.Length == 0) return new Bounds(transform.position, transform.lossyScale);
+            Vector3 min = transform.TransformPoint(v[0]), max = min;
+            foreach (Vector3 local in v)
+            {
+                Vector3 p = transform.TransformPoint(local);
+                min = Vector3.Min(min, p);
+                max = Vector3.Max(max, p);
+            }
+            return new Bounds((min + max) * 0.5f, max - min);
+        }
 
         // A renderer has one blank material until it is given others.
         Material[] Shared()
@@ -211,6 +230,33 @@ namespace UnityEngine
             return transform.position + Offset(position) + transform.forward * position.z;
         }
 
+        static Camera[] cameras = new Camera[0];
+        static int camerasFrame = -1;
+
+        // The cameras of the scene, looked up once a frame
+        internal static Camera[] OfThisFrame()
+        {
+            if (camerasFrame != Engine.frameCount)
+            {
+                cameras = FindObjectsOfType<Camera>();
+                camerasFrame = Engine.frameCount;
+            }
+            return cameras;
+        }
+
+        // Whether a part of the box lies in front of the camera and within the screen
+        internal bool Sees(Bounds box)
+        {
+            Vector3 min = WorldToScreenPoint(box.min), max = min;
+            for (int i = 1; i < 8; i++)
+            {
+                Vector3 p = WorldToScreenPoint(new Vector3((i & 1) == 0 ? box.min.x : box.max.x, (i & 2) == 0 ? box.min.y : box.max.y, (i & 4) == 0 ? box.min.z : box.max.z));
+                min = Vector3.Min(min, p);
+                max = Vector3.Max(max, p);
+            }
+            return max.z > 0 && max.x >= 0 && min.x <= Screen.width && max.y >= 0 && min.y <= Screen.height;
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 d = position - transform.position;
@@ -229,12 +275,32 @@ namespace UnityEngine
         public static int height { get; set; } = 1080;
     }
 
-    public class ParticleSystem : Component
+    // A burst of particles, played on its first frame (as Unity's play on awake), that dies away a second later.
+    public class ParticleSystem : Component, IFrameUpdate
     {
-        public int particleCount { get; set; }
+        const int burst = 10;
+        const float lifetime = 1f;
+        bool awake;
+        float diesAt = float.NegativeInfinity;
+
+        public int particleCount { get { return Time.time < diesAt ? burst : 0; } }
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play()
+        {
+            isPlaying = true;
+            diesAt = Time.time + lifetime;
+        }
+
         public void Stop() { isPlaying = false; }
+
+        void IFrameUpdate.FrameUpdate()
+        {
+            if (!awake)
+            {
+                awake = true;
+                Play();
+            }
+        }
     }
 }

@@ -47,4 +47,31 @@ public class VisualsTests
         Assert.True(route[0].a < 0.9f && route[1].a < 0.9f);
         Assert.All(route.Skip(2), c => Assert.Equal(1f, c.a));
     }
+
+    [Fact]
+    public void LIconeDAideDeLaStationChoisieOuvrePuisFermeSaBulle()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 5);
+        GameObject aide = Partie.Station(7).GetComponent<StationClass>().helpbox;
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_7");
+        Assert.True(aide.activeInHierarchy);
+
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_7/Helpbox/Icon");
+        Assert.True(aide.GetComponent<Animator>().GetBool("isShow"));
+        Assert.True(Partie.Station(7).GetComponent<StationClass>().isSelected);
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_7/Helpbox/Icon");
+        Assert.False(aide.GetComponent<Animator>().GetBool("isShow"));
+    }
+
+    [Fact]
+    public void UneJourneeLoinDeLaCameraSEteintEtSeRallumeQuandLaCameraYVient()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 5);
+        GameObject journee3 = GameObject.Find("Stations/Journee3_TokyoAido");
+        Assert.False(journee3.activeSelf);
+        Assert.True(GameObject.Find("Stations/Journee2_TokyoAido").activeSelf);
+
+        Partie.Jouer("drag -3000 0", "wait 3");
+        Assert.True(journee3.activeSelf);
+    }
 }
