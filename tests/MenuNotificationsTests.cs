@@ -111,7 +111,9 @@ public class MenuNotificationsTests
         Partie.JusquAuPlateau(1, 2, seed: 1);      // le plateau s'est ouvert il y a 2,1 s
         Assert.Equal("0:02", TimerScript.tm.timerText.text);
 
+        Partie.Aller(3);                            // entrer au temple ne la remet pas à l'heure du tour en ligne
         Partie.Jouer("wait 3.15");                  // chaque seconde attend aussi l'image suivante
+        Assert.True(UIManager.uim.sceneTemple.activeSelf);
         Assert.Equal("0:05", TimerScript.tm.timerText.text);
         Assert.Equal("0:05", TimerScript.tm.timerCollectionText.text);
         Partie.Jouer("wait 58.25");

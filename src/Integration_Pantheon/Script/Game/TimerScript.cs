@@ -101,6 +101,7 @@ public class TimerScript : MonoBehaviour {
 	}
 
 	public void SetTurnTimer(int m, int s){
+		if(!GameManager.gm.onlineGame) return;	// hors ligne, l'horloge continue
 		minutes = m;
 		secondes = s;
 		startTurnTimer = true;
