@@ -58,6 +58,13 @@ public class PanoramaFarmSpringTests
 
         Partie.Jouer("wait 4");
         Assert.NotSame(pc, Partie.Courant);
+
+        // Le tour d'après, un panorama ouvert depuis la collection puis quitté rend le plateau
+        string pan = "UIManager/collection_Panel/Background_Image/Content_Panel/Panorama_Panel/Riziere_Panel/Panorama_Button";
+        Partie.Jouer("click UIManager/canvas_UI/Collection_Button UIManager.OpenCollection", "click " + pan + " CameraNewControlsScript.LaunchPan " + pan, "wait 1",
+            "click " + Quitter + " CameraNewControlsScript.HidePanorama " + Quitter, "wait 2");
+        Assert.True(CameraNewControlsScript.ccs.GetComponent<Camera>().enabled);
+        Assert.True(GameObject.Find("map_Panel").GetComponent<Animator>().GetBool("isShow"));
     }
 
     [Fact]

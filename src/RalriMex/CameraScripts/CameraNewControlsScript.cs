@@ -1922,6 +1922,8 @@ public class CameraNewControlsScript : MonoBehaviour
 
         if (GameManager.gm.onlineGame)
             GameManager.gm.photonView.RPC("SendFinDeTourToPlayers", PhotonTargets.Others);
+
+        isInStationEffect = false;
     }
 
     public void BackToNormalZoom()
