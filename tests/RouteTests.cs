@@ -94,6 +94,23 @@ public class RouteTests
     }
 
     [Fact]
+    public void UnSecondDeplacementDansLeMemeTourEstRefuse()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 1);
+        PlayerClass pc = Partie.Courant;
+        string point = "map_Panel/Points_Panel/Journee1_Panel/Station_7_Point";
+
+        // Il marche encore vers le temple : ni la carte ni la route ne le déplacent une seconde fois
+        Partie.Aller(3);
+        Partie.Jouer("click " + point + " CameraNewControlsScript.SimpleTapOnStationMap " + point,
+            "click " + point + " CameraNewControlsScript.SimpleTapOnStationMap " + point);
+        Partie.Aller(10);
+        Partie.Jouer("wait 4");
+        Assert.Equal(3, pc.idStationOccupied);
+        Assert.True(UIManager.uim.sceneTemple.activeSelf);
+    }
+
+    [Fact]
     public void SurUneStationDoubleEtAuRelaisLeDernierArriveJoueDabord()
     {
         Partie.JusquAuPlateau(4, 0, seed: 2);

@@ -264,6 +264,7 @@ public class PlayerManager : Photon.MonoBehaviour {
             }
         } else if (pc.isNeutre) {
             UIManager.uim.CloseActionPanel();
+            CameraNewControlsScript.ccs.isInStationEffect = false;
         }
     }
     #endregion

@@ -248,6 +248,7 @@ public class CameraNewControlsScript : MonoBehaviour
             {
                 if (!isScripted
                     && !isOnCinematic
+                    && !isInStationEffect
                     && !gesture.isOverGui)
                 {
 
@@ -837,7 +838,7 @@ public class CameraNewControlsScript : MonoBehaviour
     {
         //Si player pas IA
         if (!isScripted
-                    && !isOnCinematic && !UIManager.uim.currentPlayer.GetComponent<PlayerClass>().isIA)
+                    && !isOnCinematic && !isInStationEffect && !UIManager.uim.currentPlayer.GetComponent<PlayerClass>().isIA)
         {
             GameObject Station = null;
             //Relais_Start_Point to Relais_Start_Point
