@@ -130,4 +130,20 @@ public class OnlineTests
         Assert.False(PhotonNetwork.inRoom);
         Assert.True(UIManager.uim.kick_Panel.activeSelf);
     }
+
+    [Fact]
+    public void AZeroAuTempleSansOffrandeUnePieceEstDonneeEtLeTourPasse()
+    {
+        Ouvrir();
+        Lancer();
+        GameManager.gm.minuteTimer = 0;
+        GameManager.gm.secondeTimer = 5;
+        PlayerClass moi = Partie.Joueur(1);
+        int pieces = moi.piece;
+
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_3", "tap Stations/Journee1_TokyoAido/Station_3", "wait 9");
+        Assert.Equal((pieces - 1, 1), (moi.piece, moi.offrandeTemple));
+        Assert.False(UIManager.uim.sceneTemple.activeSelf);
+        Assert.Contains(PlayerManager.pmscript.players, p => p.GetComponent<PlayerClass>().isIA && p.GetComponent<PlayerClass>().idStationOccupied > 0);
+    }
 }

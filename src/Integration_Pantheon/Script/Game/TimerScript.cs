@@ -185,6 +185,11 @@ public class TimerScript : MonoBehaviour {
 				break;
 				
 				case StationClass.Stations.Temple:
+					//Aucune pièce donnée : une pièce part au temple, comme au toucher
+					if(UIManager.uim.indexCoin == 0){
+						UIManager.uim.StartCoroutine(UIManager.uim.LaunchPieceToTemple(GameObject.Find("CameraMenuTemple/Coffre/Pieces/Coin1")));
+						PlayerManager.pmscript.AddCoinsToTemple(UIManager.uim.currentPlayer.GetComponent<PlayerClass>(), 1);
+					}
 					UIManager.uim.QuitTemple(null);
 				break;
 				
