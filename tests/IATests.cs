@@ -69,6 +69,9 @@ public class IATests
         Assert.True(GameManager.gm.isGameOver);
         Assert.All(PlayerManager.pmscript.players, p => Assert.Same(PlayerManager.pmscript.endRelais, p.GetComponent<PlayerClass>().stationActuelle));
         Assert.True(UIManager.uim.classement_Panel.activeSelf);
+        // Une IA est arrivée la dernière : la partie finit chez elle, avec le succès du voyageur
+        Assert.True(PlayerManager.pmscript.endRelais.GetComponent<StationClass>().occupants.Last().GetComponent<PlayerClass>().isIA);
+        Assert.Contains(("achievement_traveler", 100.0), Social.reported);
         Assert.All(PlayerManager.pmscript.players.Where(p => p.GetComponent<PlayerClass>().isIA), p => Assert.True(p.GetComponent<PlayerClass>().pointDeVictoire > 0));
     }
 

@@ -896,6 +896,7 @@ public class IAScript : MonoBehaviour {
 				
 				PlayerManager.pmscript.ResultatTemple();				
 				PlayerManager.pmscript.DistributionDesAccomplissements();
+				GooglePlayFonctionnalitesScript.gpf.UpdateTravelerAchievement();
 				
 				//Lancer le pouvoir de Mitsukuni
 				foreach(GameObject joueur in PlayerManager.pmscript.players){					
