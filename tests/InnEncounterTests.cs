@@ -63,6 +63,8 @@ public class InnEncounterTests
         Assert.Equal(2, PlayerManager.pmscript.idJourney);
         Assert.True(Partie.Courant.isNeutre && Partie.Courant.isLastArrived);
         Assert.False(CameraNewControlsScript.ccs.isOnCinematic);
+        Transform depart = UIManager.uim.map_Panel.transform.FindChild("Points_Panel/Relais_Start_Point");
+        Assert.All(PlayerManager.pmscript.players, p => Assert.Same(depart, GameObject.Find(p.name + "_Infos").transform.parent));
     }
 
     [Fact]

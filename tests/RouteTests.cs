@@ -27,6 +27,8 @@ public class RouteTests
     public void DeuxHumainsJouentChacunLeurTourLePlusEnArriereDabord()
     {
         Partie.JusquAuPlateau(2, 0, seed: 1);
+        Transform depart = UIManager.uim.map_Panel.transform.FindChild("Points_Panel/Relais_Start_Point");
+        Assert.All(PlayerManager.pmscript.players, p => Assert.Same(depart, GameObject.Find(p.name + "_Infos").transform.parent));   // le neutre compris
 
         // Premier toucher : la station est choisie, le curseur s'y pose
         PlayerClass premier = Partie.Courant;

@@ -573,7 +573,7 @@ public partial class UIManager : MonoBehaviour
             pinfo.transform.parent = null;
         }
         
-        for (int i = 1; i <= PlayerManager.pmscript.howManyPlayers; i++)
+        for (int i = 1; i <= PlayerManager.pmscript.players.Count; i++)
         {
             GameObject pinfo = null;
             foreach (GameObject item in PlayerManager.pmscript.players)

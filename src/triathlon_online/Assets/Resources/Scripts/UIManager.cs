@@ -36,7 +36,7 @@ public partial class UIManager : MonoBehaviour {
 		//relais de départ + 1
 		
 		if (PlayerManager.pmscript.idJourney > 1) {
-			for (int i = 1; i < PlayerManager.pmscript.howManyPlayers + 1; i++) {
+			for (int i = 1; i < PlayerManager.pmscript.players.Count + 1; i++) {
 				foreach (GameObject currentPlayer in PlayerManager.pmscript.players) {	
 					playerClass = currentPlayer.GetComponent<PlayerClass> ();
 					if (playerClass.ordre == i) {
@@ -104,7 +104,7 @@ public partial class UIManager : MonoBehaviour {
 			//relais de départ + 1
 			
 			if (PlayerManager.pmscript.idJourney > 1) {
-				for (int i = 1; i < PlayerManager.pmscript.howManyPlayers + 1; i++) {
+				for (int i = 1; i < PlayerManager.pmscript.players.Count + 1; i++) {
 					foreach (GameObject currentPlayer in PlayerManager.pmscript.players) {	
 						playerClass = currentPlayer.GetComponent<PlayerClass> ();
 						if (playerClass.ordre == i) {
