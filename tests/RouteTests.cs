@@ -27,6 +27,8 @@ public class RouteTests
     public void DeuxHumainsJouentChacunLeurTourLePlusEnArriereDabord()
     {
         Partie.JusquAuPlateau(2, 0, seed: 1);
+        Transform depart = UIManager.uim.map_Panel.transform.FindChild("Points_Panel/Relais_Start_Point");
+        Assert.All(PlayerManager.pmscript.players, p => Assert.Same(depart, GameObject.Find(p.name + "_Infos").transform.parent));   // le neutre compris
 
         // Premier toucher : la station est choisie, le curseur s'y pose
         PlayerClass premier = Partie.Courant;
@@ -91,6 +93,23 @@ public class RouteTests
         Assert.Equal(0, suivant.idStationOccupied);
         Assert.Same(suivant, Partie.Courant);
         Assert.Equal(7, courant.idStationOccupied);
+    }
+
+    [Fact]
+    public void UnSecondDeplacementDansLeMemeTourEstRefuse()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 1);
+        PlayerClass pc = Partie.Courant;
+        string point = "map_Panel/Points_Panel/Journee1_Panel/Station_7_Point";
+
+        // Il marche encore vers le temple : ni la carte ni la route ne le déplacent une seconde fois
+        Partie.Aller(3);
+        Partie.Jouer("click " + point + " CameraNewControlsScript.SimpleTapOnStationMap " + point,
+            "click " + point + " CameraNewControlsScript.SimpleTapOnStationMap " + point);
+        Partie.Aller(10);
+        Partie.Jouer("wait 4");
+        Assert.Equal(3, pc.idStationOccupied);
+        Assert.True(UIManager.uim.sceneTemple.activeSelf);
     }
 
     [Fact]
