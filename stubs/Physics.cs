@@ -16,6 +16,13 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
+
+        // This box of an object's own space in the world: centre through the transform, size scaled, rotation ignored.
+        internal Bounds InWorld(Transform transform)
+        {
+            Vector3 s = transform.lossyScale;
+            return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))));
+        }
     }
 
     public class Collider : Component
@@ -25,16 +32,9 @@ namespace UnityEngine
         // The box in the object's own space.
         internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.one); }
 
-        // World-space box: centre through the transform, size scaled, rotation ignored.
         public Bounds bounds
         {
-            get
-            {
-                Bounds local = LocalBounds();
-                Vector3 s = transform.lossyScale;
-                Vector3 size = Vector3.Scale(local.size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(local.center), size);
-            }
+            get { return LocalBounds().InWorld(transform); }
         }
     }
 
@@ -66,15 +66,7 @@ namespace UnityEngine
                 MeshFilter filter = gameObject.GetComponent<MeshFilter>();
                 if (filter != null) mesh = filter.sharedMesh;
             }
-            Vector3[] v = mesh == null ? null : mesh.vertices;
-            if (v == null || v.Length == 0) return base.LocalBounds();
-            Vector3 min = v[0], max = v[0];
-            foreach (Vector3 p in v)
-            {
-                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
-            }
-            return new Bounds((min + max) * 0.5f, max - min);
+            return mesh == null ? base.LocalBounds() : mesh.LocalBounds();
         }
     }
 

@@ -22,6 +22,19 @@ namespace UnityEngine
             get { return (Color[])meshColors.Clone(); }
             set { meshColors = value == null ? new Color[0] : (Color[])value.Clone(); }
         }
+
+        // The box around its vertices, in its own space (a unit box when it has none)
+        internal Bounds LocalBounds()
+        {
+            if (meshVertices.Length == 0) return new Bounds(Vector3.zero, Vector3.one);
+            Vector3 min = meshVertices[0], max = min;
+            foreach (Vector3 p in meshVertices)
+            {
+                min = Vector3.Min(min, p);
+                max = Vector3.Max(max, p);
+            }
+            return new Bounds((min + max) * 0.5f, max - min);
+        }
     }
 
     public class MeshFilter : Component
@@ -85,16 +98,8 @@ namespace UnityEngine
         Bounds Bounds()
         {
             MeshFilter filter = gameObject.GetComponents<MeshFilter>().FirstOrDefault();
-            Vector3[] v = filter == null || filter.sharedMesh == null ? new Vector3[0] : filter.sharedMesh.vertices;
-            if (v.Length == 0) return new Bounds(transform.position, transform.lossyScale);
-            Vector3 min = transform.TransformPoint(v[0]), max = min;
-            foreach (Vector3 local in v)
-            {
-                Vector3 p = transform.TransformPoint(local);
-                min = Vector3.Min(min, p);
-                max = Vector3.Max(max, p);
-            }
-            return new Bounds((min + max) * 0.5f, max - min);
+            Mesh mesh = filter == null ? null : filter.sharedMesh;
+            return (mesh == null ? new Bounds(Vector3.zero, Vector3.one) : mesh.LocalBounds()).InWorld(transform);
         }
 
         // A renderer has one blank material until it is given others.
@@ -236,7 +241,7 @@ namespace UnityEngine
         // The cameras of the scene, looked up once a frame
         internal static Camera[] OfThisFrame()
         {
-            if (camerasFrame != Engine.frameCount)
+            if (camerasFrame != Engine.frameCount || cameras.Any(c => c.destroyed))
             {
                 cameras = FindObjectsOfType<Camera>();
                 camerasFrame = Engine.frameCount;
