@@ -124,6 +124,25 @@ public class InnEncounterTests
     }
 
     [Fact]
+    public void ApresUnPanoramaDeLaCollectionLePanoramaDuGuideRendLePlateauEtLeTourPasse()
+    {
+        Partie.JusquAuPlateau(2, 0, seed: 4);
+        PlayerClass pc = Partie.Courant;
+        CardClass guide = GameManager.gm.rencontres.First(c => c.rencontreNom == CardClass.Rencontres.Annaibito && c.panorama == CardClass.Panoramas.Riziere);
+        GameManager.gm.rencontres.Remove(guide);
+        GameManager.gm.rencontres.Insert(0, guide);
+        const string Bouton = "UIManager/collection_Panel/Background_Image/Content_Panel/Panorama_Panel/Riziere_Panel/Panorama_Button";
+        const string QuitterPanorama = "click CanvasPanoramas/ButtonLeaveStation_Panel/Panel/Button CameraNewControlsScript.HidePanorama CanvasPanoramas/ButtonLeaveStation_Panel/Panel/Button";
+        Partie.Jouer("click " + pc.name + "_Infos PlayerInfosScript.OpenCollection", "click " + Bouton + " CameraNewControlsScript.LaunchPan " + Bouton, "wait 1", QuitterPanorama, "wait 3");
+        Aller(4);
+        Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button", "wait 2.5", QuitterPanorama, "wait 3");
+        Assert.False(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
+        Assert.False(UIManager.uim.sceneRencontre.activeSelf);
+        Assert.True(CameraNewControlsScript.ccs.GetComponent<Camera>().enabled);
+        Assert.NotSame(pc, Partie.Courant);
+    }
+
+    [Fact]
     public void ChaqueRencontreDonneSonGainEtLesPouvoirsDeRencontreSAppliquent()
     {
         Partie.JusquAuPlateau(2, 0, seed: 4);

@@ -146,4 +146,17 @@ public class OnlineTests
         Assert.False(UIManager.uim.sceneTemple.activeSelf);
         Assert.Contains(PlayerManager.pmscript.players, p => p.GetComponent<PlayerClass>().isIA && p.GetComponent<PlayerClass>().idStationOccupied > 0);
     }
+
+    [Fact]
+    public void AZeroAuRelaisLeRelaisSeFermeEtLePlateauRevient()
+    {
+        Ouvrir();
+        Lancer();
+        GameManager.gm.minuteTimer = 0;
+        GameManager.gm.secondeTimer = 5;
+
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_14", "tap Stations/Journee1_TokyoAido/Station_14", "wait 9");
+        Assert.False(UIManager.uim.sceneRelais.transform.FindChild("CameraMenuRelais").GetComponent<Camera>().enabled);
+        Assert.True(CameraNewControlsScript.ccs.GetComponent<Camera>().enabled);
+    }
 }

@@ -2342,6 +2342,7 @@ public class CameraNewControlsScript : MonoBehaviour
         }
         else
         {
+            isPanoramaFromCollection = false;
             if (isInStationEffect)
             {
                 if (!UIManager.uim.currentPlayer.GetComponent<PlayerClass>().isIA && (UIManager.uim.currentPlayer.GetComponent<PlayerClass>().stationActuelle.GetComponent<StationClass>().type != StationClass.Stations.Panorama))

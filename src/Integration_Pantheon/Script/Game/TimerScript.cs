@@ -172,7 +172,7 @@ public class TimerScript : MonoBehaviour {
 						GameManager.gm.photonView.RPC("UpdateRepasCards", PhotonTargets.Others, ids);
 					}
 					
-					StartCoroutine(CameraNewControlsScript.ccs.HideRelais());
+					UIManager.uim.StartCoroutine(CameraNewControlsScript.ccs.HideRelais());
 					if(GameManager.gm.onlineGame){
 						ResetTurnTimer();
 						GameManager.gm.photonView.RPC("SendFinDeTourToPlayers", PhotonTargets.All);
