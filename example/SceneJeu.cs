@@ -83,7 +83,7 @@ public static partial class Scenes
         gm.audioManager = Blank("AudioManager", gmObject.transform);
         foreach (string sfx in new[] { "Sfx/ButtonGeneric", "Sfx/CoinSound", "Sfx/Select_Station", "Ambiance" })
         {
-            Path(gm.audioManager.transform, sfx).AddComponent<AudioSource>();
+            Path(gm.audioManager.transform, sfx).AddComponent<AudioSource>().clip = new AudioClip { name = sfx.Substring(sfx.LastIndexOf('/') + 1) };
         }
         Fill(gm.audioManager.transform.FindChild("Sfx/Select_Station").GetComponent<AudioButtonSoundsScript>(), false);
         gm.souvenirs.AddRange(decks["Souvenir"]);

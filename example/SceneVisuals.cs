@@ -71,7 +71,7 @@ public static partial class Scenes
         optimization.journee = stations[0].transform.parent.parent.FindChild("Journee" + n + "_TokyoAido").gameObject;
         optimization.journeeid = n;
 
-        // One vertex under each place; the collider is the flat strip the travellers walk on
+        // One vertex under each place; the collider is the thin strip the travellers walk on
         int first = n == 1 ? 0 : inns[n - 1] + 1, last = inns[n];
         terrain.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(first * 2f - 1f, -0.2f, -3f), new Vector3(last * 2f + 1f, -0.2f, 5f) } };
         Vector3[] road = new Vector3[last - first + 1];
@@ -82,7 +82,7 @@ public static partial class Scenes
         GameObject route = MeshObject("Route", terrain.transform, road, new Color(0.8f, 0.7f, 0.5f, 1f));
         route.AddComponent<MeshCollider>().sharedMesh = new Mesh
         {
-            vertices = new[] { new Vector3(first * 2f - 1f, -0.1f, -2.5f), new Vector3(last * 2f + 1f, -0.1f, 1f) }
+            vertices = new[] { new Vector3(first * 2f - 1f, -0.2f, -2.5f), new Vector3(last * 2f + 1f, -0.1f, 1f) }
         };
         route.AddComponent<InteractiveItemScript>();
 
@@ -141,7 +141,7 @@ public static partial class Scenes
         script.items = new GameObject[3];
         for (int i = 0; i < script.items.Length; i++)
         {
-            GameObject coin = new GameObject("Coin" + (i + 1), typeof(Rigidbody), typeof(ItemPrefabScript));
+            GameObject coin = new GameObject("Coin" + (i + 1), typeof(Rigidbody), typeof(SphereCollider), typeof(ItemPrefabScript));
             coin.tag = "Item";
             coin.transform.SetParent(generator.transform, false);
             coin.SetActive(false);

@@ -25,6 +25,15 @@ public class InnEncounterTests
         return GameManager.gm.rencontres.Concat(GameManager.gm.repas).First(c => c.nom == nom);
     }
 
+    // Le guide de ce panorama en tête de la pioche des rencontres
+    static CardClass GuideEnTete(CardClass.Panoramas panorama)
+    {
+        CardClass guide = GameManager.gm.rencontres.First(c => c.rencontreNom == CardClass.Rencontres.Annaibito && c.panorama == panorama);
+        GameManager.gm.rencontres.Remove(guide);
+        GameManager.gm.rencontres.Insert(0, guide);
+        return guide;
+    }
+
     [Fact]
     public void AuRelaisOnChoisitPuisMangeUnRepasEtLaJourneeSuivanteOuvreSurLeDernierArrive()
     {
@@ -106,9 +115,7 @@ public class InnEncounterTests
     {
         Partie.JusquAuPlateau(2, 0, seed: 4);
         PlayerClass pc = Partie.Courant;
-        CardClass guide = GameManager.gm.rencontres.First(c => c.rencontreNom == CardClass.Rencontres.Annaibito && c.panorama == CardClass.Panoramas.Montagne);
-        GameManager.gm.rencontres.Remove(guide);
-        GameManager.gm.rencontres.Insert(0, guide);
+        CardClass guide = GuideEnTete(CardClass.Panoramas.Montagne);
         Aller(4);
 
         Assert.True(GameObject.Find("set_up_rencontres GFX/Annaibito").activeInHierarchy);
@@ -128,9 +135,7 @@ public class InnEncounterTests
     {
         Partie.JusquAuPlateau(2, 0, seed: 4);
         PlayerClass pc = Partie.Courant;
-        CardClass guide = GameManager.gm.rencontres.First(c => c.rencontreNom == CardClass.Rencontres.Annaibito && c.panorama == CardClass.Panoramas.Riziere);
-        GameManager.gm.rencontres.Remove(guide);
-        GameManager.gm.rencontres.Insert(0, guide);
+        GuideEnTete(CardClass.Panoramas.Riziere);
         const string Bouton = "UIManager/collection_Panel/Background_Image/Content_Panel/Panorama_Panel/Riziere_Panel/Panorama_Button";
         const string QuitterPanorama = "click CanvasPanoramas/ButtonLeaveStation_Panel/Panel/Button CameraNewControlsScript.HidePanorama CanvasPanoramas/ButtonLeaveStation_Panel/Panel/Button";
         Partie.Jouer("click " + pc.name + "_Infos PlayerInfosScript.OpenCollection", "click " + Bouton + " CameraNewControlsScript.LaunchPan " + Bouton, "wait 1", QuitterPanorama, "wait 3");

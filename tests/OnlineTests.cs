@@ -131,18 +131,22 @@ public class OnlineTests
         Assert.True(UIManager.uim.kick_Panel.activeSelf);
     }
 
-    [Fact]
-    public void AZeroAuTempleSansOffrandeUnePieceEstDonneeEtLeTourPasse()
+    // With 5 s on the clock, I go to this place of the first journey and stay until the timer's 0
+    static PlayerClass AZeroA(int station)
     {
         Ouvrir();
         Lancer();
         GameManager.gm.minuteTimer = 0;
         GameManager.gm.secondeTimer = 5;
-        PlayerClass moi = Partie.Joueur(1);
-        int pieces = moi.piece;
+        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_" + station, "tap Stations/Journee1_TokyoAido/Station_" + station, "wait 9");
+        return Partie.Joueur(1);
+    }
 
-        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_3", "tap Stations/Journee1_TokyoAido/Station_3", "wait 9");
-        Assert.Equal((pieces - 1, 1), (moi.piece, moi.offrandeTemple));
+    [Fact]
+    public void AZeroAuTempleSansOffrandeUnePieceEstDonneeEtLeTourPasse()
+    {
+        PlayerClass moi = AZeroA(3);
+        Assert.Equal((moi.personnage.pieces - 1, 1), (moi.piece, moi.offrandeTemple));
         Assert.False(UIManager.uim.sceneTemple.activeSelf);
         Assert.Contains(PlayerManager.pmscript.players, p => p.GetComponent<PlayerClass>().isIA && p.GetComponent<PlayerClass>().idStationOccupied > 0);
     }
@@ -150,12 +154,7 @@ public class OnlineTests
     [Fact]
     public void AZeroAuRelaisLeRelaisSeFermeEtLePlateauRevient()
     {
-        Ouvrir();
-        Lancer();
-        GameManager.gm.minuteTimer = 0;
-        GameManager.gm.secondeTimer = 5;
-
-        Partie.Jouer("tap Stations/Journee1_TokyoAido/Station_14", "tap Stations/Journee1_TokyoAido/Station_14", "wait 9");
+        AZeroA(14);
         Assert.False(UIManager.uim.sceneRelais.transform.FindChild("CameraMenuRelais").GetComponent<Camera>().enabled);
         Assert.True(CameraNewControlsScript.ccs.GetComponent<Camera>().enabled);
     }

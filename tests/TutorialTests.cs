@@ -42,6 +42,11 @@ public class TutorialTests
         // Le trajet se colore, la caméra va au joueur ; ailleurs qu'à l'échoppe 1, le guide redit d'y entrer
         Partie.Jouer(Suite("Intro"), "click " + Guide + "DialogueBox_EnterShop/Player_Button");
         Assert.True(CameraNewControlsScript.ccs.cameraTravelling);
+        Partie.Jouer(Station + 2);
+        Assert.True(Boite("EnterShop2") && !Boite("EnterShop"));
+        // Un toucher sur la route, loin des stations, ôte le choix : « entre dans l'échoppe » revient
+        Partie.Jouer("tap Continent/Terrain1/Route");
+        Assert.True(Boite("EnterShop") && !Boite("EnterShop2"));
         Partie.Jouer(Station + 2, Station + 2);
         Assert.True(Boite("EnterShop2") && !Boite("EnterShop"));
         Assert.Equal(0, joueur.idStationOccupied);

@@ -64,6 +64,19 @@ public class VisualsTests
     }
 
     [Fact]
+    public void UnePieceLanceeSeRamasseDUnToucher()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 5);
+        Partie.Jouer("click ItemsGenerator ItemsGeneratorScript.ShootItems 2", "wait 0.5");
+        GameObject piece = GameObject.Find("ItemsGenerator/Coin1");
+        Assert.True(piece.activeSelf);
+
+        Partie.Jouer("tap ItemsGenerator/Coin1");
+        Assert.False(piece.activeSelf);
+        Assert.Equal("CoinSound", GameObject.Find("Sfx/CoinSound").GetComponent<AudioSource>().played.Last().name);
+    }
+
+    [Fact]
     public void UneJourneeLoinDeLaCameraSEteintEtSeRallumeQuandLaCameraYVient()
     {
         Partie.JusquAuPlateau(1, 2, seed: 5);
