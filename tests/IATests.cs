@@ -92,6 +92,22 @@ public class IATests
         StationClass choix = ia.ChoisirStation().GetComponent<StationClass>();
         Assert.NotEqual(StationClass.Stations.Echoppe, choix.type);
         Assert.NotEqual(StationClass.Stations.Temple, choix.type);
+
+        // Au hasard, toujours une des stations libres proches
+        Assert.All(Enumerable.Range(0, 20), i => Assert.Contains(ia.SelectionnerUneStationAuHasard(7), ia.SelectionnerLesStationsProches(7)));
+    }
+
+    [Fact]
+    public void LIAHiroshigePrendAuRelaisLaPartieDuPanoramaInacheveLePlusAvance()
+    {
+        Partie.JusquAuPlateau(1, 2, seed: 1);
+        PlayerClass pc = Partie.Joueur(2);
+        pc.personnage = PlayerManager.pmscript.FindCharacter(CharacterClass.CharacterName.Hiroshige);
+        pc.niveauPanoramaRiziere = 3;
+        pc.niveauPanoramaMontagne = 1;
+        pc.niveauPanoramaMer = 2;
+        pc.personnage.PouvoirCallMethod(pc);
+        Assert.Equal((3, 1, 3), (pc.niveauPanoramaRiziere, pc.niveauPanoramaMontagne, pc.niveauPanoramaMer));
     }
 
     [Fact]

@@ -123,7 +123,7 @@ public class InnEncounterTests
         Assert.Equal(1, pc.niveauPanoramaMontagne);
         Assert.Equal(1, pc.pointDeVictoire);
         Assert.Equal(1, pc.howmanyRencontres);
-        Assert.Same(guide, GameManager.gm.rencontres.Last());
+        Assert.DoesNotContain(guide, GameManager.gm.rencontres);
 
         Partie.Jouer("click Dialogue_Panel/SuiteRencontre_Button", "wait 1.8");
         Assert.True(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
@@ -182,7 +182,7 @@ public class InnEncounterTests
         CardClass premiere = GameManager.gm.rencontres[0], seconde = GameManager.gm.rencontres[1];
         Partie.Station(4).GetComponent<StationClass>().ExecuterActionStation(pc.gameObject);
         Assert.Same(premiere, pc.collection.Last(x => x.categorie == CardClass.Categories.Rencontre));
-        Assert.Equal(new[] { seconde, premiere }, GameManager.gm.rencontres.Skip(taille - 2));
+        Assert.Equal((taille - 1, seconde), (GameManager.gm.rencontres.Count, GameManager.gm.rencontres.Last()));
         Assert.Equal(6, pc.howmanyRencontres);
 
         // Chuubei : une rencontre au premier relais du milieu

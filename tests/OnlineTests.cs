@@ -108,9 +108,17 @@ public class OnlineTests
     {
         Ouvrir();
         Lancer();
+        TimerScript tm = TimerScript.tm;
+
+        // Chaque seconde s'affiche, la minute passe par X:00
+        tm.ResetTurnTimer();
+        tm.SetTurnTimer(1, 1);
+        Partie.Jouer("wait 1.2");
+        Assert.Equal("1:00", tm.timerText.text);
+        Partie.Jouer("wait 1");
+        Assert.Equal("0:59", tm.timerText.text);
         GameManager.gm.minuteTimer = 0;
         GameManager.gm.secondeTimer = 12;
-        TimerScript tm = TimerScript.tm;
 
         // In the shop, the timer counts down, red under 10 s, and at 0 the turn ends
         Partie.Jouer(Station1, Station1, "wait 4.5");
@@ -157,5 +165,24 @@ public class OnlineTests
         AZeroA(14);
         Assert.False(UIManager.uim.sceneRelais.transform.FindChild("CameraMenuRelais").GetComponent<Camera>().enabled);
         Assert.True(CameraNewControlsScript.ccs.GetComponent<Camera>().enabled);
+
+        UneSeuleFinDeTour();
+    }
+
+    [Fact]
+    public void AZeroAuPanoramaLeTourNeFinitQuUneFois()
+    {
+        AZeroA(2);
+        Partie.Jouer("wait 3");
+        Assert.False(CameraNewControlsScript.ccs.scenePanoramas.activeSelf);
+        UneSeuleFinDeTour();
+    }
+
+    // Le tour ne finit qu'une fois avant que l'IA suivante ne parte
+    static void UneSeuleFinDeTour()
+    {
+        var avantIA = PhotonView.sent.TakeWhile(r => !(r.method == "DeplacerJoueurSurStation_Online" && r.target == PhotonTargets.All));
+        Assert.Single(avantIA, r => r.method == "SendFinDeTourToPlayers");
+        Assert.True(avantIA.Count() < PhotonView.sent.Count);
     }
 }

@@ -165,5 +165,17 @@ public class RouteTests
             "click " + point + " CameraNewControlsScript.SimpleTapOnStationMap " + point);
         Assert.Equal(7, courant.idStationOccupied);
         Assert.Same(PlateauManager.pm.stations[47], courant.stationActuelle);
+
+        // Le logo du relais d'arrivée monte d'un cran ; la journée 4, loin de la caméra, s'éteint
+        string relais = "map_Panel/Points_Panel/Relais_Start_Point";
+        RectTransform logo = GameObject.Find(relais + "/logo").GetComponent<RectTransform>();
+        Vector2 avant = logo.anchoredPosition;
+        Partie.Jouer("wait 5");
+        PlayerClass autre = Partie.Courant;
+        Partie.Jouer("click " + relais + " CameraNewControlsScript.SimpleTapOnStationMap " + relais,
+            "click " + relais + " CameraNewControlsScript.SimpleTapOnStationMap " + relais);
+        Assert.Equal(13, autre.idStationOccupied);
+        Assert.Equal(avant + new Vector2(0, 20), logo.anchoredPosition);
+        Assert.False(GameObject.Find("Stations/Journee4_TokyoAido").activeSelf);
     }
 }

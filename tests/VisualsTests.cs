@@ -87,4 +87,21 @@ public class VisualsTests
         Partie.Jouer("drag -3000 0", "wait 3");
         Assert.True(journee3.activeSelf);
     }
+
+    [Fact]
+    public void UneCaptureDEcranSAfficheEtLibereLaPrecedente()
+    {
+        Partie.JusquAuPlateau(1, 2);
+        SnapshotTestScript capture = GameObject.Find("SnapshotTest").GetComponent<SnapshotTestScript>();
+        UnityEngine.UI.Image image = GameObject.Find("Snapshot_Image").GetComponent<UnityEngine.UI.Image>();
+        Partie.Jouer("click SnapshotTest SnapshotTestScript.TakeAPic", "wait 0.1");
+        Texture2D premiere = capture.snapshot;
+        Sprite sprite = image.sprite;
+        Assert.Same(premiere, sprite.texture);
+
+        Partie.Jouer("click SnapshotTest SnapshotTestScript.TakeAPic", "wait 0.1");
+        Assert.Same(capture.snapshot, image.sprite.texture);
+        Assert.False(premiere);
+        Assert.False(sprite);
+    }
 }

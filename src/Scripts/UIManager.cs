@@ -297,7 +297,7 @@ public partial class UIManager : MonoBehaviour {
 				}
 			}
 
-			if (PlayerManager.pmscript.players.Count > 0) {
+			if (PlayerManager.pmscript.players.Count > 0 && currentPlayer) {
 				StationClass station = currentPlayer.GetComponent<PlayerClass> ().stationActuelle.GetComponent<StationClass> ();
 
 				if (currentPlayer.GetComponent<PlayerClass> ().isIA == false) {

@@ -4,4 +4,5 @@ public class NotificationScript : MonoBehaviour {
 
     public int id;
     public bool isShowed;
+    public Coroutine hide;
 }

@@ -145,8 +145,6 @@ public class CardClass : MonoBehaviour {
                 UIManager.uim.CreateTempleNotification(player, 1);
                 break;
         }
-
-        GameManager.gm.RemettreCarteEnDessousDeLaPioche(this, GameManager.gm.rencontres);
     }
     #endregion
 

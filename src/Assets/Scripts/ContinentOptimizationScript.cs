@@ -5,6 +5,7 @@ public class ContinentOptimizationScript : MonoBehaviour {
     public int journeeid;
 
     private MeshRenderer mesh;
+    private bool isInitialized;
 
     private void Awake()
     {
@@ -31,17 +32,18 @@ public class ContinentOptimizationScript : MonoBehaviour {
     }
 
     public void Initialize() {
-        if (GameManager.gm.isAidoToTokyo) {
+        if (GameManager.gm.isAidoToTokyo && !isInitialized) {
+            isInitialized = true;
             if (journeeid == 1) {
                 journeeid = 4;
             }
-            if (journeeid == 2) {
+            else if (journeeid == 2) {
                 journeeid = 3;
             }
-            if (journeeid == 3) {
+            else if (journeeid == 3) {
                 journeeid = 2;
             }
-            if (journeeid == 4) {
+            else if (journeeid == 4) {
                 journeeid = 1;
             }
         }

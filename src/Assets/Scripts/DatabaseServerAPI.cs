@@ -20,10 +20,11 @@ public class DatabaseServerAPI : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("pseudo", pseudo);
         form.AddField("score", score);
-        WWW www = new WWW(adresseServeur, form);
-        yield return www;
-        if (!string.IsNullOrEmpty(www.error)) {
-            Debug.Log("Score non envoyé : " + www.error);
+        using (WWW www = new WWW(adresseServeur, form)) {
+            yield return www;
+            if (!string.IsNullOrEmpty(www.error)) {
+                Debug.Log("Score non envoyé : " + www.error);
+            }
         }
     }
 }

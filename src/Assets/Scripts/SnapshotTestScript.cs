@@ -19,6 +19,12 @@ public class SnapshotTestScript : MonoBehaviour {
         Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, /*mipmap:*/true);
         texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         texture.Apply();
+        // La capture précédente et son sprite sont libérés
+        if (snapshot)
+        {
+            Destroy(GameObject.Find("Snapshot_Image").GetComponent<Image>().sprite);
+            Destroy(snapshot);
+        }
         snapshot = texture;
         
         if (snapshot)

@@ -559,11 +559,11 @@ public class IAScript : MonoBehaviour {
 	{
 		GameObject stationAuHasard = null;
 		
-		int rand = UnityEngine.Random.Range(0,range);
+		List<GameObject> stationsProches = SelectionnerLesStationsProches(range);
+		
+		int rand = UnityEngine.Random.Range(1,stationsProches.Count + 1);
 		
 		int id = 0;
-		
-		List<GameObject> stationsProches = SelectionnerLesStationsProches(range);
 		
 		foreach(GameObject station in stationsProches)
 		{
@@ -1129,8 +1129,8 @@ public class IAScript : MonoBehaviour {
 			i += c.GetComponent<CardClass>().cout;
 		}		
 		
-		if(myPlayerClass.piece - i >= 1 && economyProfil == IAEconomie.Econome){
-			return true;
+		if(economyProfil == IAEconomie.Econome){
+			return myPlayerClass.piece - i >= 1;
 		}
 		
 		if(myPlayerClass.piece >= i)
@@ -1222,8 +1222,8 @@ public class IAScript : MonoBehaviour {
 				return 2;
 			}
 			
-		//Si l'IA a au moins 3 de moins
-		} else if (pclassLeader.offrandeTemple - pclassPlayer.offrandeTemple >= 3)
+		//Si l'IA a au moins 2 de moins
+		} else if (pclassLeader.offrandeTemple - pclassPlayer.offrandeTemple >= 2)
 		{
 			if (pclassPlayer.piece > 3)
 			{
@@ -1259,13 +1259,13 @@ public class IAScript : MonoBehaviour {
 	public void PouvoirHiroshige()
 	{
 		PlayerClass pc = myPlayerClass;
-		if (!PanoramaComplet("Panorama Riziere") && pc.niveauPanoramaRiziere >= pc.niveauPanoramaMontagne && pc.niveauPanoramaRiziere >= pc.niveauPanoramaMer){
+		if (!PanoramaComplet("Panorama Riziere") && (pc.niveauPanoramaRiziere >= pc.niveauPanoramaMontagne || PanoramaComplet("Panorama Montagne")) && (pc.niveauPanoramaRiziere >= pc.niveauPanoramaMer || PanoramaComplet("Panorama Mer"))){
 			pc.niveauPanoramaRiziere++;
 		}
-		else if (!PanoramaComplet("Panorama Montagne") && pc.niveauPanoramaMontagne >= pc.niveauPanoramaRiziere && pc.niveauPanoramaMontagne >= pc.niveauPanoramaMer){
+		else if (!PanoramaComplet("Panorama Montagne") && (pc.niveauPanoramaMontagne >= pc.niveauPanoramaRiziere || PanoramaComplet("Panorama Riziere")) && (pc.niveauPanoramaMontagne >= pc.niveauPanoramaMer || PanoramaComplet("Panorama Mer"))){
 			pc.niveauPanoramaMontagne++;
 		}
-		else if (!PanoramaComplet("Panorama Mer") && pc.niveauPanoramaMer >= pc.niveauPanoramaRiziere && pc.niveauPanoramaMer >= pc.niveauPanoramaMontagne)
+		else if (!PanoramaComplet("Panorama Mer") && (pc.niveauPanoramaMer >= pc.niveauPanoramaRiziere || PanoramaComplet("Panorama Riziere")) && (pc.niveauPanoramaMer >= pc.niveauPanoramaMontagne || PanoramaComplet("Panorama Montagne")))
 		{
 			pc.niveauPanoramaMer++;
 		}

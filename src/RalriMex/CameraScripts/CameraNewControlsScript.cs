@@ -124,7 +124,7 @@ public class CameraNewControlsScript : MonoBehaviour
             }
 
             //Clavier
-            if (isOnDrag && EasyTouch.GetTouchCount() <= 1 && (!currentPlayerClass.isIA))
+            if (isOnDrag && EasyTouch.GetTouchCount() <= 1 && currentPlayerClass && (!currentPlayerClass.isIA))
             {
                 if (!currentPlayerClass.isMoving || ((GameManager.gm.onlineGame) && currentPlayerClass.isMoving))
                 {
@@ -141,7 +141,7 @@ public class CameraNewControlsScript : MonoBehaviour
                 }
             }
             //Déplacements IA
-            if (!isOnDrag && PlayerManager.pmscript.howManyIAPlayers > 0 && currentPlayerClass.isIA
+            if (!isOnDrag && PlayerManager.pmscript.howManyIAPlayers > 0 && currentPlayerClass && currentPlayerClass.isIA
                 && currentPlayerClass.isMoving)
             {
                 if (PlayerPrefs.GetInt("isTutorial") == 0 || (PlayerPrefs.GetInt("isTutorial") == 1 && !cameraTravelling && tutoShopDone))

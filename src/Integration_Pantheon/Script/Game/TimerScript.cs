@@ -72,12 +72,12 @@ public class TimerScript : MonoBehaviour {
 			yield return new WaitForSeconds(1);
 
 			secondes --;
-			if(secondes == 0){
+			if(secondes <= 0){
 				if(minutes == 0){
 					ResetTurnTimer();
 					EndOfTurnTimer();
 				}
-				else{
+				else if(secondes < 0){
 					secondes = 59;
 					minutes --;
 				}
@@ -137,6 +137,7 @@ public class TimerScript : MonoBehaviour {
 				for(int i=0;i<PhotonNetwork.playerList.Length;i++){
 					if(PhotonNetwork.playerList[i] != PhotonNetwork.player){
 						PhotonNetwork.SetMasterClient(PhotonNetwork.playerList[i]);
+						break;
 					}
 				}
 			}
@@ -156,7 +157,7 @@ public class TimerScript : MonoBehaviour {
 				
 				case StationClass.Stations.Panorama:
 					CameraNewControlsScript.ccs.HidePanorama(null);
-				break;
+				return;
 				
 				case StationClass.Stations.Relais:
 				
@@ -176,6 +177,7 @@ public class TimerScript : MonoBehaviour {
 					if(GameManager.gm.onlineGame){
 						ResetTurnTimer();
 						GameManager.gm.photonView.RPC("SendFinDeTourToPlayers", PhotonTargets.All);
+						return;
 					}
 
 				break;

@@ -328,7 +328,7 @@ public partial class UIManager : MonoBehaviour {
         // Play la petite animation
         notif.GetComponent<Animator>().SetBool("showNotif", true);
 
-        StartCoroutine(HideNotification(notif));
+        notif.GetComponent<NotificationScript>().hide = StartCoroutine(HideNotification(notif));
     }
 
     /// <summary>
@@ -361,6 +361,7 @@ public partial class UIManager : MonoBehaviour {
     /// <param name="notif"></param>
     public void CloseNotification(GameObject notif)
     {
+        StopCoroutine(notif.GetComponent<NotificationScript>().hide);
         StartCoroutine(HideInstantNotification(notif));
     }
 

@@ -238,6 +238,7 @@ public partial class UIManager : MonoBehaviour {
 				}
 			} else if (GameManager.gm.isAidoToTokyo == true) {
 				med.transform.SetParent (map_Panel.transform.FindChild ("Points_Panel/Relais_Start_Point").transform, true);
+				stationPoint = map_Panel.transform.FindChild ("Points_Panel/Relais_Start_Point").gameObject;
 			}
 			med.GetComponent<RectTransform> ().anchoredPosition = Vector2.zero;
 			med.GetComponent<RectTransform> ().anchoredPosition += new Vector2 (0, station.occupants.Count * 20 - 20);

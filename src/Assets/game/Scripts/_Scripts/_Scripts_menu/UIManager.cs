@@ -169,21 +169,23 @@ public partial class UIManager : MonoBehaviour {
             WaitingChoix.FindChild("Personnage_Meshs").localPosition = new Vector3(0.77f, 0, 0);
             WaitingChoix.FindChild("Personnage_Images").localPosition = new Vector3(0.77f, 0, 0);
         }
+        int slot = 0;
         foreach (GameObject pc2 in PlayerManager.pmscript.players)
         {
             PlayerClass tmp = pc2.GetComponent<PlayerClass>();
             if (tmp.isIA == false)
             {
-                WaitingChoix.FindChild("Personnage_Images/Personnage_Image1").GetComponent<SpriteRenderer>().sprite = tmp.personnage.image;
+                slot++;
+                WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + slot).GetComponent<SpriteRenderer>().sprite = tmp.personnage.image;
 
                 GameObject personnageMesh = (GameObject)Instantiate(tmp.personnage.prefab, transform.position, transform.rotation);
-                personnageMesh.transform.SetParent(WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh1"));
+                personnageMesh.transform.SetParent(WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot));
                 personnageMesh.name = "MeshJoueur";
                 personnageMesh.transform.localPosition = Vector3.zero;
                 personnageMesh.transform.rotation *= Quaternion.Euler(0, 150, 0);
-                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh1/shadow").gameObject.SetActive(true);
-                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh1/shadow/Canvas").gameObject.SetActive(true);
-                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh1/shadow/Canvas/PlayerName_Text").GetComponent<Text>().text = tmp.personnage.nom.ToString();
+                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow").gameObject.SetActive(true);
+                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow/Canvas").gameObject.SetActive(true);
+                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow/Canvas/PlayerName_Text").GetComponent<Text>().text = tmp.personnage.nom.ToString();
             }
         }
         foreach (GameObject pc2 in PlayerManager.pmscript.players)
