@@ -193,7 +193,7 @@ public static partial class Scenes
     // UIManager's map_Panel/Points_Panel, made before UIManager fills the map
     static Transform MapPoints()
     {
-        if (mapPoints == null || !mapPoints)
+        if (mapPoints == null)
         {
             mapPoints = Path(Blank("map_Panel").transform, "Points_Panel").transform;
         }
@@ -203,7 +203,6 @@ public static partial class Scenes
     // The camera's path along the road: the five inns
     static Transform[] RoadPath(bool reverse)
     {
-        int[] inns = { 0, 14, 27, 41, 54 };
         Transform[] path = new Transform[inns.Length];
         for (int i = 0; i < inns.Length; i++)
         {
