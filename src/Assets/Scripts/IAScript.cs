@@ -31,8 +31,8 @@ public class IAScript : MonoBehaviour {
 		PlayerManager.pmscript.ChoseCharacterPlayer(myPlayerClass,character.nom.ToString());
 	}
 
-	public void DeterminerProfils(string v){
-		switch (v) {
+	public void DeterminerProfils(string nomVoyageur){
+		switch (nomVoyageur) {
 		case "Hiroshige" :
 			primaryProfil = IAProfil.CollectionPanorama;
 			secondaryProfil = RandomProfil();
@@ -243,18 +243,14 @@ public class IAScript : MonoBehaviour {
 		if(stationDeChoix){
 			return stationDeChoix;
 		}
-		return stationDeChoix = SelectionnerLaMeileureStationLaPlusProche(8);
+		return SelectionnerLaMeileureStationLaPlusProche(8);
 	}
 
 	public GameObject ChoisirStationJoueurNeutre(){		
 		
-		GameObject stationDeChoix = null;
-
-		List<GameObject> station = SelectionnerLesStationsProches(5);
+		List<GameObject> stationsProches = SelectionnerLesStationsProches(5);
 		
-		stationDeChoix = station[UnityEngine.Random.Range(0, station.Count)];
-		
-		return stationDeChoix;
+		return stationsProches[UnityEngine.Random.Range(0, stationsProches.Count)];
 	}
 
 
@@ -449,9 +445,9 @@ public class IAScript : MonoBehaviour {
 	{	
 		List<GameObject> stationsProches = new List<GameObject>();
 		
-		List<GameObject> stationsProversBasVertCalcul = SelectionnerLesStationsProches(5);
+		List<GameObject> stationsLibresProches = SelectionnerLesStationsProches(5);
 		
-		foreach(GameObject station in stationsProversBasVertCalcul)
+		foreach(GameObject station in stationsLibresProches)
 		{
 			int valeurStation = CalculerValeurStation(station);
 			
@@ -472,9 +468,9 @@ public class IAScript : MonoBehaviour {
 	{
 		GameObject fermeProche = null;
 		
-		List<GameObject> stationsProversBasVertCalcul = SelectionnerLesStationsProches(5);
+		List<GameObject> stationsLibresProches = SelectionnerLesStationsProches(5);
 			
-		foreach(GameObject station in stationsProversBasVertCalcul)
+		foreach(GameObject station in stationsLibresProches)
 		{
 			if (station.GetComponent<StationClass>().type == StationClass.Stations.Ferme)
 			{
@@ -488,9 +484,9 @@ public class IAScript : MonoBehaviour {
 	{
 		GameObject _station = null;
 		
-		List<GameObject> stationsProversBasVertCalcul = SelectionnerLesStationsProches(5);
+		List<GameObject> stationsLibresProches = SelectionnerLesStationsProches(5);
 		
-		foreach(GameObject station in stationsProversBasVertCalcul)
+		foreach(GameObject station in stationsLibresProches)
 		{
 			if (station.GetComponent<StationClass>().nom == stationName)
 			{
@@ -504,9 +500,9 @@ public class IAScript : MonoBehaviour {
 
 		GameObject panoRama = null;
 
-		List<GameObject> stationsProversBasVertCalcul = SelectionnerLesStationsProches(5);	
+		List<GameObject> stationsLibresProches = SelectionnerLesStationsProches(5);	
 			
-		foreach(GameObject station in stationsProversBasVertCalcul)
+		foreach(GameObject station in stationsLibresProches)
 		{
 			if (station.GetComponent<StationClass>().nom == panoramaName)
 			{
@@ -520,10 +516,10 @@ public class IAScript : MonoBehaviour {
 	{	
 		GameObject meilleurStation = null;
 		
-		List<GameObject> stationsProversBasVertCalcul = SelectionnerLesStationsProches(range);
+		List<GameObject> stationsLibresProches = SelectionnerLesStationsProches(range);
 		
 		
-		foreach(GameObject station in stationsProversBasVertCalcul)
+		foreach(GameObject station in stationsLibresProches)
 		{
 			if (!meilleurStation)
 			{
@@ -715,12 +711,10 @@ public class IAScript : MonoBehaviour {
 		{
 			List<CardClass> cardHasBought = scOfStation.ExecuterActionStation(thisPlayer);
 			
-			List<CardClass> cardHasIn = new List<CardClass>();
-			cardHasIn = cardHasBought;			
 			
-			if(cardHasIn != null){
-				if(cardHasIn.Count > 0){
-				UIManager.uim.saveEchoppeToggle = cardHasIn;
+			if(cardHasBought != null){
+				if(cardHasBought.Count > 0){
+				UIManager.uim.saveEchoppeToggle = cardHasBought;
 					
 					foreach(CardClass c in UIManager.uim.saveEchoppeToggle){
 						c.AcheterSouvenir(pc, c);
@@ -730,12 +724,12 @@ public class IAScript : MonoBehaviour {
 					
 					GameManager.gm.selectedCards.Shuffle();
 					
-					foreach (CardClass rcbg in GameManager.gm.selectedCards)
+					foreach (CardClass carteRestante in GameManager.gm.selectedCards)
 					{
 						
 						//Si les cartes selectionnées par les IA/BOT ne sont pas prises
 						//Sont remises en dessous de la pile
-						GameManager.gm.RemettreCarteEnDessousDeLaPioche(rcbg, GameManager.gm.souvenirs);
+						GameManager.gm.RemettreCarteEnDessousDeLaPioche(carteRestante, GameManager.gm.souvenirs);
 					}
 					
 					UIManager.uim.saveEchoppeToggle.Clear();
@@ -921,9 +915,9 @@ public class IAScript : MonoBehaviour {
 					GameManager.gm.photonView.RPC("SendFinDuGameToPlayers", PhotonTargets.Others);
 					
 					int scoreToSend = 0;
-					foreach(GameObject pc in PlayerManager.pmscript.players){
-						if(pc.GetComponent<PlayerClass>().id == GameManager.gm.yourPlayerIdOnNetwork){
-							scoreToSend = pc.GetComponent<PlayerClass>().pointDeVictoire;
+					foreach(GameObject joueur in PlayerManager.pmscript.players){
+						if(joueur.GetComponent<PlayerClass>().id == GameManager.gm.yourPlayerIdOnNetwork){
+							scoreToSend = joueur.GetComponent<PlayerClass>().pointDeVictoire;
 							GooglePlayFonctionnalitesScript.gpf.UpdateAventurierAchievement();
 						}
 					}
@@ -986,27 +980,27 @@ public class IAScript : MonoBehaviour {
 			int index = UnityEngine.Random.Range(0,meilleursPacks.Count);
 			
 			if(myPlayerClass.personnage.nom == CharacterClass.CharacterName.ZenEmon){
-				CardClass csb = null;
+				CardClass carteLaPlusChere = null;
 				foreach(CardClass c in meilleursPacks[index]){
-					if(!csb || c.cout > csb.cout){
-						csb = c;
+					if(!carteLaPlusChere || c.cout > carteLaPlusChere.cout){
+						carteLaPlusChere = c;
 					}
 				}
-				if(csb){
-					myPlayerClass.piece += (csb.cout - 1);
+				if(carteLaPlusChere){
+					myPlayerClass.piece += (carteLaPlusChere.cout - 1);
 				}
 			}
 			
 			if(myPlayerClass.personnage.nom == CharacterClass.CharacterName.Sasayakko){
 				if(meilleursPacks[index].Count > 1){
-				CardClass cpt = null;
+				CardClass carteLaMoinsChere = null;
 				foreach(CardClass c in meilleursPacks[index]){
-					if(!cpt || c.cout < cpt.cout){
-						cpt = c;
+					if(!carteLaMoinsChere || c.cout < carteLaMoinsChere.cout){
+						carteLaMoinsChere = c;
 					}
 				}
-				if(cpt){
-					myPlayerClass.piece += cpt.cout;
+				if(carteLaMoinsChere){
+					myPlayerClass.piece += carteLaMoinsChere.cout;
 				}
 				}
 			}
@@ -1017,27 +1011,27 @@ public class IAScript : MonoBehaviour {
 			int index = UnityEngine.Random.Range(0,meilleursPacksSauf.Count);
 			
 			if(myPlayerClass.personnage.nom == CharacterClass.CharacterName.ZenEmon){
-				CardClass csb = null;
+				CardClass carteLaPlusChere = null;
 				foreach(CardClass c in meilleursPacksSauf[index]){
-					if(!csb || c.cout > csb.cout){
-						csb = c;
+					if(!carteLaPlusChere || c.cout > carteLaPlusChere.cout){
+						carteLaPlusChere = c;
 					}
 				}
-				if(csb){
-					myPlayerClass.piece += (csb.cout - 1);
+				if(carteLaPlusChere){
+					myPlayerClass.piece += (carteLaPlusChere.cout - 1);
 				}
 			}
 			
 			if(myPlayerClass.personnage.nom == CharacterClass.CharacterName.Sasayakko){
 				if(meilleursPacksSauf[index].Count > 1){
-					CardClass cpt = null;
+					CardClass carteLaMoinsChere = null;
 					foreach(CardClass c in meilleursPacksSauf[index]){
-						if(!cpt || c.cout < cpt.cout){
-							cpt = c;
+						if(!carteLaMoinsChere || c.cout < carteLaMoinsChere.cout){
+							carteLaMoinsChere = c;
 						}
 					}
-					if(cpt){
-						myPlayerClass.piece += cpt.cout;
+					if(carteLaMoinsChere){
+						myPlayerClass.piece += carteLaMoinsChere.cout;
 					}
 				}
 			}

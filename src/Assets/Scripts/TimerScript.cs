@@ -120,16 +120,16 @@ public class TimerScript : MonoBehaviour {
 
 	public void EndOfTurnTimer(){
 
-		bool playerIsctm = false;
+		bool playerIsAhead = false;
 		PlayerClass pclass = null;
 		foreach(GameObject pl in PlayerManager.pmscript.players){
 			pclass = pl.GetComponent<PlayerClass>();
 			if(UIManager.uim.currentPlayer.GetComponent<PlayerClass>().idStationOccupied > pclass.idStationOccupied){
-				playerIsctm = true;
+				playerIsAhead = true;
 			}
 		}
 
-		if(!playerIsctm){
+		if(!playerIsAhead){
 
 			GameManager.gm.isKicked = true;
 			
