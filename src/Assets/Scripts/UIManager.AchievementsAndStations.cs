@@ -255,31 +255,31 @@ public partial class UIManager : MonoBehaviour {
 
 	public void SetTempleMenu () {
 
-		GameObject coinLaunched = GameObject.Find ("CameraMenuTemple/Coffre/Pieces/Coin1");
+		GameObject coin1 = GameObject.Find ("CameraMenuTemple/Coffre/Pieces/Coin1");
 		GameObject coin2 = GameObject.Find ("CameraMenuTemple/Coffre/Pieces/Coin2");
 		GameObject coin3 = GameObject.Find ("CameraMenuTemple/Coffre/Pieces/Coin3");
 	
-		coinLaunched.GetComponent<Animation> ().Play ("IdlePieceTempleAnim");
-		coinLaunched.GetComponent<SphereCollider> ().enabled = true;
+		coin1.GetComponent<Animation> ().Play ("IdlePieceTempleAnim");
+		coin1.GetComponent<SphereCollider> ().enabled = true;
 		coin2.GetComponent<SphereCollider> ().enabled = false;
 		coin3.GetComponent<SphereCollider> ().enabled = false;
 
-		coinLaunched.transform.localPosition = new Vector3 (0, -0.7f, 4.24f);
+		coin1.transform.localPosition = new Vector3 (0, -0.7f, 4.24f);
 		coin2.transform.localPosition = new Vector3 (-0.542f, -0.786f, 4.184f);
 		coin3.transform.localPosition = new Vector3 (-0.946f, -0.786f, 4.184f);
 
-		coinLaunched.transform.localScale = new Vector3 (1f, 1f, 1f);
+		coin1.transform.localScale = new Vector3 (1f, 1f, 1f);
 		coin2.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 		coin3.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 
-		coinLaunched.SetActive (false);
+		coin1.SetActive (false);
 		coin2.SetActive (false);
 		coin3.SetActive (false);
 
 		int playerCoins = currentPlayer.GetComponent<PlayerClass>().piece;
 
 		if (playerCoins >= 1) {
-			coinLaunched.SetActive (true);
+			coin1.SetActive (true);
 			if (playerCoins >= 2) {
 				coin2.SetActive (true);
 			}

@@ -13,8 +13,8 @@ public partial class UIManager : MonoBehaviour
         Animator anim = objetitem.GetComponent<Animator>();
         if (!anim.GetBool("isSelected"))
         {/* sélection de l'item sans l'achat*/
-            BoxCollider pKase = item.transform.parent.FindChild("Panneauprix").GetComponent<BoxCollider>() as BoxCollider;
-            pKase.enabled = true;
+            BoxCollider panneauPrixCollider = item.transform.parent.FindChild("Panneauprix").GetComponent<BoxCollider>();
+            panneauPrixCollider.enabled = true;
 
             GameManager.gm.audioManager.transform.FindChild("Sfx/ButtonGeneric").GetComponent<AudioSource>().Play();
             SetOtherItemsAnimators(item);
@@ -29,8 +29,7 @@ public partial class UIManager : MonoBehaviour
             List<List<CardClass>> allSetHistory = new List<List<CardClass>>();
             for (int i = 1; i < 10; i++)
             {
-                List<CardClass> currentFamilyCards = new List<CardClass>();
-                currentFamilyCards = PlayerManager.pmscript.FindASouvenirSet(currentPlayer.GetComponent<PlayerClass>(), i);
+                List<CardClass> currentFamilyCards = PlayerManager.pmscript.FindASouvenirSet(currentPlayer.GetComponent<PlayerClass>(), i);
                 Boolean theSameFamily=false;
                 foreach (CardClass famcards in currentFamilyCards)
                 {
@@ -45,43 +44,43 @@ public partial class UIManager : MonoBehaviour
                 }
             }
 
-            int maxHistory = 0;
+            int maxPoints = 0;
             for (int i = 0; i < allSetHistory.Count; i++)
             {
-                int history = 0;
+                int points = 0;
                 switch (allSetHistory[i].Count)
                 {
                     case 3:
-                        history = 7;
+                        points = 7;
                         break;
                     case 2:
-                        history = 5;
+                        points = 5;
                         break;
                     case 1:
-                        history = 3;
+                        points = 3;
                         break;
                     case 0:
-                        history = 1;
+                        points = 1;
                         break;
                     default:
                         break;
                 }
-                if (history > maxHistory)
+                if (points > maxPoints)
                 {
-                    maxHistory = history;
+                    maxPoints = points;
                 }
             }
 
-            item.transform.parent.FindChild("Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text").GetComponent<Text>().text = "+" + maxHistory;
+            item.transform.parent.FindChild("Panneauprix/Souvenir_Canvas/Souvenir_Name/cartouche_PV_img/PV_Text").GetComponent<Text>().text = "+" + maxPoints;
         }
         else
         { /* vente de l'item*/
             GameManager.gm.audioManager.transform.FindChild("Sfx/CoinSound").GetComponent<AudioSource>().Play();
             if (AcheterEchoppeItem(item.transform.parent.GetComponent<ItemSouvenirEchoppeScript>().cardAttributed))
             {
-                BoxCollider boxcol = anim.GetComponent<BoxCollider>() as BoxCollider;
+                BoxCollider boxcol = anim.GetComponent<BoxCollider>();
                 boxcol.enabled = false;
-                BoxCollider boxitem = item.GetComponent<BoxCollider>() as BoxCollider;
+                BoxCollider boxitem = item.GetComponent<BoxCollider>();
                 boxitem.enabled = false;
 
                 item.transform.parent.FindChild("Panneauprix").gameObject.SetActive(false);
@@ -101,8 +100,8 @@ public partial class UIManager : MonoBehaviour
                 {
                     for (int i = 0; i < 3; i++)
                     {
-                        CardClass testitem = GameObject.Find("SceneEchoppe/Etablit/Souvenir" + (i + 1)).GetComponent<ItemSouvenirEchoppeScript>().cardAttributed;
-                        GameObject.Find("SceneEchoppe/Etablit/Souvenir" + (i + 1)).GetComponent<ItemSouvenirEchoppeScript>().RefreshPanneauPrix(testitem);
+                        CardClass souvenir = GameObject.Find("SceneEchoppe/Etablit/Souvenir" + (i + 1)).GetComponent<ItemSouvenirEchoppeScript>().cardAttributed;
+                        GameObject.Find("SceneEchoppe/Etablit/Souvenir" + (i + 1)).GetComponent<ItemSouvenirEchoppeScript>().RefreshPanneauPrix(souvenir);
                     }
                 }
 
@@ -127,8 +126,8 @@ public partial class UIManager : MonoBehaviour
     {
         GameObject cardtoken = GameObject.Find("Etablis/Carte_Souvenir");
         cardtoken.GetComponent<Animator>().SetBool("isAppeared", false);
-        GameObject cardtoken1 = GameObject.Find("Etablis/Carte_Souvenir/DesintegrationSound");
-        cardtoken1.GetComponent<AudioSource>().Play();
+        GameObject desintegrationSound = GameObject.Find("Etablis/Carte_Souvenir/DesintegrationSound");
+        desintegrationSound.GetComponent<AudioSource>().Play();
     }
     public void SetItemsAnimators()
     {
@@ -156,7 +155,7 @@ public partial class UIManager : MonoBehaviour
             if (objetitem.transform.parent.FindChild("Panneauprix").gameObject.activeSelf)
             {
                 objetitem.transform.parent.FindChild("Panneauprix").gameObject.SetActive(true);
-                BoxCollider boxitem = objetitem.transform.parent.FindChild("Panneauprix").GetComponent<BoxCollider>() as BoxCollider;
+                BoxCollider boxitem = objetitem.transform.parent.FindChild("Panneauprix").GetComponent<BoxCollider>();
                 boxitem.enabled = false;
                 objetitem.transform.parent.FindChild("Panneauprix/Souvenir_Canvas/Souvenir_Name").gameObject.SetActive(false);
             }
@@ -287,15 +286,15 @@ public partial class UIManager : MonoBehaviour
     }
     int RembourserLeMoinCherSasayakkoPouvoir()
     {
-        List<CardClass> pk = GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList;
-        if (pk.Count == 1)
+        List<CardClass> shoppingList = GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList;
+        if (shoppingList.Count == 1)
         {
             return 0;
         }
         else
         {
             int coutMoinsCher = 0;
-            foreach (CardClass c in pk)
+            foreach (CardClass c in shoppingList)
             {
                 if (coutMoinsCher == 0)
                 {
@@ -311,19 +310,19 @@ public partial class UIManager : MonoBehaviour
     }
     int SoldePieceSasayakkoPouvoir()
     {
-        List<CardClass> pk = GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList;
-        int u = 0;
-        foreach (CardClass c in pk)
+        List<CardClass> shoppingList = GameObject.Find("SceneEchoppe/Etablit").GetComponent<EtablitEchoppeScript>().shoppingList;
+        int coutTotal = 0;
+        foreach (CardClass c in shoppingList)
         {
-            u = u + c.cout;
+            coutTotal = coutTotal + c.cout;
         }
-        if (pk.Count == 1)
+        if (shoppingList.Count == 1)
         {
-            return u;
+            return coutTotal;
         }
         else
         {
-            return u - RembourserLeMoinCherSasayakkoPouvoir();
+            return coutTotal - RembourserLeMoinCherSasayakkoPouvoir();
         }
     }
     int CalculerCoutPanierSasayakkoPouvoir(CardClass c)
@@ -592,7 +591,7 @@ public partial class UIManager : MonoBehaviour
                     }
 
                     pinfo.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-                    pinfo.GetComponent<RectTransform>().anchoredPosition = pinfo.GetComponent<RectTransform>().anchoredPosition + new Vector2(0f, (float)(item.GetComponent<PlayerClass>().ordre * 20 - 20));
+                    pinfo.GetComponent<RectTransform>().anchoredPosition = pinfo.GetComponent<RectTransform>().anchoredPosition + new Vector2(0f, item.GetComponent<PlayerClass>().ordre * 20 - 20);
                 }
             }
         }

@@ -37,10 +37,10 @@ public partial class UIManager : MonoBehaviour {
 		
 		if (PlayerManager.pmscript.idJourney > 1) {
 			for (int i = 1; i < PlayerManager.pmscript.players.Count + 1; i++) {
-				foreach (GameObject currentPlayer in PlayerManager.pmscript.players) {	
-					playerClass = currentPlayer.GetComponent<PlayerClass> ();
+				foreach (GameObject player in PlayerManager.pmscript.players) {	
+					playerClass = player.GetComponent<PlayerClass> ();
 					if (playerClass.ordre == i) {
-						med = GameObject.Find (currentPlayer.name + "_Infos");
+						med = GameObject.Find (player.name + "_Infos");
 						med.transform.SetParent (map_Panel.transform.FindChild ("Points_Panel/Relais_Start_Point").transform, true);
 						med.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 						med.GetComponent<RectTransform> ().anchoredPosition += new Vector2 (0, playerClass.ordre * 20 - 20);
@@ -105,10 +105,10 @@ public partial class UIManager : MonoBehaviour {
 			
 			if (PlayerManager.pmscript.idJourney > 1) {
 				for (int i = 1; i < PlayerManager.pmscript.players.Count + 1; i++) {
-					foreach (GameObject currentPlayer in PlayerManager.pmscript.players) {	
-						playerClass = currentPlayer.GetComponent<PlayerClass> ();
+					foreach (GameObject player in PlayerManager.pmscript.players) {	
+						playerClass = player.GetComponent<PlayerClass> ();
 						if (playerClass.ordre == i) {
-							med = GameObject.Find (currentPlayer.name + "_Infos");
+							med = GameObject.Find (player.name + "_Infos");
 							med.transform.SetParent (map_Panel.transform.FindChild ("Points_Panel/Relais_End_Point").transform, true);
 							med.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 0);
 							med.GetComponent<RectTransform> ().anchoredPosition += new Vector2 (0, playerClass.ordre * 20 - 20);
@@ -285,31 +285,31 @@ public partial class UIManager : MonoBehaviour {
 	public void LeaveMedaillonOnMap(StationClass station, int journeeid, GameObject player) {
 		
 		if (station.type != StationClass.Stations.Relais) {
-			GameObject airoStationPoint = null;
+			GameObject leftStationPoint = null;
 			if (GameManager.gm.isAidoToTokyo == false) {
-				airoStationPoint = map_Panel.transform.FindChild ("Points_Panel/Journee" + journeeid + "_Panel/Station_" + station.id + "_Point").gameObject;
+				leftStationPoint = map_Panel.transform.FindChild ("Points_Panel/Journee" + journeeid + "_Panel/Station_" + station.id + "_Point").gameObject;
 			} 
 			else {
-				airoStationPoint = map_Panel.transform.FindChild ("Points_Panel/Journee" + journeeid + "_Aido_Panel/Station_" + station.id + "_Point").gameObject;
+				leftStationPoint = map_Panel.transform.FindChild ("Points_Panel/Journee" + journeeid + "_Aido_Panel/Station_" + station.id + "_Point").gameObject;
 			}
 			
 			if (station.occupants.Count == 1) {
 				bool isEmplacement2 = false;
-				foreach (Transform emplacement in airoStationPoint.transform) {
+				foreach (Transform emplacement in leftStationPoint.transform) {
 					if (emplacement.name == "Emplacement2_Point") {
 						if (PlayerManager.pmscript.howManyPlayers <= 3) {
-							airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
+							leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
 							isEmplacement2 = true;
 						} else {
 							emplacement.GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
-							airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 30);
+							leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 30);
 							isEmplacement2 = true;
 						}
 					} 	
 				}
 				
 				if (!isEmplacement2) {
-					airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
+					leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
 				}
 			} 
 			
@@ -317,21 +317,21 @@ public partial class UIManager : MonoBehaviour {
 				
 				bool isEmplacement2 = false;
 				
-				foreach (Transform emplacement in airoStationPoint.transform) {
+				foreach (Transform emplacement in leftStationPoint.transform) {
 					if (emplacement.name == "Emplacement2_Point") {
 						if (PlayerManager.pmscript.howManyPlayers <= 3) {
-							airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
+							leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
 							isEmplacement2 = true;
 						} else {
 							emplacement.GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
-							airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
+							leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
 							isEmplacement2 = true;
 						}
 					} 	
 				}
 				
 				if (!isEmplacement2) {
-					airoStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
+					leftStationPoint.transform.FindChild ("logo").GetComponent<RectTransform> ().anchoredPosition -= new Vector2 (0, 10);
 				}
 			}
 		} else { // station.type == Relais

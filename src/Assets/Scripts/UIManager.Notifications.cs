@@ -78,14 +78,14 @@ public partial class UIManager : MonoBehaviour {
     /// <param name="box"></param>
     public void ShowHelpBox(GameObject box)
     {
-        Animator choixAnimator = box.GetComponent<Animator>();
-        if (!choixAnimator.GetBool("isShow"))
+        Animator boxAnimator = box.GetComponent<Animator>();
+        if (!boxAnimator.GetBool("isShow"))
         {
-            choixAnimator.SetBool("isShow", true);
+            boxAnimator.SetBool("isShow", true);
         }
-        else if (choixAnimator.GetBool("isShow"))
+        else if (boxAnimator.GetBool("isShow"))
         {
-            choixAnimator.SetBool("isShow", false);
+            boxAnimator.SetBool("isShow", false);
         }
     }
 

@@ -15,14 +15,14 @@ public partial class UIManager : MonoBehaviour {
     public void SetVoyageurPanel_New()
     {
         playerClass = null;
-        int l = 0;
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        int joueursSansVoyageur = 0;
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().isIA == false && pc2.GetComponent<PlayerClass>().personnage == null)
+            if (player.GetComponent<PlayerClass>().isIA == false && player.GetComponent<PlayerClass>().personnage == null)
             {
-                playerClass = pc2.GetComponent<PlayerClass>();
-                currentPlayerVoyageurSelection = pc2;
-                l++;
+                playerClass = player.GetComponent<PlayerClass>();
+                currentPlayerVoyageurSelection = player;
+                joueursSansVoyageur++;
             }
         }
         if ((playerClass != null) && !playerClass.isNeutre)
@@ -113,14 +113,14 @@ public partial class UIManager : MonoBehaviour {
 
                 if (GameManager.gm.onlineGame == false && PlayerManager.pmscript.howManyIAPlayers == 0)
                 {
-                    youChoose_feedback.transform.FindChild("Image/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Z.Player") + (PlayerManager.pmscript.howManyPlayers - l + 1) + LanguageManager.Instance.GetTextValue("SmartLocalization.Z.HasToChoose");
+                    youChoose_feedback.transform.FindChild("Image/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue("SmartLocalization.Z.Player") + (PlayerManager.pmscript.howManyPlayers - joueursSansVoyageur + 1) + LanguageManager.Instance.GetTextValue("SmartLocalization.Z.HasToChoose");
                     youChoose_feedback.SetActive(true);
                 }
             }
         }
-        foreach (CharacterClass c2 in saveCharacter)
+        foreach (CharacterClass ch in saveCharacter)
         {
-            GameManager.gm.voyageurs.Add(c2);
+            GameManager.gm.voyageurs.Add(ch);
         }
     }
 
@@ -170,33 +170,33 @@ public partial class UIManager : MonoBehaviour {
             WaitingChoix.FindChild("Personnage_Images").localPosition = new Vector3(0.77f, 0, 0);
         }
         int slot = 0;
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            PlayerClass tmp = pc2.GetComponent<PlayerClass>();
-            if (tmp.isIA == false)
+            PlayerClass pc = player.GetComponent<PlayerClass>();
+            if (pc.isIA == false)
             {
                 slot++;
-                WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + slot).GetComponent<SpriteRenderer>().sprite = tmp.personnage.image;
+                WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + slot).GetComponent<SpriteRenderer>().sprite = pc.personnage.image;
 
-                GameObject personnageMesh = (GameObject)Instantiate(tmp.personnage.prefab, transform.position, transform.rotation);
+                GameObject personnageMesh = (GameObject)Instantiate(pc.personnage.prefab, transform.position, transform.rotation);
                 personnageMesh.transform.SetParent(WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot));
                 personnageMesh.name = "MeshJoueur";
                 personnageMesh.transform.localPosition = Vector3.zero;
                 personnageMesh.transform.rotation *= Quaternion.Euler(0, 150, 0);
                 WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow").gameObject.SetActive(true);
                 WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow/Canvas").gameObject.SetActive(true);
-                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow/Canvas/PlayerName_Text").GetComponent<Text>().text = tmp.personnage.nom.ToString();
+                WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + slot + "/shadow/Canvas/PlayerName_Text").GetComponent<Text>().text = pc.personnage.nom.ToString();
             }
         }
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
 
-            if (pc2.GetComponent<PlayerClass>().isIA && pc2.GetComponent<PlayerClass>().personnage == null)
+            if (player.GetComponent<PlayerClass>().isIA && player.GetComponent<PlayerClass>().personnage == null)
             {
 
-                PlayerClass character_St = null;
-                character_St = pc2.GetComponent<PlayerClass>();
-                currentPlayerVoyageurSelection = pc2;
+                PlayerClass iaPlayerClass = null;
+                iaPlayerClass = player.GetComponent<PlayerClass>();
+                currentPlayerVoyageurSelection = player;
                 CharacterClass character = PlayerManager.pmscript.RandomCharacter();
                 saveCharacter.Add(character);
                 GameManager.gm.voyageurs.Remove(character);
@@ -207,15 +207,15 @@ public partial class UIManager : MonoBehaviour {
                     chara = "ZenEmon";
                 }
 
-                PlayerManager.pmscript.ChoseCharacterPlayer(character_St, chara);
+                PlayerManager.pmscript.ChoseCharacterPlayer(iaPlayerClass, chara);
                 SetMeshCharacter(currentPlayerVoyageurSelection);
 
                 for (int i = 1; i <= PlayerManager.pmscript.howManyPlayers; i++)
                 {
                     if (WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + i).GetComponent<SpriteRenderer>().sprite == null)
                     {
-                        WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + i).GetComponent<SpriteRenderer>().sprite = character_St.personnage.image;
-                        GameObject personnageMesh = (GameObject)Instantiate(character_St.personnage.prefab, transform.position, transform.rotation);
+                        WaitingChoix.FindChild("Personnage_Images/Personnage_Image" + i).GetComponent<SpriteRenderer>().sprite = iaPlayerClass.personnage.image;
+                        GameObject personnageMesh = (GameObject)Instantiate(iaPlayerClass.personnage.prefab, transform.position, transform.rotation);
                         personnageMesh.transform.SetParent(WaitingChoix.FindChild("Personnage_Meshs/Personnage_Mesh" + i));
                         personnageMesh.name = "MeshJoueur";
                         personnageMesh.transform.localPosition = Vector3.zero;
@@ -229,9 +229,9 @@ public partial class UIManager : MonoBehaviour {
 
             }
         }
-        foreach (CharacterClass c2 in saveCharacter)
+        foreach (CharacterClass ch in saveCharacter)
         {
-            GameManager.gm.voyageurs.Add(c2);
+            GameManager.gm.voyageurs.Add(ch);
         }
 
 
@@ -246,13 +246,13 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Hiroshige)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Hiroshige)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Mer_Image/Background/NiveauText").GetComponent<Text>().text = "" + pc2.GetComponent<PlayerClass>().niveauPanoramaMer;
-                if (pc2.GetComponent<PlayerClass>().niveauPanoramaMer == 5)
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Mer_Image/Background/NiveauText").GetComponent<Text>().text = "" + player.GetComponent<PlayerClass>().niveauPanoramaMer;
+                if (player.GetComponent<PlayerClass>().niveauPanoramaMer == 5)
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Mer_Image/Completed").gameObject.SetActive(true);
                 }
@@ -260,8 +260,8 @@ public partial class UIManager : MonoBehaviour {
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Mer_Image/Completed").gameObject.SetActive(false);
                 }
-                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Montagne_Image/Background/NiveauText").GetComponent<Text>().text = "" + pc2.GetComponent<PlayerClass>().niveauPanoramaMontagne;
-                if (pc2.GetComponent<PlayerClass>().niveauPanoramaMontagne == 4)
+                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Montagne_Image/Background/NiveauText").GetComponent<Text>().text = "" + player.GetComponent<PlayerClass>().niveauPanoramaMontagne;
+                if (player.GetComponent<PlayerClass>().niveauPanoramaMontagne == 4)
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Montagne_Image/Completed").gameObject.SetActive(true);
                 }
@@ -269,8 +269,8 @@ public partial class UIManager : MonoBehaviour {
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Montagne_Image/Completed").gameObject.SetActive(false);
                 }
-                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Riziere_Image/Background/NiveauText").GetComponent<Text>().text = "" + pc2.GetComponent<PlayerClass>().niveauPanoramaRiziere;
-                if (pc2.GetComponent<PlayerClass>().niveauPanoramaRiziere == 3)
+                characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Riziere_Image/Background/NiveauText").GetComponent<Text>().text = "" + player.GetComponent<PlayerClass>().niveauPanoramaRiziere;
+                if (player.GetComponent<PlayerClass>().niveauPanoramaRiziere == 3)
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Riziere_Image/Completed").gameObject.SetActive(true);
                 }
@@ -278,7 +278,7 @@ public partial class UIManager : MonoBehaviour {
                 {
                     characterPouvoir_Panel.transform.FindChild("Panel/Hiroshige_Panel/Text/Riziere_Image/Completed").gameObject.SetActive(false);
                 }
-                SetCharacterPanel(pc2.GetComponent<PlayerClass>());
+                SetCharacterPanel(player.GetComponent<PlayerClass>());
             }
         }
     }
@@ -292,14 +292,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Satsuki_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Satsuki)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Satsuki)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                SetCharacterPanel(pc2.GetComponent<PlayerClass>());
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                SetCharacterPanel(player.GetComponent<PlayerClass>());
 
             }
         }
@@ -314,14 +314,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Yoshiyasu_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Yoshiyasu)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Yoshiyasu)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                SetCharacterPanel(pc2.GetComponent<PlayerClass>());
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                SetCharacterPanel(player.GetComponent<PlayerClass>());
 
             }
         }
@@ -336,16 +336,16 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/ZenEmon_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
 
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.ZenEmon)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.ZenEmon)
             {
-                if (pc2.GetComponent<PlayerClass>().isIA == false)
-                    characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
+                if (player.GetComponent<PlayerClass>().isIA == false)
+                    characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
@@ -359,14 +359,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Chuubei_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Chuubei)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Chuubei)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.GetComponent<PlayerClass>().personnage.pouvoirDescription);
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
                 characterPouvoir_Panel.transform.FindChild("Panel/Chuubei_Panel/RencontreBonus_Image").GetComponent<Image>().sprite = c.iconCollection;
                 characterPouvoir_Panel.transform.FindChild("Panel/Chuubei_Panel/RencontreBonus_Image/Nom_Text").GetComponent<Text>().text = c.nom;
                 if (c.nom != "Shokunin")
@@ -394,14 +394,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Kinko_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Kinko)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Kinko)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
@@ -415,14 +415,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Mitsukuni_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Mitsukuni)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Mitsukuni)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.GetComponent<PlayerClass>().personnage.pouvoirDescription);
 
             }
         }
@@ -437,14 +437,14 @@ public partial class UIManager : MonoBehaviour {
         characterPouvoir_Panel.SetActive(true);
         characterPouvoir_Panel.GetComponent<Animator>().SetBool("toShow", true);
         characterPouvoir_Panel.transform.FindChild("Panel/Sasayakko_Panel").gameObject.SetActive(true);
-        foreach (GameObject pc2 in PlayerManager.pmscript.players)
+        foreach (GameObject player in PlayerManager.pmscript.players)
         {
-            if (pc2.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Sasayakko)
+            if (player.GetComponent<PlayerClass>().personnage.nom == CharacterClass.CharacterName.Sasayakko)
             {
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.portrait;
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = pc2.GetComponent<PlayerClass>().personnage.nom.ToString();
-                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = pc2.GetComponent<PlayerClass>().personnage.pouvoirIcon;
-                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(pc2.GetComponent<PlayerClass>().personnage.pouvoirDescription);
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.portrait;
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/Text").GetComponent<Text>().text = player.GetComponent<PlayerClass>().personnage.nom.ToString();
+                characterPouvoir_Panel.transform.FindChild("Panel/Character_Portrait/CharacterPouvoir_Image").GetComponent<Image>().sprite = player.GetComponent<PlayerClass>().personnage.pouvoirIcon;
+                characterPouvoir_Panel.transform.FindChild("Panel/PouvoirText_Panel/Text").GetComponent<Text>().text = LanguageManager.Instance.GetTextValue(player.GetComponent<PlayerClass>().personnage.pouvoirDescription);
             }
         }
     }
