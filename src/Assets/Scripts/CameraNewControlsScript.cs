@@ -748,8 +748,7 @@ public class CameraNewControlsScript : MonoBehaviour
                 PlayerManager.pmscript.AddCoinsToTemple(currentPlayer, 1);
 
                 //UIManager
-                List<GameObject> classementTemple = new List<GameObject>();
-                classementTemple = PlayerManager.pmscript.ClassementTemple();
+                List<GameObject> classementTemple = PlayerManager.pmscript.ClassementTemple();
                 UIManager.uim.SetTempleScore(classementTemple);
 
                 gesture.pickedObject.GetComponent<RandomSoundScript>().PlaySound();
@@ -795,7 +794,7 @@ public class CameraNewControlsScript : MonoBehaviour
                 RaycastHit target;
                 if (Physics.Raycast(ray, out target, 100))
                 {
-                    GameObject impact = Instantiate(forestImpactEffect, target.point + new Vector3(0, 0, 0), forestImpactEffect.transform.rotation) as GameObject;
+                    Instantiate(forestImpactEffect, target.point + new Vector3(0, 0, 0), forestImpactEffect.transform.rotation);
                 }
 
                 gesture.pickedObject.GetComponent<RandomSoundScript>().PlaySound();
@@ -809,7 +808,7 @@ public class CameraNewControlsScript : MonoBehaviour
                 RaycastHit target;
                 if (Physics.Raycast(ray, out target, 100))
                 {
-                    GameObject impact = Instantiate(groundImpactEffect, target.point, groundImpactEffect.transform.rotation) as GameObject;
+                    Instantiate(groundImpactEffect, target.point, groundImpactEffect.transform.rotation);
                 }
 
                 gesture.pickedObject.transform.parent.GetComponent<RandomSoundScript>().PlaySound();
@@ -822,7 +821,7 @@ public class CameraNewControlsScript : MonoBehaviour
                 RaycastHit target;
                 if (Physics.Raycast(ray, out target, 100))
                 {
-                    GameObject impact = Instantiate(waterImpactEffect, target.point + new Vector3(0, 0.25f, 0), waterImpactEffect.transform.rotation) as GameObject;
+                    Instantiate(waterImpactEffect, target.point + new Vector3(0, 0.25f, 0), waterImpactEffect.transform.rotation);
                 }
 
                 gesture.pickedObject.GetComponent<RandomSoundScript>().PlaySound();
@@ -1497,8 +1496,7 @@ public class CameraNewControlsScript : MonoBehaviour
                             PlayerManager.pmscript.AddCoinsToTemple(currentPlayer, 1);
 
                             //UIManager
-                            List<GameObject> classementTemple = new List<GameObject>();
-                            classementTemple = PlayerManager.pmscript.ClassementTemple();
+                            List<GameObject> classementTemple = PlayerManager.pmscript.ClassementTemple();
                             UIManager.uim.SetTempleScore(classementTemple);
 
                             coinToSwipe = null;
@@ -1523,8 +1521,7 @@ public class CameraNewControlsScript : MonoBehaviour
                             PlayerManager.pmscript.AddCoinsToTemple(currentPlayer, 1);
 
                             //UIManager
-                            List<GameObject> classementTemple = new List<GameObject>();
-                            classementTemple = PlayerManager.pmscript.ClassementTemple();
+                            List<GameObject> classementTemple = PlayerManager.pmscript.ClassementTemple();
                             UIManager.uim.SetTempleScore(classementTemple);
 
                             coinToSwipe = null;
@@ -1556,8 +1553,7 @@ public class CameraNewControlsScript : MonoBehaviour
                             PlayerManager.pmscript.AddCoinsToTemple(currentPlayer, 1);
 
                             //UIManager
-                            List<GameObject> classementTemple = new List<GameObject>();
-                            classementTemple = PlayerManager.pmscript.ClassementTemple();
+                            List<GameObject> classementTemple = PlayerManager.pmscript.ClassementTemple();
                             UIManager.uim.SetTempleScore(classementTemple);
 
                             coinToSwipe = null;
@@ -1844,7 +1840,7 @@ public class CameraNewControlsScript : MonoBehaviour
 
             Vector3 meanPosition = GetMeanVector(PlayerManager.pmscript.players);
 
-            //Step 1 : On bouge la caméra pour centrer les joueurs
+            //On bouge la caméra pour centrer les joueurs
             iTween.MoveTo(transform.parent.gameObject,
                 iTween.Hash(
                     "name", "CenterCamera",
@@ -2073,30 +2069,30 @@ public class CameraNewControlsScript : MonoBehaviour
     }
 
     //Panoramas à partir de la Collection
-    public void LaunchPan(Transform pGameObject)
+    public void LaunchPan(Transform bouton)
     {
         GameObject currentPlayerInMenu = null;
-        int type;
-        int.TryParse(pGameObject.parent.FindChild("Icon/Image/Text").GetComponent<Text>().text, out type);
+        int total;
+        int.TryParse(bouton.parent.FindChild("Icon/Image/Text").GetComponent<Text>().text, out total);
 
         int nbPalier = 0;
-        if (type == 1)
+        if (total == 1)
         {
             nbPalier = 1;
         }
-        else if (type == 3)
+        else if (total == 3)
         {
             nbPalier = 2;
         }
-        else if (type == 6)
+        else if (total == 6)
         {
             nbPalier = 3;
         }
-        else if (type == 10)
+        else if (total == 10)
         {
             nbPalier = 4;
         }
-        else if (type == 15)
+        else if (total == 15)
         {
             nbPalier = 5;
         }
@@ -2136,7 +2132,7 @@ public class CameraNewControlsScript : MonoBehaviour
 
         string panoramaType = string.Empty;
 
-        switch (pGameObject.parent.name)
+        switch (bouton.parent.name)
         {
             case "Riziere_Panel": panoramaType = "Riziere"; break;
             case "Montagne_Panel": panoramaType = "Montagne"; break;
