@@ -15,13 +15,13 @@ public class CurseurDetectionScript : MonoBehaviour {
                 transform.FindChild("Sprite").GetComponent<SpriteRenderer>().color = UIManager.uim.currentPlayer.GetComponent<PlayerClass>().couleur;
             }
             else {
-                PlayerClass currentPlayer = null;
+                PlayerClass yourPlayer = null;
                 foreach(GameObject player in PlayerManager.pmscript.players) {
                     if(player.GetComponent<PlayerClass>().id == GameManager.gm.yourPlayerIdOnNetwork) {
-                        currentPlayer = player.GetComponent<PlayerClass>();
+                        yourPlayer = player.GetComponent<PlayerClass>();
                     }
                 }
-                transform.FindChild("Sprite").GetComponent<SpriteRenderer>().color = currentPlayer.couleur;
+                transform.FindChild("Sprite").GetComponent<SpriteRenderer>().color = yourPlayer.couleur;
             }
         }
     }

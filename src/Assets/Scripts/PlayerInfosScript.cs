@@ -24,16 +24,16 @@ public class PlayerInfosScript : MonoBehaviour {
                 }
                 else
                 {
-                    bool test = false;
+                    bool isNeutre = false;
                     foreach (GameObject player in PlayerManager.pmscript.players)
                     {
                         if (player.GetComponent<PlayerClass>().isNeutre && this.gameObject.name == player.name + "_Infos")
                         {
-                            test = true;
+                            isNeutre = true;
                         }
                     }
 
-                    if (!test)
+                    if (!isNeutre)
                     {
                         OpenPanel(this.gameObject.name);
                     }
@@ -74,56 +74,56 @@ public class PlayerInfosScript : MonoBehaviour {
 
     public void ZoomOnPlayer(string nom)
     {
-        GameObject tmp = null;
+        GameObject player = null;
         switch (nom)
         {
             case "Player1_Infos":
-                tmp = GameObject.Find("Player1");
+                player = GameObject.Find("Player1");
                 break;
             case "Player2_Infos":
-                tmp = GameObject.Find("Player2");
+                player = GameObject.Find("Player2");
                 break;
             case "Player3_Infos":
-                tmp = GameObject.Find("Player3");
+                player = GameObject.Find("Player3");
                 break;
             case "Player4_Infos":
-                tmp = GameObject.Find("Player4");
+                player = GameObject.Find("Player4");
                 break;
             case "Player5_Infos":
-                tmp = GameObject.Find("Player5");
+                player = GameObject.Find("Player5");
                 break;
             default:
                 break;
         }
 
-        CameraNewControlsScript.ccs.MoveCameraToStation(tmp.GetComponent<PlayerClass>().stationActuelle);
+        CameraNewControlsScript.ccs.MoveCameraToStation(player.GetComponent<PlayerClass>().stationActuelle);
     }
 
     public GameObject WhichStation(string nom)
     {
-        GameObject tmp = null;
+        GameObject player = null;
         switch (nom)
         {
             case "Player1_Infos":
-                tmp = GameObject.Find("Player1");
+                player = GameObject.Find("Player1");
                 break;
             case "Player2_Infos":
-                tmp = GameObject.Find("Player2");
+                player = GameObject.Find("Player2");
                 break;
             case "Player3_Infos":
-                tmp = GameObject.Find("Player3");
+                player = GameObject.Find("Player3");
                 break;
             case "Player4_Infos":
-                tmp = GameObject.Find("Player4");
+                player = GameObject.Find("Player4");
                 break;
             case "Player5_Infos":
-                tmp = GameObject.Find("Player5");
+                player = GameObject.Find("Player5");
                 break;
             default:
                 break;
         }
 
-        return tmp.GetComponent<PlayerClass>().stationActuelle;
+        return player.GetComponent<PlayerClass>().stationActuelle;
     }
 
 
