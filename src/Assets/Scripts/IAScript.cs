@@ -4,10 +4,10 @@ using System.Collections.Generic;
 
 public class IAScript : MonoBehaviour {
 
-	public IAScript.Voyageur voyageur;
-	public IAScript.IAProfil primaryProfil;
-	public IAScript.IAProfil secondaryProfil;
-	public IAScript.IAEconomie economyProfil;
+	public Voyageur voyageur;
+	public IAProfil primaryProfil;
+	public IAProfil secondaryProfil;
+	public IAEconomie economyProfil;
 
 	public int indiceCollectionAccessoire;
 	public int indiceCollectionNourriture;
